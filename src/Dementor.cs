@@ -1,0 +1,37 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+public class Dementor : Person  {
+
+	float age = 0;
+
+    public override float AtackOponent()
+    {
+		float damage = base.AtackOponent ();
+		// Drains a third of the damage as life, capped at max, except from opponents of type 33.
+		if(oponent == null || oponent.Type != 33)
+        	actualHP = Mathf.Min(ability.maxHP, actualHP + damage / 3);
+
+        return damage;
+    }
+
+	public override float Atacked(int type, float value, Person p) {
+		float ac = actualHP;
+        float v = base.Atacked(type, value, p);
+		// Counts the kill only on the hit that takes life from positive to zero or below.
+		if (actualHP <= 0 && ac > 0) {
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (16, 1);
+		}
+
+		return v;
+	}
+
+	protected override void TimeLast(double seconds) {
+		base.TimeLast (seconds);
+		age += (float)seconds;
+		// Bobs up and down with amplitude 1/35 unit.
+		float y = Mathf.Sin (2.5f * age) / 35;
+		transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
+	}
+}

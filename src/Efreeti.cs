@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class Efreeti : Person {
+
+	public const int SUMMON_SKELETONS=5;
+
+	float stayPosition;
+	int rised;
+	int changeStateNum;
+
+	Person atacker;
+
+	protected override void StartSettings(){
+		stayPosition = UnityEngine.Random.Range (2, 2.8f);
+		rised = 0;
+		changeStateNum = 0;
+	}
+
+	public void Rise(){
+		// Range(1,3) over ints returns 1 or 2, so each minion is type 14 or 13 with even odds.
+		bool type1Skelet = UnityEngine.Random.Range(1, 3) == 1;
+		bool type2Skelet = UnityEngine.Random.Range(1, 3) == 1;
+		Person.StartNewPerson(type1Skelet?14:13, Enemy,GamePlace.LengthToPixel(Position-0.3f));
+		Person.StartNewPerson(type2Skelet?14:13, Enemy,GamePlace.LengthToPixel(Position+0.3f));
+		rised+=2;
+	}
+
+	protected override void Move(double seconds){
+		// Walks in only until it reaches its random stop point in 2..2.8.
+		if (Position > stayPosition) {
+			Position -= (float)(seconds * GamePlace.PixelToLength (ability.instanceSpeed));
+			if (Position < -1) {
+				FastDie ();
+			}
+		}
+	}
+
+	public override void ChangeState(){
+		if (!Enemy || Position <= stayPosition) {
+			changeStateNum++;
+		}
+		// Summons once the change-state count exceeds six times the raised count, so the pace of
+		// summoning slows after each pair of minions.
+		State = changeStateNum > rised*6 ? SUMMON_SKELETONS :2;
+		Direction = enemy;
+		animator.SetBool ("enemy", enemy);
+		walk = enemy;
+	}
+
+	public override float Atacked (int type, float value, Person atacker){
+		var result = base.Atacked (type, value, atacker);
+		// Attackers that are in state 4 or of type 38 do not trigger the transform response.
+		if (atacker != null && atacker.State != 4 &&  atacker.Type != 38) {
+			State = 3;
+			this.atacker = atacker;
+		}
+		return result;
+	}
+
+	public void Transform(){
+		if (atacker != null && atacker.State != 4 && atacker.Type != 38) {
+			Transformation.TransformPerson (atacker, 0.3f);
+		}
+	}
+}
