@@ -668,3 +668,24 @@ class Cheets : ButtonBar
 		}
 	}
 }
+
+/// <summary>
+/// The chamber tabs whose presses make up the cheat codes.
+/// </summary>
+enum CheetButton
+{
+	Clothes,
+	Upgrades,
+	Weapons,
+	Enemies,
+	Achievements,
+	Wizard
+}
+
+/// <summary>
+/// Upgrades the chamber's wizard shows off.
+/// </summary>
+enum wizardsUpgrades
+{
+	FastAttack = Evolution.WEAPON
+}

@@ -97,3 +97,15 @@ public class Effect : BELNODORObject
 
     }
 }
+
+/// <summary>
+/// Damage types of Person.Atacked.
+/// </summary>
+public enum AtackType
+{
+	NONE,
+	PLAIN,
+	FIRE,
+	WATER,
+	POISON
+}

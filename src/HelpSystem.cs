@@ -238,3 +238,28 @@ class HelpSystem
 		return list;
 	}
 }
+
+/// <summary>
+/// The three lines through a cell of the board: along the row and along the two slopes.
+/// </summary>
+enum Axis
+{
+	HORIZONTAL,
+	UPWARD,
+	SLOPE
+}
+
+/// <summary>
+/// A suggested slide, from one cell to another.
+/// </summary>
+class Move
+{
+	public GemPosition from;
+	public GemPosition to;
+
+	public Move(int fromX, int fromY, int toX, int toY)
+	{
+		from = new GemPosition(fromX, fromY);
+		to = new GemPosition(toX, toY);
+	}
+}

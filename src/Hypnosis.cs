@@ -72,7 +72,7 @@ public class Hypnosis : Effect {
 			for(int i = 0; i < enemyList.Length; i++){
 				// Takes the first enemy in list order whose span contains the tip; invisible or
 				// dead enemies are passed over.
-				if(pos > enemyList[i].Position && enemyList[i].BackPosition > pos-0.5f && !enemyList[i].ability.invisible && enemyList[i].State != Person.DEAD){
+				if(pos > enemyList[i].Position && enemyList[i].BackPosition > pos-0.5f && !enemyList[i].ability.invisible && enemyList[i].State != Person.DEATH){
 					selected = enemyList[i];
 					break;
 				}

@@ -53,7 +53,7 @@ public class Lightning : Effect {
 			for(int i = 0; i < enemyList.Length; i++){
 				// IDs already struck are shared by the whole chain, so no enemy is hit twice.
 				bool had = PersonIDs.Contains(enemyList[i].ID);
-				if(!had && position > enemyList[i].Position && minPos > enemyList[i].Position && enemyList[i].BackPosition > 0.35f && enemyList[i].State != Person.DEAD && enemyList[i].ability.shockable && enemyList[i].ability.floating < 20){
+				if(!had && position > enemyList[i].Position && minPos > enemyList[i].Position && enemyList[i].BackPosition > 0.35f && enemyList[i].State != Person.DEATH && enemyList[i].ability.shockable && enemyList[i].ability.floating < 20){
 					selected = enemyList [i];
 					// The threshold moves below each match, so the nearest qualifying enemy wins
 					// the scan.

@@ -306,7 +306,7 @@ public class Person : BELNODORObject
         person.StartSettings();
     }
 
-    public static void StartNewPerson(int type, bool enemy, float pos, PersonAbility personAbility)
+    public static void StartNewPerson(int type, bool enemy, float pos, PersonAbility personAbility = null)
     {
         StartNewPerson(type, enemy, pos, personAbility, null, false);
     }
@@ -362,6 +362,29 @@ public class Person : BELNODORObject
 	public const int LIVE = 2;
     public const int ATACK = 3;
 	public const int DEATH = 4;
+	// States beside those of the subclasses (5-7) and Wolf's RUN.
+	public const int WALK = 8;
+	public const int WIN = 9;
+	public const int ATACKING = 10;
+	public const int GUARDING = 11;
+
+	// Damage types of Atacked: 1 mechanic, 2 fire, 3 water, 4 poison, any other unshielded.
+	public const int NORMALATACK = 1;
+	public const int FIRE = 2;
+	public const int POISON = 4;
+	public const int MAGICATACK = 5;
+	public const int FROM_STRING = 6;
+
+	// Shield types: the damage type whose one hit the shield absorbs.
+	public const int BASICSHIELD = 1;
+	public const int MAGICSHIELD = 2;
+
+	// Person types that no spawn of this game makes.
+	public const int WINDGIANT = 100;
+	public const int WIZARD = 101;
+	public const int SHIELD = 102;
+	public const int THIEFFING = 103;
+	public const int THIEFPUNK = 104;
 	public virtual int State
 	{
 		get{ return state;}
@@ -944,4 +967,9 @@ public class Person : BELNODORObject
         float pixelRange = longRange ? ability.longRange : ability.range;
         return GamePlace.PixelToLength(Wizard.PositionInPixel) > Position - GamePlace.PixelToLength(pixelRange) && Wizard.ActualHP > 0;
     }
+}
+
+public enum PersonState
+{
+    TRANSFORMED = 12
 }

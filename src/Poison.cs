@@ -41,7 +41,7 @@ public class Poison : Effect {
 	public void PoisonEnemies(){
 		for(int i = 0; i < enemyList.Length; i++){
 			float dif = enemyList[i].Distance(spellPos);
-			if(dif < 0.65 && enemyList[i].State != Person.DEAD){
+			if(dif < 0.65 && enemyList[i].State != Person.DEATH){
 				// Strength is full within 0.15 of the impact and falls as 0.15/distance out to
 				// 0.65, so 0.3 gives half.
 				float dif2 = Mathf.Min(1, 0.15f/dif);

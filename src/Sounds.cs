@@ -33,6 +33,7 @@ public class Sounds : MonoBehaviour {
     public const int CHICKEN = 25;
     public const int CHING = 26;
 	public const int CHANT = 27;
+	public const int STARGETS = 28;
 
 	
 	private const int soundTypes = 30;
@@ -186,6 +187,10 @@ public class Sounds : MonoBehaviour {
 		temp.Add(GameObject.Find("MonkChantSound3").GetComponent<AudioSource>());
 		temp.Add(GameObject.Find("MonkChantSound4").GetComponent<AudioSource>());
 		soundLists[CHANT] = temp;
+
+		temp = new List<AudioSource>();
+		temp.Add(GameObject.Find("StarGetsSound1").GetComponent<AudioSource>());
+		soundLists[STARGETS] = temp;
 	}
     public static void PlaySound(int num)
     {

@@ -7,7 +7,21 @@ public enum TutorialEvent
     END_WIND,
     END_VAST_BUFF,
     END_VAST_UPGRADE,
-    END_BLESS
+    END_BLESS,
+    STAGE_LOADED,
+    GEMS_LOADED,
+    JOIN_DETECTED,
+    JOIN_DONE,
+    GEMS_MOVED_TO_POSITION,
+    GEM_ADDED_TO_TABLE,
+    START_SPELL,
+    FIREBALL_EXP,
+    ENEMY_KILLED,
+    ENEMY_FREEZED,
+    LIGHTNING_STRIKE,
+    UNDO,
+    HELP,
+    BACK_FROM_HELP
 }
 
 public class EnemyStarter
@@ -239,7 +253,7 @@ public class Stage : MonoBehaviour
         }
     }
 
-    public static void Tutorial(TutorialEvent e, object parameter)
+    public static void Tutorial(TutorialEvent e, object parameter = null)
     {
         if (GamePlace.Mode == GameMode.TUTORIAL)
         {

@@ -22,7 +22,7 @@ public class SummonGuardian : MonoBehaviour {
 			int max = star1? 4 : 2;
 			int num = 0;
 			foreach(Person f in GamePlace.friends.GetComponentsInChildren<Person>()){
-				if(f.Type == Person.TEMPLEGUARDIAN && f.State != Person.DEAD) num++;
+				if(f.Type == Person.GOLEM_PERSON && f.State != Person.DEATH) num++;
 			}
 			return num < max;
 		}
@@ -36,7 +36,7 @@ public class SummonGuardian : MonoBehaviour {
 	public static void Summon(float val, float value){
 		// Stage 3 of the tutorial uses fixed guardian stats, 50 HP and 10 strength.
 		bool half = _Save.saveData.CurrentStages.currentStage == 3 && GamePlace.Mode == GameMode.TUTORIAL;
-		PersonAbility a = PersonAbility.GetPersonAbility(Person.TEMPLEGUARDIAN);
+		PersonAbility a = PersonAbility.GetPersonAbility(Person.GOLEM_PERSON);
 		float rate = star2?1.33f:1.0f;
 		// val is capped at 35, so HP is (35 + value·0.005)·Magic·0.3 at most, plus 33% with level
 		// 2.
@@ -44,6 +44,6 @@ public class SummonGuardian : MonoBehaviour {
 		a.maxHP = half? 50 : (val2 + value*0.005f)*Wizard.Magic*0.3f*rate;
 		a.instanceHP = a.maxHP;
 		a.strength = half? 10 : (val2 + value*0.005f)*Wizard.Strength*0.015f*rate;
-		Person.StartNewPerson(Person.TEMPLEGUARDIAN, false, GamePlace.LengthToPixel(GamePlace.MarkerPosition)-5, a);
+		Person.StartNewPerson(Person.GOLEM_PERSON, false, GamePlace.LengthToPixel(GamePlace.MarkerPosition)-5, a);
 	}
 }

@@ -38,3 +38,15 @@ public class SwordCut : Effect
             _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(13, 1);
     }
 }
+
+/// <summary>
+/// The wizard's weapons, by their item index in the weapon table.
+/// </summary>
+public class Armoury
+{
+	public enum Weapon
+	{
+		SWORD,
+		AXE
+	}
+}

@@ -26,7 +26,7 @@ public class Water : Effect
         star2 = _Save.saveData.CurrentEvolution.upgrades[6] == 2;
         summoned++;
 
-        GameObject thisEffect = NewPrefabInstance(GameObject.Find("Water"));
+        GameObject thisEffect = GamePlace.NewPrefabInstance(GameObject.Find("Water"));
 		thisEffect.transform.parent = effects.transform;
 		thisEffect.transform.localScale = new Vector3(1,1,1);
 		thisEffect.GetComponent<Animator>().SetTrigger("start");

@@ -23,7 +23,7 @@ public class WaterCannon : Effect
         star1 = _Save.saveData.CurrentEvolution.upgrades[0] >= 1;
         star2 = _Save.saveData.CurrentEvolution.upgrades[0] == 2;
         yield return new WaitForSeconds(0.3f);
-        GameObject waterCannonObj = NewPrefabInstance(GameObject.Find("WaterCannon"));
+        GameObject waterCannonObj = GamePlace.NewPrefabInstance(GameObject.Find("WaterCannon"));
         waterCannonObj.transform.parent = GamePlace.effects.transform;
         WaterCannon waterCannon = waterCannonObj.GetComponent<WaterCannon>();
 

@@ -14,7 +14,7 @@ public class Wind : Effect
         star1 = _Save.saveData.CurrentEvolution.upgrades[3] >= 1;
         star2 = _Save.saveData.CurrentEvolution.upgrades[3] == 2;
 
-		GameObject windObject = NewPrefabInstance(GameObject.Find("Wind"));
+		GameObject windObject = GamePlace.NewPrefabInstance(GameObject.Find("Wind"));
 		windObject.transform.parent = effects.transform;
 		windObject.transform.localScale = new Vector3(1,1,1);
 		windObject.transform.localPosition = new Vector3(0.3f,0,0);
@@ -49,7 +49,7 @@ public class Wind : Effect
 		if ((age.TotalMilliseconds * Value / 1500) > windNum)
 		{
 			windNum++;
-			GameObject small = NewPrefabInstance(GameObject.Find("SmallWind"));
+			GameObject small = GamePlace.NewPrefabInstance(GameObject.Find("SmallWind"));
 			small.transform.parent = effects.transform;
 			small.transform.localScale = this.gameObject.transform.localScale;
 			small.transform.localPosition = new Vector3(Random.Range(-0.5f,4f),Random.Range(0.075f,0.55f),Random.Range(-1f,-3f));

@@ -5,6 +5,23 @@ using System.Diagnostics;
 
 public class Wizard : MonoBehaviour
 {
+	// spells: a spell's type is its upgrade index
+	public const int WATERCANON = Evolution.WATER_CANNON;
+	public const int FIREBALL = Evolution.FIRE_BALL;
+	public const int EARTHSPIKE = Evolution.EARTH_SPIKES;
+	public const int WINDWAVE = Evolution.WIND;
+	public const int LIFEDRAIN = Evolution.HEAL;
+	public const int SWORDCUT = Evolution.WEAPON;
+	public const int WATERSHIELD = Evolution.WATER_DRAGON;
+	public const int LIGHTNINGSTRIKE = Evolution.LIGHTNING;
+	public const int HYPNOSIS = Evolution.HYPNOSIS;
+	public const int POISONING = Evolution.POISON;
+	public const int SHIELD = Evolution.SHIELD;
+	public const int GUARDIANSPIRIT = Evolution.GOLEM_SPELL;
+	public const int PHOENIX = Evolution.PHOENIX;
+	public const int MUD = Evolution.MUD;
+	public const int FREEZE = Evolution.FREEZE;
+
 	// info
 	public static bool SerennityStar1= false;
 	public static bool SerennityStar2=false;
@@ -366,7 +383,7 @@ public class Wizard : MonoBehaviour
 	}
 	
 	
-	public static float Atacked(int type, float value, Person p)
+	public static float Atacked(int type, float value, Person p = null)
 	{
 		if(!invulnerable)
 		{

@@ -100,13 +100,13 @@ public class Wolf: Person
         {
             // A dead wolf keeps its state unless it is set to RUN while revival is allowed; this
             // is how it comes back.
-            if (this.state != Person.DEATH || (value == Person.RUN && wolfGemEnable))
+            if (this.state != Person.DEATH || (value == RUN && wolfGemEnable))
             {
                 this.state = value;
                 animator.SetInteger("life", state);
             }
 
-            if (value == Person.RUN)
+            if (value == RUN)
                 Direction = enemy;
 
             this.StateChanged();

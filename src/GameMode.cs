@@ -1,0 +1,11 @@
+/// <summary>
+/// The kind of battle GamePlace runs, chosen on the Dialog's mode page.
+/// </summary>
+public enum GameMode
+{
+	NORMAL,
+	TRAINING,
+	TUTORIAL,
+	CHALLENGE,
+	STORY
+}

@@ -1,0 +1,26 @@
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// What differs between the PC and the phones.
+/// </summary>
+public static class PlatformDependent
+{
+	public static bool IsOnPC()
+	{
+		return Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer
+			|| Application.platform == RuntimePlatform.LinuxPlayer || Application.platform == RuntimePlatform.WindowsEditor;
+	}
+
+	public static string PathForDocumentsFile(string filename)
+	{
+		Directory.CreateDirectory(Application.persistentDataPath);
+		return Path.Combine(Application.persistentDataPath, filename);
+	}
+
+	public static void Vibrate(float seconds)
+	{
+		if (!IsOnPC())
+			Handheld.Vibrate();
+	}
+}
