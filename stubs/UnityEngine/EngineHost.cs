@@ -1,0 +1,102 @@
+// The host of the engine stand-in, written for this project (not an engine API): play/ and the tests drive
+// frames, mouse and keys, the screen, the save folder and the platform, and learn of scene loads through it.
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace UnityEngine
+{
+	public static class EngineHost
+	{
+		/// <summary>Called with the scene's name after a load has cleared the scene, to put in its objects.</summary>
+		public static Action<string> SceneLoaded;
+
+		/// <summary>Set by Application.Quit: the host's loop ends.</summary>
+		public static bool QuitRequested { get; internal set; }
+
+		/// <summary>The last address Application.OpenURL was asked to open.</summary>
+		public static string OpenedUrl { get; internal set; }
+
+		/// <summary>Exceptions the scripts threw in messages and coroutines (logged, the frame went on).</summary>
+		public static readonly List<Exception> Errors = new List<Exception>();
+
+		public static int FrameCount { get { return Engine.frame; } }
+
+		/// <summary>Forgets the whole scene and the engine's state: no objects, time 0, screen 1280x800,
+		/// a PC platform, the default save folder, no scene.</summary>
+		public static void Reset()
+		{
+			Engine.Reset();
+			Errors.Clear();
+			QuitRequested = false;
+			OpenedUrl = null;
+			SetScreen(1280, 800);
+			Application.platform = RuntimePlatform.WindowsPlayer;
+			Application.persistentDataPath = null;
+		}
+
+		/// <summary>Loads a scene now (not at the end of a frame): the scene is cleared and SceneLoaded called.</summary>
+		public static void LoadScene(string name) { Engine.LoadScene(name); }
+
+		public static void RunFrame() { Engine.Frame(); }
+
+		public static void RunFrames(int n)
+		{
+			for (int i = 0; i < n; i++) Engine.Frame();
+		}
+
+		/// <summary>Runs frames for that many seconds of real time, about 100 a second.</summary>
+		public static void RunFor(float seconds)
+		{
+			DateTime end = DateTime.Now.AddSeconds(seconds);
+			do
+			{
+				Engine.Frame();
+				Thread.Sleep(10);
+			} while (DateTime.Now < end);
+		}
+
+		public static Vector3 MousePosition { get { return Input.mousePosition; } set { Input.mousePosition = value; } }
+
+		/// <summary>Sends OnMouseDown to every script of the object that declares it (button 0 is down in
+		/// the next frame). Nothing is sent when all its colliders are disabled; returns whether it was.</summary>
+		public static bool MouseDown(GameObject target) { Input.Press("down0"); return Mouse(target, "OnMouseDown"); }
+		public static bool MouseDown(string name) { return MouseDown(Named(name)); }
+		public static bool MouseDrag(GameObject target) { return Mouse(target, "OnMouseDrag"); }
+		public static bool MouseDrag(string name) { return MouseDrag(Named(name)); }
+		public static bool MouseUp(GameObject target) { Input.Press("up0"); return Mouse(target, "OnMouseUp"); }
+		public static bool MouseUp(string name) { return MouseUp(Named(name)); }
+		public static bool MouseEnter(GameObject target) { return Mouse(target, "OnMouseEnter"); }
+		public static bool MouseEnter(string name) { return MouseEnter(Named(name)); }
+		public static bool MouseExit(GameObject target) { return Mouse(target, "OnMouseExit"); }
+		public static bool MouseExit(string name) { return MouseExit(Named(name)); }
+
+		/// <summary>The key is down in the next frame.</summary>
+		public static void PressKey(KeyCode key) { Input.Press(key); }
+
+		public static void SetScreen(int width, int height)
+		{
+			Screen.width = width;
+			Screen.height = height;
+		}
+
+		/// <summary>Application.persistentDataPath; null goes back to the default folder.</summary>
+		public static string PersistentDataPath { get { return Application.persistentDataPath; } set { Application.persistentDataPath = value; } }
+
+		public static RuntimePlatform Platform { get { return Application.platform; } set { Application.platform = value; } }
+
+		static GameObject Named(string name)
+		{
+			return Engine.Find(name) ?? throw new ArgumentException("No object named " + name + " in the scene.");
+		}
+
+		static bool Mouse(GameObject target, string message)
+		{
+			List<Component> colliders = Engine.Own(target, typeof(Collider2D));
+			if (colliders.Count > 0 && !colliders.Exists(c => ((Collider2D)c).enabled)) return false;
+			foreach (Component c in target.components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed) Engine.Send(c, message);
+			return true;
+		}
+	}
+}
