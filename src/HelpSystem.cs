@@ -252,7 +252,7 @@ enum Axis
 /// <summary>
 /// A suggested slide, from one cell to another.
 /// </summary>
-class Move
+public class Move
 {
 	public GemPosition from;
 	public GemPosition to;

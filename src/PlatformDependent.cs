@@ -8,8 +8,7 @@ public static class PlatformDependent
 {
 	public static bool IsOnPC()
 	{
-		return Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer
-			|| Application.platform == RuntimePlatform.LinuxPlayer || Application.platform == RuntimePlatform.WindowsEditor;
+		return Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer;
 	}
 
 	public static string PathForDocumentsFile(string filename)
