@@ -100,7 +100,6 @@ public class GamePlace : BELNODORObject {
         }
 
         EnemyStarter.Set(_Save.saveData.CurrentStages.currentStage + 1);
-        Starter.Set(_Save.saveData.CurrentStages.currentStage + 1);
 
         // Prefab templates under "Prefs" are switched off so they never act in play;
         // NewPrefabInstance switches copies back on.

@@ -50,26 +50,6 @@ public class GemTable : BELNODORObject
 }
 // --- end GemTable
 
-// --- Points (issue: Points and Starter)
-public static class Points
-{
-	public static int EnemyStarterBegin(int stage) { throw new NotImplementedException(); }
-	public static EnemyStarter.EStarter GetEnemyStarters(int index) { throw new NotImplementedException(); }
-	public static WizardAbility GetAbility(int level, int stage, int clothe, int clotheLevel, int weapon, int weaponLevel, int stave, int staveLevel) { throw new NotImplementedException(); }
-	public static WizardAbility GetEquipmentAbilities(Equipment equipment, int item, int level, bool flag) { throw new NotImplementedException(); }
-	public static int GetEquipmentPoint(int item, int level, Equipment equipment, Property property) { throw new NotImplementedException(); }
-	public static PersonAbility GetFenrirAbility(int level, int stage) { throw new NotImplementedException(); }
-	public static int LevelMin(int level) { throw new NotImplementedException(); }
-	public static float LevelXP_Multiplier(int level, int stage) { throw new NotImplementedException(); }
-}
-
-public static class Starter
-{
-	public static void Set(int stage) { throw new NotImplementedException(); }
-	public static void StartSecond(int second, int loop) { throw new NotImplementedException(); }
-}
-// --- end Points
-
 // --- Stage4..Stage9 (issue: the level scripts)
 public class Stage4 { public static List<int> getEnemyList() { throw new NotImplementedException(); } public static void Normal(int second) { throw new NotImplementedException(); } public static void Challenge(int second) { throw new NotImplementedException(); } public static void Tutorial(TutorialEvent e, object parameter) { throw new NotImplementedException(); } public static void Restart() { throw new NotImplementedException(); } }
 public class Stage5 { public static List<int> getEnemyList() { throw new NotImplementedException(); } public static void Normal(int second) { throw new NotImplementedException(); } public static void Challenge(int second) { throw new NotImplementedException(); } public static void Tutorial(TutorialEvent e, object parameter) { throw new NotImplementedException(); } public static void Restart() { throw new NotImplementedException(); } }
