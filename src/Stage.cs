@@ -302,16 +302,16 @@ public class Stage : MonoBehaviour
             // start over.
             switch (stageNum + 1)
             {
-                case 1: EnemyStarter.StartEnemy(second % 300); Stage1.Normal(second); break;
-                case 2: EnemyStarter.StartEnemy(second % 325); Stage2.Normal(second); break;
-                case 3: EnemyStarter.StartEnemy(second % 350); Stage3.Normal(second); break;
-                case 4: EnemyStarter.StartEnemy(second % 375); Stage4.Normal(second); break;
-                case 5: EnemyStarter.StartEnemy(second % 400); Stage5.Normal(second); break;
-                case 6: EnemyStarter.StartEnemy(second % 400); Stage6.Normal(second); break;
-                case 7: EnemyStarter.StartEnemy(second % 400); Stage7.Normal(second); break;
-                case 8: EnemyStarter.StartEnemy(second % 425); Stage8.Normal(second); break;
-                case 9: EnemyStarter.StartEnemy(second % 425); Stage9.Normal(second); break;
-                case 10: EnemyStarter.StartEnemy(second % 425); Stage10.Normal(second); break;
+                case 1: global::EnemyStarter.StartEnemy(second % 300); Stage1.Normal(second); break;
+                case 2: global::EnemyStarter.StartEnemy(second % 325); Stage2.Normal(second); break;
+                case 3: global::EnemyStarter.StartEnemy(second % 350); Stage3.Normal(second); break;
+                case 4: global::EnemyStarter.StartEnemy(second % 375); Stage4.Normal(second); break;
+                case 5: global::EnemyStarter.StartEnemy(second % 400); Stage5.Normal(second); break;
+                case 6: global::EnemyStarter.StartEnemy(second % 400); Stage6.Normal(second); break;
+                case 7: global::EnemyStarter.StartEnemy(second % 400); Stage7.Normal(second); break;
+                case 8: global::EnemyStarter.StartEnemy(second % 425); Stage8.Normal(second); break;
+                case 9: global::EnemyStarter.StartEnemy(second % 425); Stage9.Normal(second); break;
+                case 10: global::EnemyStarter.StartEnemy(second % 425); Stage10.Normal(second); break;
             }
 
             // From level 10, after 35 s, there is a random chance each second to spawn enemy type
