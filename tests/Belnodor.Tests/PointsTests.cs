@@ -1,0 +1,110 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class PointsTests
+{
+	static Evolution NewSave()
+	{
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		_Save.saveData = new SaveData();
+		return _Save.saveData.CurrentEvolution;
+	}
+
+	static GameObject ButtonUnder(string name, Component bar)
+	{
+		GameObject go = GameObject.Find(name);
+		go.transform.parent = bar.transform;
+		go.GetComponent<Button>();
+		return go;
+	}
+
+	static void Click(GameObject go)
+	{
+		EngineHost.MouseDown(go);
+		EngineHost.RunFrame();
+		EngineHost.MouseUp(go);
+		EngineHost.RunFrame();
+	}
+
+	/// <summary>
+	/// Opens the item's dialog from its button in the column and presses the dialog's buy button.
+	/// </summary>
+	static void Buy(MenuColumn column, string item)
+	{
+		GameObject button = ButtonUnder(item, column);
+		GameObject getIt = ButtonUnder("DialogButtonGetIt", GameObject.Find("MenuDialog").GetComponent<MenuDialog>());
+		EngineHost.RunFrame();
+		Click(button);
+		Click(getIt);
+	}
+
+	[Fact]
+	public void BuyingAClotheAndAWeaponTakesTheirPriceAndTooLittleGoldBuysNothing()
+	{
+		Evolution evolution = NewSave();
+		_Save.saveData.CurrentStages.CurrentStageStar = 3;
+		int clothePrice = Points.GetEquipmentPoint(1, 0, Equipment.Clothe, Property.Price);
+		int weaponPrice = Points.GetEquipmentPoint(1, 0, Equipment.Weapon, Property.Price);
+		evolution.Gold = clothePrice + weaponPrice;
+		ClothesTable clothes = GameObject.Find("ClothesTable").GetComponent<ClothesTable>();
+		WeaponTable weapons = GameObject.Find("WeaponsTable").GetComponent<WeaponTable>();
+
+		Buy(clothes, "1_Clothe");
+		Assert.Equal(1, evolution.clothes[1]);
+		Assert.Equal(1, evolution.currentClothe);
+		Assert.Equal(weaponPrice, evolution.Gold);
+
+		Buy(weapons, "1_WeaponButton");
+		Assert.Equal(1, evolution.weapons[1]);
+		Assert.Equal(0, evolution.Gold);
+
+		Buy(clothes, "1_Clothe");
+		Assert.Equal(1, evolution.clothes[1]);
+		Assert.Equal(0, evolution.Gold);
+	}
+
+	[Fact]
+	public void AnItemAtTheTopLevelIsNotBoughtAgain()
+	{
+		Evolution evolution = NewSave();
+		evolution.clothes[0] = 4;
+		evolution.Gold = 1000000;
+		Buy(GameObject.Find("ClothesTable").GetComponent<ClothesTable>(), "0_Clothe");
+		Assert.Equal(4, evolution.clothes[0]);
+		Assert.Equal(1000000, evolution.Gold);
+	}
+
+	[Fact]
+	public void TheWizardPageShowsTheStatsOfTheEquippedItems()
+	{
+		Evolution evolution = NewSave();
+		evolution.clothes[2] = 3;
+		evolution.currentClothe = 2;
+		evolution.staves[1] = 2;
+		evolution.currentStave = 1;
+		WizardTable table = GameObject.Find("WizardTable").GetComponent<WizardTable>();
+		EngineHost.RunFrame();
+
+		table.SlideIn();
+
+		WizardAbility wa = Points.GetAbility(0, -1, 2, 3, 0, 1, 1, 2);
+		Assert.True(wa.maxHP > Points.GetAbility(0, -1, 0, 1, 0, 1, 0, 1).maxHP);
+		Assert.Equal(((int)wa.maxHP).ToString(), GameObject.Find("WizardTableHP").GetComponent<TextMesh>().text);
+		Assert.Equal(((int)wa.magic).ToString(), GameObject.Find("WizardTableMagic").GetComponent<TextMesh>().text);
+		Assert.Equal(((int)wa.armor).ToString(), GameObject.Find("WizardTableArmor").GetComponent<TextMesh>().text);
+	}
+
+	[Fact]
+	public void ExpPastTheNextLevelMinimumRaisesTheLevel()
+	{
+		Evolution evolution = NewSave();
+		GamePlace.Mode = GameMode.NORMAL;
+		evolution.addEXP(Points.LevelMin(1) - 1);
+		Assert.Equal(0, evolution.Level);
+		evolution.addEXP(1);
+		Assert.Equal(1, evolution.Level);
+		Assert.Equal(Points.LevelMin(2), evolution.getNextLevelMin());
+	}
+}
