@@ -101,10 +101,64 @@ public class PointsTests
 	{
 		Evolution evolution = NewSave();
 		GamePlace.Mode = GameMode.NORMAL;
+		PixelStars.Stars = 0;
 		evolution.addEXP(Points.LevelMin(1) - 1);
 		Assert.Equal(0, evolution.Level);
 		evolution.addEXP(1);
 		Assert.Equal(1, evolution.Level);
 		Assert.Equal(Points.LevelMin(2), evolution.getNextLevelMin());
+	}
+
+	static GameObject Child(string name, GameObject parent)
+	{
+		GameObject go = GameObject.Find(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	[Fact]
+	public void ANormalBattleSpawnsTheWavesAndTheThreeChampionStarsEndIt()
+	{
+		NewSave();
+		GamePlace.Mode = GameMode.NORMAL;
+		GamePlace.enemies = GameObject.Find("Enemies");
+		GamePlace.friends = GameObject.Find("Friends");
+		GamePlace.effects = GameObject.Find("Effects");
+		// The scene's parts the battle uses: the enemies' life bars, the dropped coins, the
+		// wizard's stave and weapon.
+		foreach (string prefab in new[] { "Goblin", "Ogre", "Mercenary", "Elite" })
+		{
+			GameObject bar = Child(prefab + "Bar", GameObject.Find(prefab));
+			bar.GetComponent<LifeBar>();
+			Child(prefab + "Red", bar).GetComponent<SpriteRenderer>();
+		}
+		for (int i = 0; i < 3; i++)
+			Child("Coin" + i, GameObject.Find("Coins")).GetComponent<SpriteRenderer>();
+		Child("Stave_0", GameObject.Find("Staves"));
+		Child("Weapon_0", GameObject.Find("Weapons"));
+		GameObject.Find("Wizard").GetComponent<Wizard>();
+		GameObject.Find("Sounds").GetComponent<Sounds>();
+		GameObject.Find("Stage").GetComponent<Stage>();
+		GameObject.Find("PixelStars").GetComponent<PixelStars>();
+		EngineHost.RunFrame();
+		Stage.SetStage(0);
+		EnemyStarter.Set(1);
+
+		for (int second = 1; second < 300; second++)
+			Stage.newSecond(second);
+		EngineHost.RunFrame();
+
+		Person[] enemies = GamePlace.enemies.GetComponentsInChildren<Person>();
+		Assert.Contains(enemies, p => p.Type == Person.GOBLIN);
+		Assert.All(enemies, p => Assert.Contains(p.Type, Stage.levelEnemies[0]));
+		for (int i = 1; i <= 3; i++)
+			Assert.True(GameObject.Find("StarFull" + i).GetComponent<Renderer>().enabled);
+
+		GamePlace.endTime = -1;
+		foreach (Person p in enemies)
+			p.actualHP = 0;
+		EngineHost.RunFor(3);
+		Assert.Equal(3, PixelStars.Stars);
+		Assert.NotEqual(-1, GamePlace.endTime);
 	}
 }
