@@ -6,39 +6,10 @@ using UnityEngine;
 // Declarations of the called members of classes whose issues have not landed yet. Each block
 // goes when its class lands.
 
-// --- Gem (issue: the gem board)
-public class Gem : BELNODORObject
-{
-	public int dragAxis;
-	public Collider2D pCollider;
-	public Vector2 virtualPos;
-	public bool OrientationUp { get { throw new NotImplementedException(); } }
-	public int Type { get { throw new NotImplementedException(); } }
-	public int Value { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
-	public GemInfo gemInfo { get { throw new NotImplementedException(); } }
-	public void GoToVirtualPos() { throw new NotImplementedException(); }
-	public void SetBegin() { throw new NotImplementedException(); }
-	public void Slide(float x, float y, int axis) { throw new NotImplementedException(); }
-	public void autoScale(float scale, int axis) { throw new NotImplementedException(); }
-	public void setParams(int type, int value, bool orientationUp) { throw new NotImplementedException(); }
-}
-// --- end Gem
-
-// --- GemLock (issue: the gem board)
-public class GemLock : MonoBehaviour
-{
-	public static void NewLock(Gem gem, GemPosition pos, int timer) { throw new NotImplementedException(); }
-	public static bool IsLocked(int x, int y) { throw new NotImplementedException(); }
-	public static void ChangePos(int x, int y, GemPosition newPos) { throw new NotImplementedException(); }
-	public static void Delete(int x, int y) { throw new NotImplementedException(); }
-	public static void Restart() { throw new NotImplementedException(); }
-	public void Unlocked() { throw new NotImplementedException(); }
-}
-// --- end GemLock
-
 // --- GemTable (issue: the gem table)
 public class GemTable : BELNODORObject
 {
+	public static void AddGem(Gem gem) { throw new NotImplementedException(); }
 	public static void Cancel() { throw new NotImplementedException(); }
 	public static void Freeze(bool freeze) { throw new NotImplementedException(); }
 	public static int GetSpellType() { throw new NotImplementedException(); }
