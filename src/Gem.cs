@@ -73,12 +73,11 @@ public class Gem : BELNODORObject {
 
 	/// <summary>
 	/// Called by GemFrame.Drag on every gem of the line and of the pools: remembers where the
-	/// drag starts. The collider stays off until GemFrame.Update has snapped the line home.
+	/// drag starts.
 	/// </summary>
 	public void SetBegin()
 	{
 		beginPos = virtualPos;
-		pCollider.enabled = false;
 	}
 
 	/// <summary>

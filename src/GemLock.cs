@@ -33,9 +33,12 @@ public class GemLock : MonoBehaviour {
 		locks.Add(gemLock);
 	}
 
+	/// <summary>
+	/// Locks destroyed with their scene count no more.
+	/// </summary>
 	private static GemLock Find(int x, int y)
 	{
-		return locks.Find(gemLock => gemLock.pos.Equals(x, y));
+		return locks.Find(gemLock => gemLock != null && gemLock.pos.Equals(x, y));
 	}
 
 	public static bool IsLocked(int x, int y)
@@ -73,7 +76,8 @@ public class GemLock : MonoBehaviour {
 	public static void Restart()
 	{
 		foreach (GemLock gemLock in locks)
-			Destroy(gemLock.gameObject);
+			if (gemLock != null)
+				Destroy(gemLock.gameObject);
 		locks.Clear();
 	}
 
