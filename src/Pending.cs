@@ -78,19 +78,3 @@ public class Stage7 { public static List<int> getEnemyList() { throw new NotImpl
 public class Stage8 { public static GameObject SnowFlakes; public static void SummaGemValue(int sum) { throw new NotImplementedException(); } public static List<int> getEnemyList() { throw new NotImplementedException(); } public static void Normal(int second) { throw new NotImplementedException(); } public static void Challenge(int second) { throw new NotImplementedException(); } public static void Tutorial(TutorialEvent e, object parameter) { throw new NotImplementedException(); } public static void Restart() { throw new NotImplementedException(); } }
 public class Stage9 { public static List<int> getEnemyList() { throw new NotImplementedException(); } public static void Normal(int second) { throw new NotImplementedException(); } public static void Challenge(int second) { throw new NotImplementedException(); } public static void Tutorial(TutorialEvent e, object parameter) { throw new NotImplementedException(); } public static void Restart() { throw new NotImplementedException(); } }
 // --- end Stage4..Stage9
-
-// --- TransferScreen, SlotDialog (issue: the start and the scene flow)
-public class TransferScreen : MonoBehaviour
-{
-	public static IEnumerator ExitScreen(string scene) { throw new NotImplementedException(); }
-	public static void StartScene() { throw new NotImplementedException(); }
-	public void Scale() { throw new NotImplementedException(); }
-	public void StartUp() { throw new NotImplementedException(); }
-}
-
-public class SlotDialog : MonoBehaviour
-{
-	public void setVisibility(bool visible) { throw new NotImplementedException(); }
-	public void useChanges() { throw new NotImplementedException(); }
-}
-// --- end TransferScreen, SlotDialog
