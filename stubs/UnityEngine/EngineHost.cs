@@ -85,6 +85,30 @@ namespace UnityEngine
 
 		public static RuntimePlatform Platform { get { return Application.platform; } set { Application.platform = value; } }
 
+		/// <summary>The object and its children, a line each: its components, with renderers on or off and
+		/// their sprite, texts, Animator parameters and behaviours that are off (play/'s show command).</summary>
+		public static string Show(string name)
+		{
+			GameObject g = Engine.Find(name);
+			return g == null ? "No object named " + name + " in the scene." : Show(g, "");
+		}
+
+		static string Show(GameObject g, string indent)
+		{
+			string s = indent + g.name + " (active)";
+			foreach (Component c in g.components)
+			{
+				if (c is Transform) continue;
+				s += " | " + c.GetType().Name;
+				if (c is Renderer r) s += (r.enabled ? " on" : " off") + (c is SpriteRenderer sr && sr.sprite != null ? " sprite " + sr.sprite.name : "");
+				else if (c is Behaviour b && !b.enabled) s += " off";
+				if (c is TextMesh t) s += " \"" + t.text.Replace("\n", "\\n") + "\"";
+				if (c is Animator a) foreach (KeyValuePair<string, object> p in a.parameters) s += " " + p.Key + "=" + p.Value;
+			}
+			foreach (Transform child in g.tr.children) s += "\n" + Show(child.go, indent + "  ");
+			return s;
+		}
+
 		static GameObject Named(string name)
 		{
 			return Engine.Find(name) ?? throw new ArgumentException("No object named " + name + " in the scene.");

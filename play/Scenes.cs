@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// The objects each scene starts with, as the engine's scene files would put them in: only the scripts
+/// whose Awake, Start or Update nothing else reaches through GameObject.Find/GetComponent in time, on the
+/// objects the scripts know them by. Whatever else a script looks up, the engine stand-in makes when asked.
+/// </summary>
+public static class Scenes
+{
+	public static void Populate(string scene)
+	{
+		switch (scene) {
+			case "MenuLoadScene":
+			case "GameLoadScene":
+				GameObject.Find("Loader").GetComponent<Loader>();
+				break;
+			case "MenuScene":
+				GameObject.Find("MenuLeft").GetComponent<MenuButtonBar>().left = true;
+				GameObject.Find("MenuRight").GetComponent<MenuButtonBar>();
+				// Buttons call these bars' static or instance members before anything could start them.
+				GameObject.Find("Dialog").GetComponent<MenuBigDialog>();
+				GameObject.Find("MenuDialog").GetComponent<MenuDialog>();
+				GameObject.Find("DialogBackButton").GetComponent<DialogBackButton>();
+				GameObject.Find("DifficultySelection").GetComponent<DifficultySelection>();
+				// Chamber asks these for a MenuColumn; their classes are not named like the objects.
+				GameObject.Find("UpgradeTable").GetComponent<UpdadeTable>();
+				GameObject.Find("WeaponsTable").GetComponent<WeaponTable>();
+				GameObject.Find("AchivementsTable").GetComponent<AchivementTable>();
+				GameObject.Find("Chamber").GetComponent<Chamber>();
+				break;
+			case "GameScene":
+				GameObject.Find("Stage").GetComponent<Stage>();
+				// GamePlace calls on these (Dialog.newGame, PixelStars.Restart, Sounds.PlaySound,
+				// CancelButton.In, SpellsButton.In) before anything could start them.
+				GameObject.Find("Dialog").GetComponent<Dialog>();
+				GameObject.Find("PixelStars").GetComponent<PixelStars>();
+				GameObject.Find("Sounds").GetComponent<Sounds>();
+				GameObject.Find("UndoButton").GetComponent<CancelButton>();
+				GameObject.Find("SpellsButton").GetComponent<SpellsButton>();
+				GameObject.Find("Gameplace").GetComponent<GamePlace>();
+				break;
+			case "CongratulationScene":
+				GameObject.Find("Finale").GetComponent<Finale>();
+				break;
+		}
+	}
+}
