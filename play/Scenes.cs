@@ -26,6 +26,7 @@ public static class Scenes
 				GameObject.Find("UpgradeTable").GetComponent<UpdadeTable>();
 				GameObject.Find("WeaponsTable").GetComponent<WeaponTable>();
 				GameObject.Find("AchivementsTable").GetComponent<AchivementTable>();
+				Sliders();
 				GameObject.Find("Chamber").GetComponent<Chamber>();
 				break;
 			case "GameScene":
@@ -37,11 +38,24 @@ public static class Scenes
 				GameObject.Find("Sounds").GetComponent<Sounds>();
 				GameObject.Find("UndoButton").GetComponent<CancelButton>();
 				GameObject.Find("SpellsButton").GetComponent<SpellsButton>();
+				Sliders();
 				GameObject.Find("Gameplace").GetComponent<GamePlace>();
 				break;
 			case "CongratulationScene":
 				GameObject.Find("Finale").GetComponent<Finale>();
 				break;
+		}
+	}
+
+	/// <summary>
+	/// The references the scene sets in the sound sliders: each one's bar and knob.
+	/// </summary>
+	static void Sliders()
+	{
+		foreach (string name in new[] { "MusicScrollBar", "SoundScrollBar" }) {
+			ScrollBar slider = GameObject.Find(name).GetComponent<ScrollBar>();
+			slider.Bar = slider.transform.Find("Bar").gameObject;
+			slider.BarButton = slider.transform.Find("BarButton").gameObject;
 		}
 	}
 }

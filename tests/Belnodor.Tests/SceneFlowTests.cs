@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SceneFlowTests
+{
+	readonly List<string> loaded = new List<string>();
+
+	/// <summary>A fresh engine and save whose difficulty is chosen and whose first stage has three stars.</summary>
+	void Begin(string scene)
+	{
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		EngineHost.SceneLoaded = s => { loaded.Add(s); Scenes.Populate(s); };
+		_Save.saveData = new SaveData();
+		_Save.saveData.CurrentGameHistory.otherDatas[1] = true;
+		_Save.saveData.CurrentStages.CurrentStageStar = 3;
+		_Save.saveData.CurrentEvolution.Gold = 500;
+		EngineHost.LoadScene(scene);
+		EngineHost.RunFor(1);
+	}
+
+	static void Click(string name, string bar)
+	{
+		GameObject go = GameObject.Find(name);
+		go.transform.parent = GameObject.Find(bar).transform;
+		Button button = go.GetComponent<Button>();
+		button.buttonBar = button.getButtonBar(go.transform.parent);
+		EngineHost.MouseDown(go);
+		EngineHost.RunFrame();
+		EngineHost.MouseUp(go);
+		EngineHost.RunFor(TransferScreen.closeTime + 0.5f);
+	}
+
+	[Fact]
+	public void StartingTheGameShowsTheMenuWithTheSavedGold()
+	{
+		EngineHost.Reset();
+		string data = EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		SaveData save = new SaveData();
+		save.CurrentEvolution.Gold = 1234;
+		save.Save();
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "play.dll --data \"" + data + "\"") {
+			RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = System.AppContext.BaseDirectory };
+		Process play = Process.Start(start);
+		play.StandardInput.Write("wait 1.5\nshow GoldText\nshow TransferTop\nquit\n");
+		string output = play.StandardOutput.ReadToEnd();
+		play.WaitForExit();
+
+		Assert.Contains("GoldText (active) | TextMesh \"1 234\"", output);
+		Assert.Contains("TransferTop (active) | TransferScreen | SpriteRenderer off", output);
+		Assert.Equal(0, play.ExitCode);
+	}
+
+	[Fact]
+	public void SelectGameStartsAnUnlockedStageAndRefusesALockedOne()
+	{
+		Begin("MenuLoadScene");
+		Click("ArrowRight", "Cube");
+		Click("ArrowRight", "Cube");
+		Assert.Equal(2, LevelSelectCube.I());
+		Click("SelectGameButton", "MenuRight");
+		Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
+
+		Click("ArrowLeft", "Cube");
+		Click("SelectGameButton", "MenuRight");
+		Assert.Equal(new[] { "MenuLoadScene", "MenuScene", "GameLoadScene", "GameScene" }, loaded);
+		Assert.Equal(1, _Save.saveData.CurrentStages.currentStage);
+	}
+
+	[Fact]
+	public void ClosingTheSlotPageAfterChoosingSlotTwoPlaysAndSavesIt()
+	{
+		Begin("MenuLoadScene");
+		Click("SettingsButton", "MenuLeft");
+		Click("ChangeCampaignButton", "Dialog");
+		Click("Slot2", "SlotDialog");
+		EngineHost.MouseDown("DialogBackButton");
+		EngineHost.MouseUp("DialogBackButton");
+		EngineHost.RunFor(TransferScreen.closeTime + 0.5f);
+
+		SaveData saved = new SaveData();
+		saved.Load();
+		Assert.Equal(2, saved.CurrentGame);
+		Assert.Equal(500, saved.GetEvolution(1).Gold);
+		Assert.Equal(3, saved.GetStages(1).AllStar);
+		Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
+		Assert.Equal(2, _Save.saveData.CurrentGame);
+	}
+
+	[Fact]
+	public void FinaleSkipLeadsBackToTheMenuLoader()
+	{
+		Begin("CongratulationScene");
+		Click("Skip", "Finale");
+		Assert.Equal(new[] { "CongratulationScene", "MenuLoadScene", "MenuScene" }, loaded);
+	}
+}
