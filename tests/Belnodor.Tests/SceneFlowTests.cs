@@ -47,6 +47,7 @@ public class SceneFlowTests
 			RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = System.AppContext.BaseDirectory };
 		Process play = Process.Start(start);
 		play.StandardInput.Write("wait 1.5\nshow GoldText\nshow TransferTop\nquit\n");
+		play.StandardInput.Close();
 		string output = play.StandardOutput.ReadToEnd();
 		play.WaitForExit();
 
