@@ -39,6 +39,8 @@ public static class Scenes
 				GameObject.Find("UndoButton").GetComponent<CancelButton>();
 				GameObject.Find("SpellsButton").GetComponent<SpellsButton>();
 				Sliders();
+				// GamePlace sizes the board before anything else could start it.
+				GameObject.Find("GemFrame").GetComponent<GemFrame>();
 				GameObject.Find("Gameplace").GetComponent<GamePlace>();
 				break;
 			case "CongratulationScene":
