@@ -5,9 +5,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class SceneFlowTests
+public class SceneFlowTests : System.IDisposable
 {
 	readonly List<string> loaded = new List<string>();
+
+	public void Dispose() { EngineHost.SceneLoaded = null; }
 
 	/// <summary>A fresh engine and save whose difficulty is chosen and whose first stage has three stars.</summary>
 	void Begin(string scene)
