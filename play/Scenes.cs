@@ -41,6 +41,11 @@ public static class Scenes
 				Sliders();
 				// GamePlace sizes the board before anything else could start it.
 				GameObject.Find("GemFrame").GetComponent<GemFrame>();
+				// The wizard's staves and weapons, of which Wizard keeps the one in use.
+				for (int i = 0; i < 10; i++) {
+					GameObject.Find("Staves").transform.Find("Stave_" + i);
+					GameObject.Find("Weapons").transform.Find("Weapon_" + i);
+				}
 				GameObject.Find("Gameplace").GetComponent<GamePlace>();
 				break;
 			case "CongratulationScene":
