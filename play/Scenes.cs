@@ -25,8 +25,26 @@ public static class Scenes
 				// Chamber asks these for a MenuColumn; their classes are not named like the objects.
 				GameObject.Find("UpgradeTable").GetComponent<UpdadeTable>();
 				GameObject.Find("WeaponsTable").GetComponent<WeaponTable>();
-				GameObject.Find("AchivementsTable").GetComponent<AchivementTable>();
+				AchivementTable achivements = GameObject.Find("AchivementsTable").GetComponent<AchivementTable>();
 				GameObject.Find("Chamber").GetComponent<Chamber>();
+				// The references the scene file sets on these scripts (the table's own children are its icons).
+				achivements.GooglePlayMenu = GameObject.Find("GooglePlayMenu");
+				achivements.SteamMenu = GameObject.Find("SteamMenu");
+				achivements.ServerDebugText = GameObject.Find("ServerDebugText").GetComponent<TextMesh>();
+				// The bestiary's and the achievement page's buttons (N_...), each with the cover its table shows while locked.
+				for (int i = 0; i < 36; i++)
+					GameObject.Find("EnemiesTable").transform.Find(i + "_Enemy").Find(i + "_EnemyLocked");
+				for (int i = 0; i < 30; i++)
+					achivements.transform.Find(i + "_Achivement").Find(i + "_AchivementDisable");
+				foreach (string name in new[] { "MusicScrollBar", "SoundScrollBar" }) {
+					ScrollBar bar = GameObject.Find(name).GetComponent<ScrollBar>();
+					bar.Bar = bar.transform.Find("Bar").gameObject;
+					bar.BarButton = bar.transform.Find("BarButton").gameObject;
+				}
+				// The developer buttons' bar; its class is not public, so its references are set as the engine does.
+				ButtonBar cheets = GameObject.Find("Cheets").GetComponent<ButtonBar>();
+				foreach (string name in new[] { "ExtraGoldButton", "ExtraExpButton", "ExtraStarButton" })
+					cheets.GetType().GetField(name).SetValue(cheets, cheets.transform.Find(name).gameObject);
 				break;
 			case "GameScene":
 				GameObject.Find("Stage").GetComponent<Stage>();
