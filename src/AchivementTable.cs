@@ -295,6 +295,7 @@ public class AchivementTable : MenuColumn {
 
 		//Achivments setup.
 		SetupAchivementIcons ();
+		StartCoroutine (TryUploadAchivementAndLeaderboardData ());
 	}
 
 	/// <summary>
@@ -536,12 +537,12 @@ public class AchivementTable : MenuColumn {
 	{
 		bool success = false;
 		while (!success) {
-			// Checks every 5 seconds. Steam is always false here, so the loop ends only once
-			// Google Play is authenticated.
+			// Checks every 5 seconds. On PC the game is on Steam, so the loop ends after one
+			// upload there; elsewhere only once Google Play is authenticated.
 			yield return new WaitForSeconds(5f);
 			
 			bool GooglePlay = GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated();
-			bool Steam = false;
+			bool Steam = PlatformDependent.IsOnPC();
 
 			ServerDebugText.text += "(" + GooglePlay + ")";
 			success = GooglePlay || Steam;
