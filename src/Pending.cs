@@ -21,19 +21,3 @@ public class GemTable : BELNODORObject
 }
 // --- end GemTable
 
-
-// --- TransferScreen, SlotDialog (issue: the start and the scene flow)
-public class TransferScreen : MonoBehaviour
-{
-	public static IEnumerator ExitScreen(string scene) { throw new NotImplementedException(); }
-	public static void StartScene() { throw new NotImplementedException(); }
-	public void Scale() { throw new NotImplementedException(); }
-	public void StartUp() { throw new NotImplementedException(); }
-}
-
-public class SlotDialog : MonoBehaviour
-{
-	public void setVisibility(bool visible) { throw new NotImplementedException(); }
-	public void useChanges() { throw new NotImplementedException(); }
-}
-// --- end TransferScreen, SlotDialog
