@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -59,6 +61,10 @@ public static class Scenes
 					GameObject.Find("Staves").transform.Find("Stave_" + i);
 					GameObject.Find("Weapons").transform.Find("Weapon_" + i);
 				}
+				// Enemy prefabs whose scripts need their parts at once: the dragon, and Jarl Olaf,
+				// whose prefab's Start makes the list of guardians.
+				Dragon();
+				GameObject.Find("VikingGuardian").GetComponent<VikingGuardian>();
 				GameObject.Find("Gameplace").GetComponent<GamePlace>();
 				break;
 			case "CongratulationScene":
@@ -77,5 +83,21 @@ public static class Scenes
 			slider.Bar = slider.transform.Find("Bar").gameObject;
 			slider.BarButton = slider.transform.Find("BarButton").gameObject;
 		}
+	}
+
+	/// <summary>
+	/// The references the scene sets on the dragon's prefab: its sounds and its boss life bar, whose
+	/// stamina bar and back are sprites and whose life segments are none.
+	/// </summary>
+	static void Dragon()
+	{
+		DragonBoss dragon = GameObject.Find("DragonBoss").GetComponent<DragonBoss>();
+		dragon.lifebar = dragon.transform.Find("BossLifeBar").GetComponent<BossLifeBar>();
+		dragon.lifebar.lifebarGreens = new List<SpriteRenderer>();
+		dragon.lifebar.lifebarReds = new List<SpriteRenderer>();
+		foreach (Component c in new Component[] { dragon, dragon.lifebar })
+			foreach (FieldInfo f in c.GetType().GetFields())
+				if (f.FieldType == typeof(AudioSource) || f.FieldType == typeof(SpriteRenderer))
+					f.SetValue(c, c.transform.Find(f.Name).gameObject.GetComponent(f.FieldType.Name));
 	}
 }

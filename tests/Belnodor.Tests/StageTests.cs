@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StageTests : IDisposable
+{
+	public void Dispose() { EngineHost.SceneLoaded = null; }
+
+	/// <summary>GameScene on a new save, on that stage with that many stars.</summary>
+	static void Battle(int stage, int stars)
+	{
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		_Save.saveData = new SaveData();
+		_Save.saveData.CurrentStages.currentStage = stage;
+		_Save.saveData.CurrentStages.CurrentStageStar = stars;
+		EngineHost.SceneLoaded = Scenes.Populate;
+		EngineHost.LoadScene("GameScene");
+	}
+
+	/// <summary>Runs frames until the game gets there, for at most that many seconds.</summary>
+	static void RunUntil(Func<bool> there, float seconds)
+	{
+		DateTime end = DateTime.Now.AddSeconds(seconds);
+		while (!there() && DateTime.Now < end)
+			EngineHost.RunFor(0.05f);
+		Assert.True(there());
+	}
+
+	static void Click(string name, string bar)
+	{
+		GameObject go = GameObject.Find(name);
+		go.transform.parent = GameObject.Find(bar).transform;
+		Button button = go.GetComponent<Button>();
+		button.buttonBar = button.getButtonBar(go.transform.parent);
+		EngineHost.MouseDown(go);
+		EngineHost.RunFrame();
+		EngineHost.MouseUp(go);
+		EngineHost.RunFrame();
+	}
+
+	static Person[] Enemies()
+	{
+		return GamePlace.enemies.GetComponentsInChildren<Person>();
+	}
+
+	[Fact]
+	public void AStageTutorialBringsTheStagesEnemiesAndItsSkipGivesTheFirstStar()
+	{
+		Battle(5, 0);
+		RunUntil(() => Enemies().Length == 1, 12);
+		Assert.Equal(GameMode.TUTORIAL, GamePlace.Mode);
+		Assert.Equal(Stage.levelEnemies[5][0], Enemies()[0].Type);
+
+		Click("SkipTutorial", "ScoreBoard");
+		RunUntil(() => _Save.saveData.CurrentStages.CurrentStageStar == 1, 4);
+		SaveData saved = new SaveData();
+		saved.Load();
+		Assert.Equal(1, saved.CurrentStages.GetStageStar(5));
+	}
+
+	[Fact]
+	public void TrainingOnStageFiveSendsTheNextEnemyOfTheListOnceTheFieldIsClear()
+	{
+		Battle(4, 1);
+		Click("TrainingButton", "Dialog");
+		Click("GameButton", "Dialog");
+		RunUntil(() => Enemies().Length == 1, 6);
+		List<int> list = Stage.levelEnemies[4];
+		Person first = Enemies()[0];
+		EngineHost.RunFor(1.5f);
+		Assert.Single(Enemies());
+
+		// The body goes, as at the end of a death animation.
+		first.Destroy();
+		RunUntil(() => Enemies().Length == 1 && Enemies()[0] != first, 3);
+		Assert.Equal(list[(list.IndexOf(first.Type) + 1) % list.Count], Enemies()[0].Type);
+	}
+
+	[Fact]
+	public void TheLastChallengeBringsTheDragonAndItsDeathLeadsToTheFinale()
+	{
+		Battle(8, 4);
+		Click("ChallengeButton", "Dialog");
+		Click("GameButton", "Dialog");
+		RunUntil(() => DragonBoss.boss != null, 12);
+
+		DragonBoss.boss.actualHP = 0;
+		// Its death animation lays it on the field.
+		DragonBoss.boss.OnField();
+		RunUntil(() => PixelStars.Stars == 1 && GamePlace.endTime >= 0, 4);
+		EngineHost.RunFor(2.5f);
+		Click("MenuButton", "Dialog");
+		RunUntil(() => SceneManager.GetActiveScene().name == "CongratulationScene", 3);
+	}
+
+	[Fact]
+	public void StageEightsChallengeStarIsWonOnceTheBoardIsWorthAHundred()
+	{
+		Battle(7, 4);
+		Click("ChallengeButton", "Dialog");
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 8);
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(0, PixelStars.Stars);
+
+		for (int x = 3; x < 7; x++)
+			GemFrame.SetGem(x, 1, new GemInfo(GemInfo.Types.Fire, 25));
+		GemFrame.FreshSummaValueNum();
+		RunUntil(() => PixelStars.Stars == 1 && GamePlace.endTime >= 0, 4);
+	}
+}
