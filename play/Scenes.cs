@@ -61,10 +61,12 @@ public static class Scenes
 					GameObject.Find("Staves").transform.Find("Stave_" + i);
 					GameObject.Find("Weapons").transform.Find("Weapon_" + i);
 				}
-				// Enemy prefabs whose scripts need their parts at once: the dragon, and Jarl Olaf,
-				// whose prefab's Start makes the list of guardians.
+				// Enemy prefabs whose scripts need their parts at once: the dragon, Jarl Olaf, whose
+				// prefab's Start makes the list of guardians, and the monk's two chants.
 				Dragon();
 				GameObject.Find("VikingGuardian").GetComponent<VikingGuardian>();
+				for (int i = 0; i < 2; i++)
+					EngineHost.AddComponent<AudioSource>(GameObject.Find("ShadowMonk"));
 				GameObject.Find("Gameplace").GetComponent<GamePlace>();
 				break;
 			case "CongratulationScene":

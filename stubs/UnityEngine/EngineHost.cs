@@ -35,6 +35,10 @@ namespace UnityEngine
 			Application.persistentDataPath = null;
 		}
 
+		/// <summary>Adds a component of that kind even when the object has one, as a scene file may hold
+		/// several (the ShadowMonk prefab's two AudioSources).</summary>
+		public static T AddComponent<T>(GameObject g) where T : Component { return (T)Engine.Add(g, typeof(T)); }
+
 		/// <summary>Loads a scene now (not at the end of a frame): the scene is cleared and SceneLoaded called.</summary>
 		public static void LoadScene(string name) { Engine.LoadScene(name); }
 

@@ -45,7 +45,7 @@ namespace UnityEngine
 			return kind.IsAbstract || !typeof(Component).IsAssignableFrom(kind) ? null : Add(g, kind);
 		}
 
-		static Component Add(GameObject g, Type kind)
+		internal static Component Add(GameObject g, Type kind)
 		{
 			Component c = (Component)Activator.CreateInstance(kind, true);
 			c.go = g;
