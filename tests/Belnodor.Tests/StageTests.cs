@@ -50,16 +50,16 @@ public class StageTests : IDisposable
 	[Fact]
 	public void AStageTutorialBringsTheStagesEnemiesAndItsSkipGivesTheFirstStar()
 	{
-		Battle(5, 0);
+		Battle(3, 0);
 		RunUntil(() => Enemies().Length == 1, 12);
 		Assert.Equal(GameMode.TUTORIAL, GamePlace.Mode);
-		Assert.Equal(Stage.levelEnemies[5][0], Enemies()[0].Type);
+		Assert.Equal(Stage.levelEnemies[3][0], Enemies()[0].Type);
 
 		Click("SkipTutorial", "ScoreBoard");
 		RunUntil(() => _Save.saveData.CurrentStages.CurrentStageStar == 1, 4);
 		SaveData saved = new SaveData();
 		saved.Load();
-		Assert.Equal(1, saved.CurrentStages.GetStageStar(5));
+		Assert.Equal(1, saved.CurrentStages.GetStageStar(3));
 	}
 
 	[Fact]
