@@ -36,20 +36,6 @@ public class GemLock : MonoBehaviour
 }
 // --- end GemLock
 
-// --- GemTable (issue: the gem table)
-public class GemTable : BELNODORObject
-{
-	public static void Cancel() { throw new NotImplementedException(); }
-	public static void Freeze(bool freeze) { throw new NotImplementedException(); }
-	public static int GetSpellType() { throw new NotImplementedException(); }
-	public static void Lock() { throw new NotImplementedException(); }
-	public static void Unlock() { throw new NotImplementedException(); }
-	public static void showSpellIcon(int spellType) { throw new NotImplementedException(); }
-	public void Restart() { throw new NotImplementedException(); }
-	public void SetSize() { throw new NotImplementedException(); }
-}
-// --- end GemTable
-
 // --- Points (issue: Points and Starter)
 public static class Points
 {
