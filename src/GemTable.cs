@@ -33,6 +33,9 @@ public class GemTable : BELNODORObject {
 	public void SetSize()
 	{
 		base.Start();
+		// A new scene starts with an empty table: the gems of the last one are gone.
+		held.Clear();
+		cells.Clear();
 		icon = GameObject.Find("TableSpellIcon").GetComponent<SpriteRenderer>();
 		Rect game = GameObject.Find("Gameplace").GetComponent<GamePlace>().getScreenSpace();
 		Rect frame = GameObject.Find("GemFrame").GetComponent<GemFrame>().getScreenSpace();
@@ -53,13 +56,15 @@ public class GemTable : BELNODORObject {
 	}
 
 	/// <summary>
-	/// A click on a board gem: the gem moves here and its cell gets a new one.
+	/// A click on a board gem: the gem moves here and its cell gets a new one, which may complete
+	/// a triangle (checkJoin also hands the new board to the hints).
 	/// </summary>
 	public static void AddGem(Gem gem)
 	{
 		held.Add(new GemInfo(gem.Type, gem.Value));
 		cells.Add(gem);
 		GemFrame.NewGem(gem, gem.OrientationUp, false, true);
+		GemFrame.checkJoin(false);
 		Fresh(true);
 		Stage.Tutorial(TutorialEvent.GEM_ADDED_TO_TABLE, null);
 	}
