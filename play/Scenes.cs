@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+/// The objects each scene starts with, as the engine's scene files would put them in: only the scripts
+/// whose Awake, Start or Update nothing else reaches through GameObject.Find/GetComponent in time, on the
+/// objects the scripts know them by. Whatever else a script looks up, the engine stand-in makes when asked.
+/// </summary>
+public static class Scenes
+{
+	public static void Populate(string scene)
+	{
+		switch (scene) {
+			case "MenuLoadScene":
+			case "GameLoadScene":
+				GameObject.Find("Loader").GetComponent<Loader>();
+				break;
+			case "MenuScene":
+				GameObject.Find("MenuLeft").GetComponent<MenuButtonBar>().left = true;
+				GameObject.Find("MenuRight").GetComponent<MenuButtonBar>();
+				// Buttons call these bars' static or instance members before anything could start them.
+				GameObject.Find("Dialog").GetComponent<MenuBigDialog>();
+				GameObject.Find("MenuDialog").GetComponent<MenuDialog>();
+				GameObject.Find("DialogBackButton").GetComponent<DialogBackButton>();
+				GameObject.Find("DifficultySelection").GetComponent<DifficultySelection>();
+				// Chamber asks these for a MenuColumn; their classes are not named like the objects.
+				GameObject.Find("UpgradeTable").GetComponent<UpdadeTable>();
+				GameObject.Find("WeaponsTable").GetComponent<WeaponTable>();
+				AchivementTable achivements = GameObject.Find("AchivementsTable").GetComponent<AchivementTable>();
+				Sliders();
+				GameObject.Find("Chamber").GetComponent<Chamber>();
+				// The references the scene file sets on these scripts (the table's own children are its icons).
+				achivements.GooglePlayMenu = GameObject.Find("GooglePlayMenu");
+				achivements.SteamMenu = GameObject.Find("SteamMenu");
+				achivements.ServerDebugText = GameObject.Find("ServerDebugText").GetComponent<TextMesh>();
+				// The bestiary's and the achievement page's buttons (N_...), each with the cover its table shows while locked.
+				for (int i = 0; i < 36; i++)
+					GameObject.Find("EnemiesTable").transform.Find(i + "_Enemy").Find(i + "_EnemyLocked");
+				for (int i = 0; i < 30; i++)
+					achivements.transform.Find(i + "_Achivement").Find(i + "_AchivementDisable");
+				// The developer buttons' bar; its class is not public, so its references are set as the engine does.
+				ButtonBar cheets = GameObject.Find("Cheets").GetComponent<ButtonBar>();
+				foreach (string name in new[] { "ExtraGoldButton", "ExtraExpButton", "ExtraStarButton" })
+					cheets.GetType().GetField(name).SetValue(cheets, cheets.transform.Find(name).gameObject);
+				break;
+			case "GameScene":
+				GameObject.Find("Stage").GetComponent<Stage>();
+				// GamePlace calls on these (Dialog.newGame, PixelStars.Restart, Sounds.PlaySound,
+				// CancelButton.In, SpellsButton.In) before anything could start them.
+				GameObject.Find("Dialog").GetComponent<Dialog>();
+				GameObject.Find("PixelStars").GetComponent<PixelStars>();
+				GameObject.Find("Sounds").GetComponent<Sounds>();
+				GameObject.Find("UndoButton").GetComponent<CancelButton>();
+				GameObject.Find("SpellsButton").GetComponent<SpellsButton>();
+				Sliders();
+				// GamePlace sizes the board before anything else could start it.
+				GameObject.Find("GemFrame").GetComponent<GemFrame>();
+				// The wizard's staves and weapons, of which Wizard keeps the one in use.
+				for (int i = 0; i < 10; i++) {
+					GameObject.Find("Staves").transform.Find("Stave_" + i);
+					GameObject.Find("Weapons").transform.Find("Weapon_" + i);
+				}
+				GameObject.Find("Gameplace").GetComponent<GamePlace>();
+				break;
+			case "CongratulationScene":
+				GameObject.Find("Finale").GetComponent<Finale>();
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The references the scene sets in the sound sliders: each one's bar and knob.
+	/// </summary>
+	static void Sliders()
+	{
+		foreach (string name in new[] { "MusicScrollBar", "SoundScrollBar" }) {
+			ScrollBar slider = GameObject.Find(name).GetComponent<ScrollBar>();
+			slider.Bar = slider.transform.Find("Bar").gameObject;
+			slider.BarButton = slider.transform.Find("BarButton").gameObject;
+		}
+	}
+}
