@@ -21,12 +21,8 @@ public class GemTableTests
 			_Save.saveData.CurrentStages.currentStage = stage;
 			_Save.saveData.CurrentStages.CurrentStageStar = 1;
 		}
-		// The wizard takes the stave and the weapon the scene holds under Staves and Weapons.
-		GameObject.Find("Stave_0").transform.parent = GameObject.Find("Staves").transform;
-		GameObject.Find("Weapon_0").transform.parent = GameObject.Find("Weapons").transform;
-		foreach (string name in new[] { "Stage", "Dialog", "PixelStars", "Sounds", "Wizard", "SpellsButton", "GemFrame", "Gameplace" })
-			GameObject.Find(name).GetComponent<MonoBehaviour>();
-		GameObject.Find("UndoButton").GetComponent<CancelButton>();
+		Scenes.Populate("GameScene");
+		GameObject.Find("Wizard").GetComponent<Wizard>();
 		EngineHost.RunFrames(2);
 		GemInfo[,] board = new GemInfo[4, 13];
 		for (int line = 0; line < 4; line++)
