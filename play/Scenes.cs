@@ -67,6 +67,9 @@ public static class Scenes
 				GameObject.Find("VikingGuardian").GetComponent<VikingGuardian>();
 				for (int i = 0; i < 2; i++)
 					EngineHost.AddComponent<AudioSource>(GameObject.Find("ShadowMonk"));
+				// The battle field's picture is twice as wide as high, which leaves the board the
+				// screen below it (a square one would push the frame off the screen, upside down).
+				GameObject.Find("Gameplace").transform.localScale = new Vector3(2, 1, 1);
 				GameObject.Find("Gameplace").GetComponent<GamePlace>();
 				break;
 			case "CongratulationScene":
