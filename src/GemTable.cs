@@ -12,15 +12,16 @@ public class GemTable : BELNODORObject {
 	/// Spells from gems, by element (GemInfo.Types, Fire 1 to Earth 5): the gems of one element
 	/// cast the spell on the diagonal, the gems of two elements the spell where their row and
 	/// column meet. Other gems (universal and special ones) only add their value; three elements
-	/// make no spell. Lightning and Earth summon Mizuchi: stage 3's lesson casts that pair first,
-	/// when only its own spells are open. README.md, "Spells from gems", says the same.
+	/// make no spell. Stage 3's lesson, when only its own spells are open, casts Lightning and Earth
+	/// (Mizuchi) first and Fire and Air (the lightning strike) next, so Lightning alone calls the
+	/// phoenix. README.md, "Spells from gems", says the same.
 	/// </summary>
 	static readonly int[,] spells = {
 		//              Fire                    Water                   Air                 Lightning               Earth
-		/* Fire */      { Wizard.FIREBALL,      Wizard.LIFEDRAIN,       Wizard.PHOENIX,     Wizard.HYPNOSIS,        Wizard.SWORDCUT },
+		/* Fire */      { Wizard.FIREBALL,      Wizard.LIFEDRAIN,       Wizard.LIGHTNINGSTRIKE, Wizard.HYPNOSIS,    Wizard.SWORDCUT },
 		/* Water */     { Wizard.LIFEDRAIN,     Wizard.WATERCANON,      Wizard.FREEZE,      Wizard.GUARDIANSPIRIT,  Wizard.MUD },
-		/* Air */       { Wizard.PHOENIX,       Wizard.FREEZE,          Wizard.WINDWAVE,    Wizard.SHIELD,          Wizard.POISONING },
-		/* Lightning */ { Wizard.HYPNOSIS,      Wizard.GUARDIANSPIRIT,  Wizard.SHIELD,      Wizard.LIGHTNINGSTRIKE, Wizard.WATERSHIELD },
+		/* Air */       { Wizard.LIGHTNINGSTRIKE, Wizard.FREEZE,        Wizard.WINDWAVE,    Wizard.SHIELD,          Wizard.POISONING },
+		/* Lightning */ { Wizard.HYPNOSIS,      Wizard.GUARDIANSPIRIT,  Wizard.SHIELD,      Wizard.PHOENIX,         Wizard.WATERSHIELD },
 		/* Earth */     { Wizard.SWORDCUT,      Wizard.MUD,             Wizard.POISONING,   Wizard.WATERSHIELD,     Wizard.EARTHSPIKE },
 	};
 

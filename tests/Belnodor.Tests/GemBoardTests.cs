@@ -21,6 +21,7 @@ public class GemBoardTests
 		// The board alone: GamePlace's own start (the battle around the board) stays out.
 		GameObject.Find("Gameplace").GetComponent<GamePlace>().enabled = false;
 		frame.SetSize();
+		frame.Restart();
 		fresh = 0;
 		GemFrame.ngd = (up, firstFill, joinOrSelect) => new GemInfo(joinOrSelect ? 2 + 3 * (fresh++ % 2) : up ? 3 : 4, 1);
 		GemInfo[,] board = new GemInfo[4, 13];

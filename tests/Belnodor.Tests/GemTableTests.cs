@@ -24,6 +24,9 @@ public class GemTableTests
 		Scenes.Populate("GameScene");
 		GameObject.Find("Wizard").GetComponent<Wizard>();
 		EngineHost.RunFrames(2);
+		// As Dialog.newGame does: nothing of an earlier game holds the board or the table.
+		GameObject.Find("GemFrame").GetComponent<GemFrame>().Restart();
+		GameObject.Find("GemTable").GetComponent<GemTable>().Restart();
 		GemInfo[,] board = new GemInfo[4, 13];
 		for (int line = 0; line < 4; line++)
 			for (int unit = 0; unit < 13; unit++)
