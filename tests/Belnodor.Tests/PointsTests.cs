@@ -141,6 +141,8 @@ public class PointsTests
 		GameObject.Find("Stage").GetComponent<Stage>();
 		GameObject.Find("PixelStars").GetComponent<PixelStars>();
 		EngineHost.RunFrame();
+		// A new battle resets the stars as Dialog.newGame does (a battle before may have ended them).
+		PixelStars.Restart();
 		Stage.SetStage(0);
 		EnemyStarter.Set(1);
 
