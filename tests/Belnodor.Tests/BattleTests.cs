@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : IDisposable
+{
+	public void Dispose() { EngineHost.SceneLoaded = null; }
+
+	/// <summary>GameScene on a new save, on the first stage with one star: the mode page is up.</summary>
+	static void Battle()
+	{
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		_Save.saveData = new SaveData();
+		_Save.saveData.CurrentStages.CurrentStageStar = 1;
+		EngineHost.SceneLoaded = Scenes.Populate;
+		EngineHost.LoadScene("GameScene");
+		EngineHost.RunFor(2);
+	}
+
+	static void RunUntil(Func<bool> there, float seconds)
+	{
+		DateTime end = DateTime.Now.AddSeconds(seconds);
+		while (!there() && DateTime.Now < end)
+			EngineHost.RunFor(0.05f);
+		Assert.True(there());
+	}
+
+	static void Click(string name, string bar)
+	{
+		GameObject go = GameObject.Find(name);
+		go.transform.parent = GameObject.Find(bar).transform;
+		Button button = go.GetComponent<Button>();
+		button.buttonBar = button.getButtonBar(go.transform.parent);
+		EngineHost.MouseDown(go);
+		EngineHost.RunFrame();
+		EngineHost.MouseUp(go);
+		EngineHost.RunFrame();
+	}
+
+	static bool DialogIn { get { return GameObject.Find("Dialog").GetComponent<Animator>().GetBool("in"); } }
+
+	[Fact]
+	public void AClickOnTheFieldPausesTheBattleAndContinueResumesItsClock()
+	{
+		Battle();
+		Click("NormalButton", "Dialog");
+		Click("GameButton", "Dialog");
+		RunUntil(() => GamePlace.GetTime().TotalSeconds > 0.5, 5);
+
+		EngineHost.MouseDown("Gameplace");
+		EngineHost.RunFrame();
+		double stopped = GamePlace.GetTime().TotalSeconds;
+		EngineHost.RunFor(1);
+		Assert.True(GamePlace.Pause && DialogIn);
+		Assert.Equal(stopped, GamePlace.GetTime().TotalSeconds, 0.01);
+		Assert.Equal(1, _Save.saveData.CurrentGameHistory.paused);
+
+		Click("ContinueButton", "Dialog");
+		EngineHost.RunFor(0.5f);
+		Assert.False(GamePlace.Pause || DialogIn);
+		Assert.InRange(GamePlace.GetTime().TotalSeconds, stopped + 0.1, stopped + 0.6);
+	}
+}
