@@ -62,4 +62,22 @@ public class BattleTests : IDisposable
 		Assert.False(GamePlace.Pause || DialogIn);
 		Assert.InRange(GamePlace.GetTime().TotalSeconds, stopped + 0.1, stopped + 0.6);
 	}
+
+	[Fact]
+	public void NormalThenGameFillsTheBoardCountsDownAndStartsTheClockAndChallengeIsRefusedBelowFourStars()
+	{
+		Battle();
+		Gem gem = GameObject.Find("Gem1").GetComponent<Gem>();
+		Assert.Equal(0, gem.Type);
+		Click("NormalButton", "Dialog");
+		Click("ChallengeButton", "Dialog");
+		Click("GameButton", "Dialog");
+		Assert.Equal(GameMode.NORMAL, GamePlace.Mode);
+		Assert.InRange(gem.Type, GemInfo.Types.Fire, GemInfo.Types.Earth);
+
+		RunUntil(() => CountDown.countigDown, 1);
+		Assert.True(GamePlace.Pause);
+		RunUntil(() => !CountDown.countigDown && !GamePlace.Pause, 3);
+		RunUntil(() => Stage.latestSecond == 1, 2);
+	}
 }
