@@ -68,6 +68,7 @@ public static class Scenes
 				for (int i = 0; i < 2; i++)
 					EngineHost.AddComponent<AudioSource>(GameObject.Find("ShadowMonk"));
 				GameObject.Find("Gameplace").GetComponent<GamePlace>();
+				GameObject.Find("ClipEvents").GetComponent<ClipEvents>();
 				break;
 			case "CongratulationScene":
 				GameObject.Find("Finale").GetComponent<Finale>();
