@@ -9,6 +9,12 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
+	// The persons' prefabs (Person.getGameObject) but the dragon's, whose life bar is its own.
+	const string persons = "StoneGuardian Goblin Ogre Mercenary Elite Executioner BloodShaman GiantWaspSpider WaspSpider "
+		+ "WaspSpiderEggs Bat Rat ShadowMonk Archer Skeleton SkeletonKnight Efreeti SandWorm Captain Jack Jim John Chick Faun "
+		+ "Bomber DarkElf Druid ShadowLion IceMagic WhiteBat Viking VikingGuardian SoulShaman Dementor ScareCrow WhiteWalker "
+		+ "BlackWidow IceSpider IceSpiderEggs FireBallEnemy";
+
 	public static void Populate(string scene)
 	{
 		switch (scene) {
@@ -64,6 +70,16 @@ public static class Scenes
 				// Enemy prefabs whose scripts need their parts at once: the dragon, Jarl Olaf, whose
 				// prefab's Start makes the list of guardians, and the monk's two chants.
 				Dragon();
+				// The other persons' prefabs' life bars (a bar and its red part), on which Person.Die
+				// drops the coins and PixelStars hangs a champion's star.
+				foreach (string name in persons.Split(' ')) {
+					Transform bar = GameObject.Find(name).transform.Find("LifeBar");
+					bar.GetComponent<LifeBar>();
+					bar.Find("Red").GetComponent<SpriteRenderer>();
+				}
+				// The dropped coins' three sprites, of which Person.Die hides some.
+				for (int i = 0; i < 3; i++)
+					GameObject.Find("Coins").transform.Find("Coin" + i).GetComponent<SpriteRenderer>();
 				GameObject.Find("VikingGuardian").GetComponent<VikingGuardian>();
 				for (int i = 0; i < 2; i++)
 					EngineHost.AddComponent<AudioSource>(GameObject.Find("ShadowMonk"));

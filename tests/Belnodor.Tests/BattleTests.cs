@@ -80,4 +80,29 @@ public class BattleTests : IDisposable
 		RunUntil(() => !CountDown.countigDown && !GamePlace.Pause, 3);
 		RunUntil(() => Stage.latestSecond == 1, 2);
 	}
+
+	[Fact]
+	public void TheWizardsDeathEndsTheBattleSavesItsStarAndHighScoreAndTheEndPageLeadsOn()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		Person.StartNewChampion(Person.GOBLIN);
+		Person champion = Array.Find(GamePlace.enemies.GetComponentsInChildren<Person>(), p => p.ID == GamePlace.personNum);
+		champion.actualHP = 0;
+		RunUntil(() => PixelStars.Stars == 1, 5);
+
+		Wizard.ActualHP = 0;
+		RunUntil(() => GameObject.Find("EndGameText2").GetComponent<TextMesh>().text == GamePlace.endTime.ToString("0.00") + " sec", 4);
+		SaveData saved = new SaveData();
+		saved.Load();
+		Assert.Equal(2, saved.CurrentStages.CurrentStageStar);
+		Assert.Equal(GamePlace.endTime, saved.CurrentStages.CurrentStageHighScore);
+
+		EngineHost.RunFor(0.5f);
+		Click("GameButton", "Dialog");
+		Assert.True(GameObject.Find("NormalButton").GetComponent<SpriteRenderer>().enabled);
+		Click("MenuButton", "Dialog");
+		RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MenuScene", 3);
+	}
 }
