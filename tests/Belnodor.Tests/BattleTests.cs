@@ -105,4 +105,25 @@ public class BattleTests : IDisposable
 		Click("MenuButton", "Dialog");
 		RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MenuScene", 3);
 	}
+
+	[Fact]
+	public void AGreatSpellShowsItsAchievementOnceAndSavesItAndItsEXPRaisesTheLevel()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		Animator notice = GameObject.Find("NewAchivement").GetComponent<Animator>();
+
+		Wizard.StartSpell(Wizard.SHIELD, 80);
+		Assert.True(notice.GetBool("New"));
+		Assert.Equal(1, _Save.saveData.CurrentEvolution.Level);
+		RunUntil(() => GameObject.Find("Ball").GetComponent<SpriteRenderer>().sprite.name == "Ball1", 3);
+
+		notice.SetBool("New", false);
+		Wizard.StartSpell(Wizard.SHIELD, 90);
+		Assert.False(notice.GetBool("New"));
+		SaveData saved = new SaveData();
+		saved.Load();
+		Assert.Equal(90, saved.CurrentGameHistory.Achivements[GameHistory.ACHI_OPPENHEIMER]);
+	}
 }
