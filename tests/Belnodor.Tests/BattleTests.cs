@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests : IDisposable
+{
+	public void Dispose() { EngineHost.SceneLoaded = null; }
+
+	/// <summary>GameScene on a new save, on the first stage with one star: the mode page is up.</summary>
+	static void Battle()
+	{
+		EngineHost.Reset();
+		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		_Save.saveData = new SaveData();
+		_Save.saveData.CurrentStages.CurrentStageStar = 1;
+		EngineHost.SceneLoaded = Scenes.Populate;
+		EngineHost.LoadScene("GameScene");
+		EngineHost.RunFor(2);
+	}
+
+	static void RunUntil(Func<bool> there, float seconds)
+	{
+		DateTime end = DateTime.Now.AddSeconds(seconds);
+		while (!there() && DateTime.Now < end)
+			EngineHost.RunFor(0.05f);
+		Assert.True(there());
+	}
+
+	static void Click(string name, string bar)
+	{
+		GameObject go = GameObject.Find(name);
+		go.transform.parent = GameObject.Find(bar).transform;
+		Button button = go.GetComponent<Button>();
+		button.buttonBar = button.getButtonBar(go.transform.parent);
+		EngineHost.MouseDown(go);
+		EngineHost.RunFrame();
+		EngineHost.MouseUp(go);
+		EngineHost.RunFrame();
+	}
+
+	static bool DialogIn { get { return GameObject.Find("Dialog").GetComponent<Animator>().GetBool("in"); } }
+
+	[Fact]
+	public void AClickOnTheFieldPausesTheBattleAndContinueResumesItsClock()
+	{
+		Battle();
+		Click("NormalButton", "Dialog");
+		Click("GameButton", "Dialog");
+		RunUntil(() => GamePlace.GetTime().TotalSeconds > 0.5, 5);
+
+		EngineHost.MouseDown("Gameplace");
+		EngineHost.RunFrame();
+		double stopped = GamePlace.GetTime().TotalSeconds;
+		EngineHost.RunFor(1);
+		Assert.True(GamePlace.Pause && DialogIn);
+		Assert.Equal(stopped, GamePlace.GetTime().TotalSeconds, 0.01);
+		Assert.Equal(1, _Save.saveData.CurrentGameHistory.paused);
+
+		Click("ContinueButton", "Dialog");
+		EngineHost.RunFor(0.5f);
+		Assert.False(GamePlace.Pause || DialogIn);
+		Assert.InRange(GamePlace.GetTime().TotalSeconds, stopped + 0.1, stopped + 0.6);
+	}
+
+	[Fact]
+	public void NormalThenGameFillsTheBoardCountsDownAndStartsTheClockAndChallengeIsRefusedBelowFourStars()
+	{
+		Battle();
+		Gem gem = GameObject.Find("Gem1").GetComponent<Gem>();
+		Assert.Equal(0, gem.Type);
+		Click("NormalButton", "Dialog");
+		Click("ChallengeButton", "Dialog");
+		Click("GameButton", "Dialog");
+		Assert.Equal(GameMode.NORMAL, GamePlace.Mode);
+		Assert.InRange(gem.Type, GemInfo.Types.Fire, GemInfo.Types.Earth);
+
+		RunUntil(() => CountDown.countigDown, 1);
+		Assert.True(GamePlace.Pause);
+		RunUntil(() => !CountDown.countigDown && !GamePlace.Pause, 3);
+		RunUntil(() => Stage.latestSecond == 1, 2);
+	}
+
+	[Fact]
+	public void TheWizardsDeathEndsTheBattleSavesItsStarAndHighScoreAndTheEndPageLeadsOn()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		Person.StartNewChampion(Person.GOBLIN);
+		Person champion = Array.Find(GamePlace.enemies.GetComponentsInChildren<Person>(), p => p.ID == GamePlace.personNum);
+		champion.actualHP = 0;
+		RunUntil(() => PixelStars.Stars == 1, 5);
+
+		Wizard.ActualHP = 0;
+		RunUntil(() => GameObject.Find("EndGameText2").GetComponent<TextMesh>().text == GamePlace.endTime.ToString("0.00") + " sec", 4);
+		SaveData saved = new SaveData();
+		saved.Load();
+		Assert.Equal(2, saved.CurrentStages.CurrentStageStar);
+		Assert.Equal(GamePlace.endTime, saved.CurrentStages.CurrentStageHighScore);
+
+		EngineHost.RunFor(0.5f);
+		Click("GameButton", "Dialog");
+		Assert.True(GameObject.Find("NormalButton").GetComponent<SpriteRenderer>().enabled);
+		Click("MenuButton", "Dialog");
+		RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MenuScene", 3);
+	}
+
+	[Fact]
+	public void AGreatSpellShowsItsAchievementOnceAndSavesItAndItsEXPRaisesTheLevel()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		Animator notice = GameObject.Find("NewAchivement").GetComponent<Animator>();
+
+		Wizard.StartSpell(Wizard.SHIELD, 80);
+		Assert.True(notice.GetBool("New"));
+		Assert.Equal(1, _Save.saveData.CurrentEvolution.Level);
+		RunUntil(() => GameObject.Find("Ball").GetComponent<SpriteRenderer>().sprite.name == "Ball1", 3);
+
+		notice.SetBool("New", false);
+		Wizard.StartSpell(Wizard.SHIELD, 90);
+		Assert.False(notice.GetBool("New"));
+		SaveData saved = new SaveData();
+		saved.Load();
+		Assert.Equal(90, saved.CurrentGameHistory.Achivements[GameHistory.ACHI_OPPENHEIMER]);
+	}
+}
