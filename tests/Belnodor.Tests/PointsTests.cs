@@ -141,8 +141,10 @@ public class PointsTests
 		GameObject.Find("Stage").GetComponent<Stage>();
 		GameObject.Find("PixelStars").GetComponent<PixelStars>();
 		EngineHost.RunFrame();
-		// A new battle resets the stars as Dialog.newGame does (a battle before may have ended them).
+		// A new battle resets the stars and the wizard as Dialog.newGame does (a battle before may
+		// have ended them).
 		PixelStars.Restart();
+		Wizard.Restart();
 		Stage.SetStage(0);
 		EnemyStarter.Set(1);
 
