@@ -43,6 +43,8 @@ public static class Scenes
 				// The bestiary's and the achievement page's buttons (N_...), each with the cover its table shows while locked.
 				for (int i = 0; i < 36; i++)
 					GameObject.Find("EnemiesTable").transform.Find(i + "_Enemy").Find(i + "_EnemyLocked");
+				for (int i = 0; i < 10; i++)
+					GameObject.Find("ClothesTable").transform.Find(i + "_Clothe");
 				for (int i = 0; i < 30; i++)
 					achivements.transform.Find(i + "_Achivement").Find(i + "_AchivementDisable");
 				// The developer buttons' bar; its class is not public, so its references are set as the engine does.
