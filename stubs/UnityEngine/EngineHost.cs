@@ -1,5 +1,5 @@
 // The host of the engine stand-in, written for this project (not an engine API): play/ and the tests drive
-// frames, mouse and keys, the screen, the save folder and the platform, and learn of scene loads through it.
+// frames, mouse and keys and the save folder, and learn of scene loads through it.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -20,8 +20,6 @@ namespace UnityEngine
 		/// <summary>Exceptions the scripts threw in messages and coroutines (logged, the frame went on).</summary>
 		public static readonly List<Exception> Errors = new List<Exception>();
 
-		public static int FrameCount { get { return Engine.frame; } }
-
 		/// <summary>Forgets the whole scene and the engine's state: no objects, time 0, screen 1280x800,
 		/// a PC platform, the default save folder, no scene.</summary>
 		public static void Reset()
@@ -30,7 +28,8 @@ namespace UnityEngine
 			Errors.Clear();
 			QuitRequested = false;
 			OpenedUrl = null;
-			SetScreen(1280, 800);
+			Screen.width = 1280;
+			Screen.height = 800;
 			Application.platform = RuntimePlatform.WindowsPlayer;
 			Application.persistentDataPath = null;
 		}
@@ -70,24 +69,12 @@ namespace UnityEngine
 		public static bool MouseDrag(string name) { return MouseDrag(Named(name)); }
 		public static bool MouseUp(GameObject target) { Input.Press("up0"); return Mouse(target, "OnMouseUp"); }
 		public static bool MouseUp(string name) { return MouseUp(Named(name)); }
-		public static bool MouseEnter(GameObject target) { return Mouse(target, "OnMouseEnter"); }
-		public static bool MouseEnter(string name) { return MouseEnter(Named(name)); }
-		public static bool MouseExit(GameObject target) { return Mouse(target, "OnMouseExit"); }
-		public static bool MouseExit(string name) { return MouseExit(Named(name)); }
 
 		/// <summary>The key is down in the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.Press(key); }
 
-		public static void SetScreen(int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
-
 		/// <summary>Application.persistentDataPath; null goes back to the default folder.</summary>
 		public static string PersistentDataPath { get { return Application.persistentDataPath; } set { Application.persistentDataPath = value; } }
-
-		public static RuntimePlatform Platform { get { return Application.platform; } set { Application.platform = value; } }
 
 		/// <summary>The object and its children, a line each: its components, with renderers on or off and
 		/// their sprite, texts, Animator parameters and behaviours that are off (play/'s show command).</summary>
