@@ -1,7 +1,7 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class BattleTests : IDisposable
 {
@@ -10,33 +10,11 @@ public class BattleTests : IDisposable
 	/// <summary>GameScene on a new save, on the first stage with one star: the mode page is up.</summary>
 	static void Battle()
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
+		NewSave();
 		_Save.saveData.CurrentStages.CurrentStageStar = 1;
 		EngineHost.SceneLoaded = Scenes.Populate;
 		EngineHost.LoadScene("GameScene");
 		EngineHost.RunFor(2);
-	}
-
-	static void RunUntil(Func<bool> there, float seconds)
-	{
-		DateTime end = DateTime.Now.AddSeconds(seconds);
-		while (!there() && DateTime.Now < end)
-			EngineHost.RunFor(0.05f);
-		Assert.True(there());
-	}
-
-	static void Click(string name, string bar)
-	{
-		GameObject go = GameObject.Find(name);
-		go.transform.parent = GameObject.Find(bar).transform;
-		Button button = go.GetComponent<Button>();
-		button.buttonBar = button.getButtonBar(go.transform.parent);
-		EngineHost.MouseDown(go);
-		EngineHost.RunFrame();
-		EngineHost.MouseUp(go);
-		EngineHost.RunFrame();
 	}
 
 	static bool DialogIn { get { return GameObject.Find("Dialog").GetComponent<Animator>().GetBool("in"); } }
@@ -94,8 +72,7 @@ public class BattleTests : IDisposable
 
 		Wizard.ActualHP = 0;
 		RunUntil(() => GameObject.Find("EndGameText2").GetComponent<TextMesh>().text == GamePlace.endTime.ToString("0.00") + " sec", 4);
-		SaveData saved = new SaveData();
-		saved.Load();
+		SaveData saved = Saved();
 		Assert.Equal(2, saved.CurrentStages.CurrentStageStar);
 		Assert.Equal(GamePlace.endTime, saved.CurrentStages.CurrentStageHighScore);
 
@@ -122,8 +99,7 @@ public class BattleTests : IDisposable
 		notice.SetBool("New", false);
 		Wizard.StartSpell(Wizard.SHIELD, 90);
 		Assert.False(notice.GetBool("New"));
-		SaveData saved = new SaveData();
-		saved.Load();
+		SaveData saved = Saved();
 		Assert.Equal(90, saved.CurrentGameHistory.Achivements[GameHistory.ACHI_OPPENHEIMER]);
 	}
 }

@@ -1,6 +1,6 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The gem board (jobs G2, G3): GemFrame set up as GamePlace joins it, the player's mouse on a Gem.
 // Cells are [row, column]; a cell points up when row+column is odd. The background has no
@@ -12,9 +12,7 @@ public class GemBoardTests
 
 	static void Board(int value, params int[] cells)
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
+		NewSave();
 		GamePlace.Mode = GameMode.NORMAL;
 		GemFrame frame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
 		EngineHost.RunFrame();
@@ -33,12 +31,7 @@ public class GemBoardTests
 		frame.FillGemFrame(board);
 		// GamePlace.StartGame opens the board.
 		GameObject.Find("DialogShadow").GetComponent<BoxCollider2D>().enabled = false;
-		Wait(1.2f);
-	}
-
-	static void Wait(float seconds)
-	{
-		EngineHost.RunFor(seconds);
+		EngineHost.RunFor(1.2f);
 	}
 
 	static Gem At(int row, int column)
@@ -69,7 +62,7 @@ public class GemBoardTests
 			EngineHost.RunFrame();
 		}
 		EngineHost.MouseUp(gem);
-		Wait(0.8f);
+		EngineHost.RunFor(0.8f);
 	}
 
 	static GemInfo HelpBoard(int row, int column)
@@ -112,7 +105,7 @@ public class GemBoardTests
 		GameObject locked = At(0, 5).gameObject;
 		EngineHost.MouseDown(locked);
 		EngineHost.MouseUp(locked);
-		Wait(0.3f);
+		EngineHost.RunFor(0.3f);
 		Assert.Equal(locked, At(0, 5).gameObject);
 
 		// Three steps left, but the lock stops row 0 after one (two cells).
@@ -128,7 +121,7 @@ public class GemBoardTests
 		// A type 10 of value 11 at (1,5) between two type 1; a step left brings type 1 over it.
 		Board(1, 1, 4, 1, 1, 1, 5, 10, 11, 1, 6, 1, 1, 0, 7, 1, 1);
 		DragRow(0, 7, -1);
-		Wait(0.5f);
+		EngineHost.RunFor(0.5f);
 		Assert.Equal(new GemInfo(10, 13), At(1, 5).gemInfo);
 		Assert.True(GameObject.Find("BlackExp").GetComponent<AudioSource>().isPlaying);
 		// The wave releases the join's hold on the board.

@@ -1,6 +1,6 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The gem table (jobs G4, G5): a started game of stage 1 as GamePlace joins GemFrame, GemTable,
 // Wizard and Spell; the player's clicks on board gems, the table, the undo and the spells button.
@@ -13,9 +13,7 @@ public class GemTableTests
 	/// </summary>
 	static void StartedGame(int starredStages)
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
+		NewSave();
 		for (int stage = starredStages - 1; stage >= 0; stage--)
 		{
 			_Save.saveData.CurrentStages.currentStage = stage;
@@ -36,14 +34,6 @@ public class GemTableTests
 		GemFrame.ngd = (up, firstFill, joinOrSelect) => new GemInfo(GemInfo.Types.Water, 1);
 		GamePlace.StartGame();
 		EngineHost.RunFrames(2);
-	}
-
-	static void Click(string name)
-	{
-		EngineHost.MouseDown(name);
-		EngineHost.RunFrame();
-		EngineHost.MouseUp(name);
-		EngineHost.RunFrame();
 	}
 
 	[Fact]
@@ -69,8 +59,7 @@ public class GemTableTests
 		GemTable.Unlock();
 		Click("GemTable");
 		Assert.Equal(-1, GemTable.GetSpellType());
-		SaveData saved = new SaveData();
-		saved.Load();
+		SaveData saved = Saved();
 		Assert.True(saved.CurrentEvolution.EXP > 0);
 		Person goblin = GamePlace.enemies.GetComponentsInChildren<Person>()[0];
 		EngineHost.RunFor(1.5f);

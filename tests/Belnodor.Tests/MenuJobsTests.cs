@@ -1,7 +1,7 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 /// <summary>
 /// The chamber's jobs played on the MenuScene that play/ puts in (Scenes.Populate), with a chosen
@@ -11,9 +11,7 @@ public class MenuJobsTests
 {
 	static void Menu(Action<SaveData> before = null)
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
+		NewSave();
 		_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED] = true;
 		SaveData.DevelopFunctionsON = false;
 		before?.Invoke(_Save.saveData);
@@ -40,13 +38,6 @@ public class MenuJobsTests
 	static string Text(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
 
 	static bool Shown(string name) { return GameObject.Find(name).GetComponent<Renderer>().enabled; }
-
-	static SaveData Saved()
-	{
-		SaveData saved = new SaveData();
-		saved.Load();
-		return saved;
-	}
 
 	[Fact]
 	public void ATabSlidesItsTableInAndBackOrEscapeBringTheMainTableBack()

@@ -1,38 +1,14 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class MenuTests
 {
-	static void NewSave()
-	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
-	}
-
-	static GameObject ButtonUnder(string name, GameObject bar)
-	{
-		GameObject go = GameObject.Find(name);
-		go.transform.parent = bar.transform;
-		go.GetComponent<Button>();
-		return go;
-	}
-
-	static void Click(GameObject go)
-	{
-		EngineHost.MouseDown(go);
-		EngineHost.RunFrame();
-		EngineHost.MouseUp(go);
-		EngineHost.RunFrame();
-	}
-
 	[Fact]
 	public void ChoosingVeteranSavesTheChoiceAndSlidesTheTableIn()
 	{
 		NewSave();
-		GameObject bar = GameObject.Find("DifficultySelection");
-		bar.GetComponent<DifficultySelection>();
+		Component bar = GameObject.Find("DifficultySelection").GetComponent<DifficultySelection>();
 		GameObject veteran = ButtonUnder("VeteranDifficulty", bar);
 		GameObject select = ButtonUnder("SelectDifficultyButton", bar);
 		EngineHost.RunFrame();
@@ -40,8 +16,7 @@ public class MenuTests
 		Click(veteran);
 		Click(select);
 
-		SaveData saved = new SaveData();
-		saved.Load();
+		SaveData saved = Saved();
 		Assert.True(saved.CurrentGameHistory.otherDatas[1]);
 		Assert.True(saved.CurrentGameHistory.otherDatas[2]);
 		Assert.True(GameObject.Find("Table").GetComponent<Animation>().isPlaying);

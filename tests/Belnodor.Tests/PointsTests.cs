@@ -1,32 +1,10 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class PointsTests
 {
-	static Evolution NewSave()
-	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
-		return _Save.saveData.CurrentEvolution;
-	}
-
-	static GameObject ButtonUnder(string name, Component bar)
-	{
-		GameObject go = GameObject.Find(name);
-		go.transform.parent = bar.transform;
-		go.GetComponent<Button>();
-		return go;
-	}
-
-	static void Click(GameObject go)
-	{
-		EngineHost.MouseDown(go);
-		EngineHost.RunFrame();
-		EngineHost.MouseUp(go);
-		EngineHost.RunFrame();
-	}
+	static Evolution NewSave() { Game.NewSave(); return _Save.saveData.CurrentEvolution; }
 
 	/// <summary>
 	/// Opens the item's dialog from its button in the column and presses the dialog's buy button.

@@ -1,15 +1,13 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 public class SaveTests
 {
 	[Fact]
 	public void SlotProgressIsSavedAndReadBackApartFromTheOtherSlots()
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
+		NewSave();
 		_Save.saveData.CurrentGame = 2;
 		_Save.saveData.CurrentEvolution.Gold = 120;
 		_Save.saveData.CurrentEvolution.upgrades[Evolution.FIRE_BALL] = 1;
@@ -18,8 +16,7 @@ public class SaveTests
 		_Save.saveData.setMusic(0.4f);
 		_Save.Save();
 
-		SaveData loaded = new SaveData();
-		loaded.Load();
+		SaveData loaded = Saved();
 		Assert.Equal(2, loaded.CurrentGame);
 		Assert.Equal(120, loaded.CurrentEvolution.Gold);
 		Assert.Equal(1, loaded.CurrentEvolution.upgrades[Evolution.FIRE_BALL]);

@@ -4,6 +4,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game;
 
 public class SceneFlowTests : System.IDisposable
 {
@@ -14,10 +15,8 @@ public class SceneFlowTests : System.IDisposable
 	/// <summary>A fresh engine and save whose difficulty is chosen and whose first stage has three stars.</summary>
 	void Begin(string scene)
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		NewSave();
 		EngineHost.SceneLoaded = s => { loaded.Add(s); Scenes.Populate(s); };
-		_Save.saveData = new SaveData();
 		_Save.saveData.CurrentGameHistory.otherDatas[1] = true;
 		_Save.saveData.CurrentStages.CurrentStageStar = 3;
 		_Save.saveData.CurrentEvolution.Gold = 500;
@@ -27,13 +26,7 @@ public class SceneFlowTests : System.IDisposable
 
 	static void Click(string name, string bar)
 	{
-		GameObject go = GameObject.Find(name);
-		go.transform.parent = GameObject.Find(bar).transform;
-		Button button = go.GetComponent<Button>();
-		button.buttonBar = button.getButtonBar(go.transform.parent);
-		EngineHost.MouseDown(go);
-		EngineHost.RunFrame();
-		EngineHost.MouseUp(go);
+		Game.Click(name, bar);
 		EngineHost.RunFor(TransferScreen.closeTime + 0.5f);
 	}
 
@@ -85,8 +78,7 @@ public class SceneFlowTests : System.IDisposable
 		EngineHost.MouseUp("DialogBackButton");
 		EngineHost.RunFor(TransferScreen.closeTime + 0.5f);
 
-		SaveData saved = new SaveData();
-		saved.Load();
+		SaveData saved = Saved();
 		Assert.Equal(2, saved.CurrentGame);
 		Assert.Equal(500, saved.GetEvolution(1).Gold);
 		Assert.Equal(3, saved.GetStages(1).AllStar);

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game;
 
 public class StageTests : IDisposable
 {
@@ -12,34 +12,11 @@ public class StageTests : IDisposable
 	/// <summary>GameScene on a new save, on that stage with that many stars.</summary>
 	static void Battle(int stage, int stars)
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
+		NewSave();
 		_Save.saveData.CurrentStages.currentStage = stage;
 		_Save.saveData.CurrentStages.CurrentStageStar = stars;
 		EngineHost.SceneLoaded = Scenes.Populate;
 		EngineHost.LoadScene("GameScene");
-	}
-
-	/// <summary>Runs frames until the game gets there, for at most that many seconds.</summary>
-	static void RunUntil(Func<bool> there, float seconds)
-	{
-		DateTime end = DateTime.Now.AddSeconds(seconds);
-		while (!there() && DateTime.Now < end)
-			EngineHost.RunFor(0.05f);
-		Assert.True(there());
-	}
-
-	static void Click(string name, string bar)
-	{
-		GameObject go = GameObject.Find(name);
-		go.transform.parent = GameObject.Find(bar).transform;
-		Button button = go.GetComponent<Button>();
-		button.buttonBar = button.getButtonBar(go.transform.parent);
-		EngineHost.MouseDown(go);
-		EngineHost.RunFrame();
-		EngineHost.MouseUp(go);
-		EngineHost.RunFrame();
 	}
 
 	static Person[] Enemies()
@@ -57,8 +34,7 @@ public class StageTests : IDisposable
 
 		Click("SkipTutorial", "ScoreBoard");
 		RunUntil(() => _Save.saveData.CurrentStages.CurrentStageStar == 1, 4);
-		SaveData saved = new SaveData();
-		saved.Load();
+		SaveData saved = Saved();
 		Assert.Equal(1, saved.CurrentStages.GetStageStar(3));
 	}
 

@@ -1,25 +1,14 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Game;
 
 // The scripted lessons of stages 1 to 3 (job G9), followed the way a player follows the hand.
 public class TutorialTests
 {
-	static void Click(GameObject go)
-	{
-		EngineHost.MouseDown(go);
-		EngineHost.RunFrame();
-		EngineHost.MouseUp(go);
-		EngineHost.RunFrame();
-	}
-
 	[Fact]
 	public void StageThreesLessonCastsTheJoinedLightningAndEarthGemsTheHandShows()
 	{
-		EngineHost.Reset();
-		EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		_Save.saveData = new SaveData();
+		NewSave();
 		for (int stage = 0; stage < 2; stage++)
 		{
 			_Save.saveData.CurrentStages.currentStage = stage;
