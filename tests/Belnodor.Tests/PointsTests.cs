@@ -119,10 +119,11 @@ public class PointsTests
 		GameObject.Find("Stage").GetComponent<Stage>();
 		GameObject.Find("PixelStars").GetComponent<PixelStars>();
 		EngineHost.RunFrame();
-		// A new battle resets the stars and the wizard as Dialog.newGame does (a battle before may
-		// have ended them).
+		// A new battle resets the stars and the wizard as Dialog.newGame does, and runs unpaused (a
+		// battle before may have ended or paused them).
 		PixelStars.Restart();
 		Wizard.Restart();
+		GamePlace.PauseOff();
 		Stage.SetStage(0);
 		EnemyStarter.Set(1);
 
