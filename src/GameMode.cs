@@ -7,5 +7,6 @@ public enum GameMode
 	TRAINING,
 	TUTORIAL,
 	CHALLENGE,
-	STORY
+	// The story mode is what Dialog starts as NORMAL.
+	STORY = NORMAL
 }

@@ -13,16 +13,17 @@ public class GemTable : BELNODORObject {
 	/// cast the spell on the diagonal, the gems of two elements the spell where their row and
 	/// column meet. Other gems (universal and special ones) only add their value; three elements
 	/// make no spell. Stage 3's lesson, when only its own spells are open, casts Lightning and Earth
-	/// (Mizuchi) first and Fire and Air (the lightning strike) next, so Lightning alone calls the
-	/// phoenix. README.md, "Spells from gems", says the same.
+	/// (Mizuchi) first and Fire and Air (the lightning strike) next; stage 1's lesson casts a lone
+	/// Lightning gem, so Lightning alone is earth spikes and Earth alone the phoenix. README.md,
+	/// "Spells from gems", says the same.
 	/// </summary>
 	static readonly int[,] spells = {
 		//              Fire                    Water                   Air                 Lightning               Earth
 		/* Fire */      { Wizard.FIREBALL,      Wizard.LIFEDRAIN,       Wizard.LIGHTNINGSTRIKE, Wizard.HYPNOSIS,    Wizard.SWORDCUT },
 		/* Water */     { Wizard.LIFEDRAIN,     Wizard.WATERCANON,      Wizard.FREEZE,      Wizard.GUARDIANSPIRIT,  Wizard.MUD },
 		/* Air */       { Wizard.LIGHTNINGSTRIKE, Wizard.FREEZE,        Wizard.WINDWAVE,    Wizard.SHIELD,          Wizard.POISONING },
-		/* Lightning */ { Wizard.HYPNOSIS,      Wizard.GUARDIANSPIRIT,  Wizard.SHIELD,      Wizard.PHOENIX,         Wizard.WATERSHIELD },
-		/* Earth */     { Wizard.SWORDCUT,      Wizard.MUD,             Wizard.POISONING,   Wizard.WATERSHIELD,     Wizard.EARTHSPIKE },
+		/* Lightning */ { Wizard.HYPNOSIS,      Wizard.GUARDIANSPIRIT,  Wizard.SHIELD,      Wizard.EARTHSPIKE,      Wizard.WATERSHIELD },
+		/* Earth */     { Wizard.SWORDCUT,      Wizard.MUD,             Wizard.POISONING,   Wizard.WATERSHIELD,     Wizard.PHOENIX },
 	};
 
 	// The held gems in the order they came, each with the board gem that was refilled in its

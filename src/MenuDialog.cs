@@ -499,7 +499,7 @@ public class MenuDialog : ButtonBar {
 
     /// <summary>
     /// Resets the shared layout before each Show method. It pushes all four panels back to z = 10,
-    /// hides the name, picture and button renderers, and restores the default name, picture and
+    /// hides the name, picture and buttons (renderers and colliders), and restores the default name, picture and
     /// text positions and scales. Callers apply their own layout afterwards, so this must always
     /// run first.
     /// </summary>
@@ -525,6 +525,8 @@ public class MenuDialog : ButtonBar {
         
         getItButton.GetComponent<Renderer>().enabled = false;
         upgradeButton.GetComponent<Renderer>().enabled = false;
+        getItButton.GetComponent<Collider2D>().enabled = false;
+        upgradeButton.GetComponent<Collider2D>().enabled = false;
         dialogPicture.transform.localScale = 
             new Vector3 (1, 1, 1);
     }

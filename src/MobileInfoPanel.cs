@@ -5,6 +5,11 @@ using UnityEngine;
 /// </summary>
 public class MobileInfoPanel : MonoBehaviour
 {
+	void Start()
+	{
+		FreshPanel();
+	}
+
 	public void FreshPanel()
 	{
 		foreach (Renderer r in GetComponentsInChildren<Renderer>())
