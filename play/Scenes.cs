@@ -29,7 +29,8 @@ public static class Scenes
 				GameObject.Find("Dialog").GetComponent<MenuBigDialog>();
 				GameObject.Find("MenuDialog").GetComponent<MenuDialog>();
 				GameObject.Find("DialogBackButton").GetComponent<DialogBackButton>();
-				GameObject.Find("DifficultySelection").GetComponent<DifficultySelection>();
+				// The difficulty page's animator is off until its choice slides it out.
+				GameObject.Find("DifficultySelection").GetComponent<DifficultySelection>().GetComponent<Animator>().enabled = false;
 				// Chamber asks these for a MenuColumn; their classes are not named like the objects.
 				GameObject.Find("UpgradeTable").GetComponent<UpdadeTable>();
 				GameObject.Find("WeaponsTable").GetComponent<WeaponTable>();
@@ -44,19 +45,28 @@ public static class Scenes
 				for (int i = 0; i < 36; i++)
 					GameObject.Find("EnemiesTable").transform.Find(i + "_Enemy").Find(i + "_EnemyLocked");
 				for (int i = 0; i < 10; i++)
-					GameObject.Find("ClothesTable").transform.Find(i + "_Clothe");
+					GameObject.Find("ClothesTable").transform.Find(i + "_Clothe").Find(i + "_Clothe_Locked");
 				for (int i = 0; i < 30; i++)
 					achivements.transform.Find(i + "_Achivement").Find(i + "_AchivementDisable");
 				// The developer buttons' bar; its class is not public, so its references are set as the engine does.
 				ButtonBar cheets = GameObject.Find("Cheets").GetComponent<ButtonBar>();
 				foreach (string name in new[] { "ExtraGoldButton", "ExtraExpButton", "ExtraStarButton" })
 					cheets.GetType().GetField(name).SetValue(cheets, cheets.transform.Find(name).gameObject);
+				// The settings' buttons, under the dialog whose page shows them.
+				foreach (string name in new[] { "CreditsButton", "ChangeCampaignButton" })
+					GameObject.Find(name).transform.parent = GameObject.Find("Dialog").transform;
+				GameObject.Find("MobileInfo").GetComponent<MobileInfoPanel>();
+				// The battle's score board is not in the menu.
+				EngineHost.Lacking("ScoreBoard");
+				GameObject.Find("Medal").GetComponent<Medal>();
+				GameObject.Find("ClipEvents").GetComponent<ClipEvents>();
 				break;
 			case "GameScene":
 				GameObject.Find("Stage").GetComponent<Stage>();
 				// GamePlace calls on these (Dialog.newGame, PixelStars.Restart, Sounds.PlaySound,
-				// CancelButton.In, SpellsButton.In) before anything could start them.
-				GameObject.Find("Dialog").GetComponent<Dialog>();
+				// CancelButton.In, SpellsButton.In) before anything could start them; the pause page's
+				// NewGameButton lies under the dialog.
+				GameObject.Find("NewGameButton").transform.parent = GameObject.Find("Dialog").GetComponent<Dialog>().transform;
 				GameObject.Find("PixelStars").GetComponent<PixelStars>();
 				GameObject.Find("Sounds").GetComponent<Sounds>();
 				GameObject.Find("UndoButton").GetComponent<CancelButton>();
@@ -83,6 +93,15 @@ public static class Scenes
 				for (int i = 0; i < 3; i++)
 					GameObject.Find("Coins").transform.Find("Coin" + i).GetComponent<SpriteRenderer>();
 				GameObject.Find("VikingGuardian").GetComponent<VikingGuardian>();
+				// The spells' prefabs' parts: the hypnosis beam's middle and tip, the dust cloud's clipped sprite.
+				GameObject.Find("HypnoStart").transform.Find("HypnoMid");
+				GameObject.Find("HypnoStart").transform.Find("HypnoEnd");
+				GameObject.Find("DustCloud").transform.Find("Dust");
+				// The prefabs whose clips end in their removal (Child.DeytroyThis, the beam's by its tip).
+				foreach (string name in new[] { "FireBigExp", "SmallWind", "DustCloud", "LightningBegin", "LightningEnd", "ShieldFire", "Coins" })
+					GameObject.Find(name).GetComponent<Child>();
+				GameObject.Find("IceMagic").transform.Find("IceSparkle").GetComponent<Child>();
+				GameObject.Find("HypnoStart").transform.Find("HypnoEnd").GetComponent<Child>();
 				for (int i = 0; i < 2; i++)
 					EngineHost.AddComponent<AudioSource>(GameObject.Find("ShadowMonk"));
 				// The battle field's picture is twice as wide as high, which leaves the board the
@@ -92,7 +111,13 @@ public static class Scenes
 				GameObject.Find("ClipEvents").GetComponent<ClipEvents>();
 				break;
 			case "CongratulationScene":
-				GameObject.Find("Finale").GetComponent<Finale>();
+				// The timeline (an animator here), the titles it shows, hidden till then, and the fireworks.
+				Finale finale = GameObject.Find("Finale").GetComponent<Finale>();
+				finale.GetComponent<Animator>();
+				foreach (string name in new[] { "BELNODOR", "BPE", "MCS", "STT", "ThankYou" })
+					GameObject.Find(name).GetComponent<Renderer>().enabled = false;
+				finale.pSystems = new List<ParticleSystem> { GameObject.Find("FireWork").GetComponent<ParticleSystem>() };
+				GameObject.Find("ClipEvents").GetComponent<ClipEvents>();
 				break;
 		}
 	}

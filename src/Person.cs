@@ -362,11 +362,11 @@ public class Person : BELNODORObject
 	public const int LIVE = 2;
     public const int ATACK = 3;
 	public const int DEATH = 4;
-	// States beside those of the subclasses (5-7) and Wolf's RUN.
-	public const int WALK = 8;
+	// Other names the subclasses give LIVE and ATACK (their own states are 5-7, Wolf's RUN among them).
+	public const int WALK = LIVE;
 	public const int WIN = 9;
-	public const int ATACKING = 10;
-	public const int GUARDING = 11;
+	public const int ATACKING = ATACK;
+	public const int GUARDING = LIVE;
 
 	// Damage types of Atacked: 1 mechanic, 2 fire, 3 water, 4 poison, any other unshielded.
 	public const int NORMALATACK = 1;

@@ -46,6 +46,7 @@ namespace UnityEngine
 		internal Dictionary<string, object> parameters = new Dictionary<string, object>();
 		public float speed { get; set; } = 1;
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
+		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 

@@ -38,6 +38,19 @@ namespace UnityEngine
 		/// several (the ShadowMonk prefab's two AudioSources).</summary>
 		public static T AddComponent<T>(GameObject g) where T : Component { return (T)Engine.Add(g, typeof(T)); }
 
+		/// <summary>Names the loaded scene holds no object of: GameObject.Find gives null for them, not a
+		/// blank object. Cleared with each scene load.</summary>
+		public static void Lacking(params string[] names) { Engine.lacking.UnionWith(names); }
+
+		/// <summary>Every live component of that kind in the scene (play/'s stand-in for the animation clips
+		/// goes through the animators).</summary>
+		public static List<T> Components<T>() where T : Component
+		{
+			List<T> all = new List<T>();
+			foreach (GameObject g in Engine.objects.ToArray()) all.AddRange(Engine.Own(g, typeof(T)).ConvertAll(c => (T)c));
+			return all;
+		}
+
 		/// <summary>Loads a scene now (not at the end of a frame): the scene is cleared and SceneLoaded called.</summary>
 		public static void LoadScene(string name) { Engine.LoadScene(name); }
 

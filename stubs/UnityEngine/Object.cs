@@ -51,8 +51,9 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		/// <summary>The live object of that name; when the scene has none, a blank one is made.</summary>
-		public static GameObject Find(string name) { return Engine.Find(name) ?? new GameObject(name); }
+		/// <summary>The live object of that name; when the scene has none, a blank one is made, but for
+		/// the names the scene lacks (EngineHost.Lacking): null, as the engine's Find gives.</summary>
+		public static GameObject Find(string name) { return Engine.Find(name) ?? (Engine.lacking.Contains(name) ? null : new GameObject(name)); }
 
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { Engine.Check(this); return tr; } }

@@ -18,6 +18,7 @@ namespace UnityEngine
 		internal static readonly Stopwatch clock = Stopwatch.StartNew();
 		internal static int frame;
 		internal static string scene = "", nextScene;
+		internal static readonly HashSet<string> lacking = new HashSet<string>();
 
 		static readonly Dictionary<string, Type> named = new Dictionary<string, Type>();
 		static readonly HashSet<Assembly> scanned = new HashSet<Assembly>();
@@ -222,6 +223,7 @@ namespace UnityEngine
 			doomed.Clear();
 			scene = name;
 			nextScene = null;
+			lacking.Clear();
 			EngineHost.SceneLoaded?.Invoke(name);
 		}
 
@@ -321,6 +323,7 @@ namespace UnityEngine
 			frame = 0;
 			scene = "";
 			nextScene = null;
+			lacking.Clear();
 			clock.Restart();
 			Time.time = 0;
 			Input.Clear();
