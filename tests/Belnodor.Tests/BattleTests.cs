@@ -102,4 +102,43 @@ public class BattleTests : IDisposable
 		SaveData saved = Saved();
 		Assert.Equal(90, saved.CurrentGameHistory.Achivements[GameHistory.ACHI_OPPENHEIMER]);
 	}
+
+	static Person[] Enemies() { return GamePlace.enemies.GetComponentsInChildren<Person>(); }
+
+	[Fact]
+	public void AnArcherWalksInAndShootsTheWizardAndAnEfreetiRaisesSkeletons()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		Person.StartNewPerson(Person.ARCHER, 170);
+		Person.StartNewPerson(Person.EFREETI, 200);
+		Person archer = Array.Find(Enemies(), p => p.Type == Person.ARCHER);
+		float start = archer.Position, hp = Wizard.ActualHP;
+		RunUntil(() => archer.State == Person.ATACK, 12);
+		Assert.True(archer.Position < start);
+		RunUntil(() => Wizard.ActualHP < hp, 4);
+		RunUntil(() => Array.Exists(Enemies(), p => p.Type == Person.SKELETON || p.Type == Person.SKELETON_KNIGHT), 12);
+	}
+
+	[Fact]
+	public void AHealRaisesTheWizardsHPAndFreezeAndPoisonTakeTheEnemyAtTheMarker()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		Wizard.ActualHP = 40;
+		Wizard.StartSpell(Wizard.LIFEDRAIN, 10);
+		RunUntil(() => Wizard.ActualHP > 40, 3);
+
+		PersonAbility tough = PersonAbility.GetPersonAbility(Person.ORC);
+		tough.maxHP = 100000;
+		Person.StartNewPerson(Person.ORC, true, 200, tough);
+		Person orc = Array.Find(Enemies(), p => p.Type == Person.ORC);
+		GameObject.Find("SpellMarker").transform.localPosition = new Vector3(orc.Position + 0.1f, 0, 0);
+		Wizard.StartSpell(Wizard.FREEZE, 10);
+		RunUntil(() => orc.GetComponentInChildren<Ice>() != null, 3);
+		Wizard.StartSpell(Wizard.POISONING, 10);
+		RunUntil(() => orc.GetComponentInChildren<Smoke>() != null, 4);
+	}
 }

@@ -127,4 +127,17 @@ public class GemBoardTests
 		// The wave releases the join's hold on the board.
 		Assert.False(GameObject.Find("DialogShadow").GetComponent<BoxCollider2D>().enabled);
 	}
+
+	[Fact]
+	public void G3_TheFenrirGemComesInNormalBattlesOnceFenrirIsUnlockedButNotInTraining()
+	{
+		Board(1);
+		_Save.saveData.CurrentStages.currentStage = 1;
+		Wolf.RestartGame();
+		Assert.Equal(0, Evolution.SpecilGemProbability(Evolution.GOLEM_SPELL));
+		_Save.saveData.CurrentStages.AddOneStar(2);
+		Assert.Equal(8, Evolution.SpecilGemProbability(Evolution.GOLEM_SPELL));
+		GamePlace.Mode = GameMode.TRAINING;
+		Assert.Equal(0, Evolution.SpecilGemProbability(Evolution.GOLEM_SPELL));
+	}
 }

@@ -76,6 +76,24 @@ public class MenuJobsTests
 	}
 
 	[Fact]
+	public void TheHiddenUpgradeButtonOfASpellAtItsMaximumTakesNoClick()
+	{
+		Menu(save => { for (int i = 0; i < 3; i++) save.CurrentStages.AddOneStar(0); });
+		Click("Upgrades", "Chamber");
+		for (int level = 0; level < 2; level++)
+		{
+			Click("1_Upgrade", "UpgradeTable");
+			Click("DialogButtonUpgrade", "MenuDialog");
+		}
+		Click("0_Upgrade", "UpgradeTable");
+		Click("1_Upgrade", "UpgradeTable");
+		Assert.False(Shown("DialogButtonUpgrade"));
+		Click("DialogButtonUpgrade", "MenuDialog");
+		Assert.Equal(2, Saved().CurrentEvolution.upgrades[Evolution.FIRE_BALL]);
+		Assert.Equal(1, Evolution.FreeStars);
+	}
+
+	[Fact]
 	public void TheBestiaryOpensTheEnemiesMetInBattleOnly()
 	{
 		Menu(save => save.CurrentGameHistory.enemies[0] = true);

@@ -87,9 +87,16 @@ public class SceneFlowTests : System.IDisposable
 	}
 
 	[Fact]
-	public void FinaleSkipLeadsBackToTheMenuLoader()
+	public void TheFinaleShowsItsTitlesInTurnAndTheThanksAndAButtonLeadsBackToTheMenuLoader()
 	{
 		Begin("CongratulationScene");
+		foreach (string title in new[] { "BELNODOR", "BPE", "MCS", "STT" })
+		{
+			RunUntil(() => GameObject.Find(title).GetComponent<Renderer>().enabled, 7);
+			RunUntil(() => !GameObject.Find(title).GetComponent<Renderer>().enabled, 9);
+		}
+		RunUntil(() => GameObject.Find("ThankYou").GetComponent<Animator>().GetBool("start"), 2);
+		Assert.True(GameObject.Find("FireWork").GetComponent<ParticleSystem>().isPlaying);
 		Click("Skip", "Finale");
 		Assert.Equal(new[] { "CongratulationScene", "MenuLoadScene", "MenuScene" }, loaded);
 	}

@@ -57,16 +57,26 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
-	public void TheLastChallengeBringsTheDragonAndItsDeathLeadsToTheFinale()
+	public void TheLastChallengesDragonWalksInHurtsTheWizardAndKilledBySpellsLeadsToTheFinale()
 	{
 		Battle(8, 4);
 		Click("ChallengeButton", "Dialog");
 		Click("GameButton", "Dialog");
+		// A sturdier wizard lives through the dragon's first blows.
+		Wizard.Abilities.maxHP = 5000;
+		Wizard.ActualHP = 5000;
 		RunUntil(() => DragonBoss.boss != null, 12);
+		float hp = Wizard.ActualHP;
+		RunUntil(() => DragonBoss.boss.Position < 3, 15);
+		RunUntil(() => Wizard.ActualHP < hp, 20);
 
-		DragonBoss.boss.actualHP = 0;
-		// Its death animation lays it on the field.
-		DragonBoss.boss.OnField();
+		DragonBoss dragon = DragonBoss.boss;
+		dragon.actualHP = 1;
+		dragon.shieldType = 0;
+		RunUntil(() => {
+			Wizard.StartSpell(Wizard.FIREBALL, 20);
+			return dragon.State == Person.DEATH;
+		}, 10);
 		RunUntil(() => PixelStars.Stars == 1 && GamePlace.endTime >= 0, 4);
 		EngineHost.RunFor(2.5f);
 		Click("MenuButton", "Dialog");

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Game;
@@ -5,6 +6,60 @@ using static Game;
 // The scripted lessons of stages 1 to 3 (job G9), followed the way a player follows the hand.
 public class TutorialTests
 {
+	/// <summary>
+	/// Drags the gem the arrow starts on along the arrow (the board's y grows downwards on the screen).
+	/// </summary>
+	static void FollowArrow()
+	{
+		GemPosition from = Arrow("arrowMoveFrom"), to = Arrow("arrowMoveTo");
+		Vector3 by = GemFrame.positionArray[to.y][to.x] - GemFrame.positionArray[from.y][from.x];
+		by.y = -by.y;
+		GameObject gem = GemFrame.moovableGem.gameObject;
+		Vector3 start = new Vector3(500, 100, 0);
+		EngineHost.MousePosition = start;
+		EngineHost.MouseDown(gem);
+		for (int i = 1; i <= 8; i++)
+		{
+			EngineHost.MousePosition = start + by * (i / 8f);
+			EngineHost.MouseDrag(gem);
+			EngineHost.RunFrame();
+		}
+		EngineHost.MouseUp(gem);
+	}
+
+	static GemPosition Arrow(string end)
+	{
+		return (GemPosition)typeof(GemFrame).GetField(end, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+	}
+
+	/// <summary>Waits for the hand on a gem, clicks it and then the table the hand moves to.</summary>
+	static int CastTheHandsGem()
+	{
+		RunUntil(() => GemFrame.tutorialClickEnable && GemFrame.clickableGem != null, 8);
+		Click(GemFrame.clickableGem.gameObject);
+		int spell = GemTable.GetSpellType();
+		Click(GameObject.Find("GemTable"));
+		return spell;
+	}
+
+	[Fact]
+	public void StageOnesLessonCastsTheLightningGemItJoinsAndTheWeakScarecrowDies()
+	{
+		NewSave();
+		EngineHost.SceneLoaded = Scenes.Populate;
+		EngineHost.LoadScene("GameScene");
+		RunUntil(() => GemFrame.tutorialSlideEnable, 10);
+		FollowArrow();
+		Assert.Equal(Wizard.FIREBALL, CastTheHandsGem());
+		RunUntil(() => GemFrame.tutorialSlideEnable, 8);
+		FollowArrow();
+		Assert.Equal(Wizard.EARTHSPIKE, CastTheHandsGem());
+		// The weak scarecrow's death shows the next arrow.
+		RunUntil(() => GemFrame.tutorialSlideEnable && GamePlace.enemies.GetComponentsInChildren<Person>().Length == 0, 8);
+		Assert.Equal(new GemPosition(3, 1), Arrow("arrowMoveTo"));
+		EngineHost.SceneLoaded = null;
+	}
+
 	[Fact]
 	public void StageThreesLessonCastsTheJoinedLightningAndEarthGemsTheHandShows()
 	{
