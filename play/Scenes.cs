@@ -41,20 +41,24 @@ public static class Scenes
 				achivements.GooglePlayMenu = GameObject.Find("GooglePlayMenu");
 				achivements.SteamMenu = GameObject.Find("SteamMenu");
 				achivements.ServerDebugText = GameObject.Find("ServerDebugText").GetComponent<TextMesh>();
-				// The bestiary's and the achievement page's buttons (N_...), each with the cover its table shows while locked.
+				// The bestiary's, the clothes' and the achievement page's buttons (N_...), each with the cover its
+				// table shows while locked (a clothe's is off until its table locks it).
 				for (int i = 0; i < 36; i++)
 					GameObject.Find("EnemiesTable").transform.Find(i + "_Enemy").Find(i + "_EnemyLocked");
 				for (int i = 0; i < 10; i++)
-					GameObject.Find("ClothesTable").transform.Find(i + "_Clothe").Find(i + "_Clothe_Locked");
+					GameObject.Find("ClothesTable").transform.Find(i + "_Clothe").Find(i + "_Clothe_Locked").GetComponent<SpriteRenderer>().enabled = false;
 				for (int i = 0; i < 30; i++)
 					achivements.transform.Find(i + "_Achivement").Find(i + "_AchivementDisable");
 				// The developer buttons' bar; its class is not public, so its references are set as the engine does.
 				ButtonBar cheets = GameObject.Find("Cheets").GetComponent<ButtonBar>();
 				foreach (string name in new[] { "ExtraGoldButton", "ExtraExpButton", "ExtraStarButton" })
 					cheets.GetType().GetField(name).SetValue(cheets, cheets.transform.Find(name).gameObject);
-				// The settings' buttons, under the dialog whose page shows them.
-				foreach (string name in new[] { "CreditsButton", "ChangeCampaignButton" })
+				// The settings' buttons, under the dialog whose page shows them; the check boxes' colliders are
+				// of a kind the dialog's slide out (BELNODORObject.SetEnable) leaves on, as no page turns them on again.
+				foreach (string name in new[] { "CreditsButton", "ChangeCampaignButton", "vibrateCheckBox", "showInfoCheckBox" })
 					GameObject.Find(name).transform.parent = GameObject.Find("Dialog").transform;
+				foreach (string name in new[] { "vibrateCheckBox", "showInfoCheckBox" })
+					EngineHost.AddComponent<Collider2D>(GameObject.Find(name));
 				GameObject.Find("MobileInfo").GetComponent<MobileInfoPanel>();
 				// The battle's score board is not in the menu.
 				EngineHost.Lacking("ScoreBoard");
@@ -64,9 +68,12 @@ public static class Scenes
 			case "GameScene":
 				GameObject.Find("Stage").GetComponent<Stage>();
 				// GamePlace calls on these (Dialog.newGame, PixelStars.Restart, Sounds.PlaySound,
-				// CancelButton.In, SpellsButton.In) before anything could start them; the pause page's
-				// NewGameButton lies under the dialog.
-				GameObject.Find("NewGameButton").transform.parent = GameObject.Find("Dialog").GetComponent<Dialog>().transform;
+				// CancelButton.In, SpellsButton.In) before anything could start them.
+				Dialog dialog = GameObject.Find("Dialog").GetComponent<Dialog>();
+				// The pause page lies in the dialog, and its NewGameButton on it with the dialog set as its bar.
+				GameObject.Find("PauseDialog").transform.parent = dialog.transform;
+				GameObject.Find("NewGameButton").transform.parent = GameObject.Find("PauseDialog").transform;
+				GameObject.Find("NewGameButton").GetComponent<Button>().buttonBar = dialog;
 				GameObject.Find("PixelStars").GetComponent<PixelStars>();
 				GameObject.Find("Sounds").GetComponent<Sounds>();
 				GameObject.Find("UndoButton").GetComponent<CancelButton>();
