@@ -5,22 +5,23 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// Stands in for the animation clips and the finale's timeline, which the engine plays and whose clips
-/// are not written: where the code's own animator parameters say a clip plays, it fires the events the
-/// code shows that clip calls, by name on the scripts of the animator's object, as the engine does, and
-/// nothing more. A clip plays when (the "when" of the table below):
+/// Stands in for the animation clips and the finale's timeline, which the engine plays and which are not
+/// written: where the code's own animator parameters say a clip plays, it fires the events the code shows
+/// that clip calls, by name on the scripts of the animator's object as the engine does, and nothing more.
+/// The persons' clips call Child.Atack and Child.Deytroy on their sprites, which hand on to the person;
+/// here the animator is the person's own, so the person's method is named. A clip plays when (its "when"):
 /// - "life=N": the animator's life (Person.State) holds N; the clip loops while it does;
 /// - "name": the code sets that trigger, which the clip takes;
 /// - "name=V": the bool or integer turns to V;
 /// - "enabled": the code turns the animator on;
 /// - "": the object is there (the finale's timeline).
-/// A clip is written as the times of its events in seconds at the animator's speed (still while paused),
-/// each followed by the events then. Born and death clips are blank and end at once (Person.Born, the
-/// body's removal through Child.Deytroy; the dragon's body stays, laid on the field: DragonBoss.OnField;
-/// Fenrir's grave stays); the others are taken as one second long, a loop ending in the ChangeState that
-/// the person's code calls then, an attack's after its hit (Child.Atack), a spent effect's in its removal
-/// (Effect.Determinate, Child.DeytroyThis on the prefabs play/Scenes.cs gives a Child). A clip that starts,
-/// or a change of state, cuts the clip that plays.
+/// A clip is written as the times of its events, in seconds at the animator's speed (so still while
+/// paused), each followed by the events then. Born and death clips are blank and end at once (the dragon's
+/// body stays, laid on the field, and so does Fenrir's grave); the others are taken as one second long
+/// unless the code gives the length: a loop ends in the ChangeState the person's code calls then, an
+/// attack's after its hit, a spent effect's in its removal (Effect.Determinate, or Child.DeytroyThis on
+/// the prefabs that play/Scenes.cs gives a Child). A clip that starts, or a change of state, cuts the one
+/// that plays.
 /// </summary>
 public class ClipEvents : MonoBehaviour
 {

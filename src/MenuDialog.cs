@@ -499,9 +499,9 @@ public class MenuDialog : ButtonBar {
 
     /// <summary>
     /// Resets the shared layout before each Show method. It pushes all four panels back to z = 10,
-    /// hides the name, picture and buttons (renderers and colliders), and restores the default name, picture and
-    /// text positions and scales. Callers apply their own layout afterwards, so this must always
-    /// run first.
+    /// hides the name, the picture and the buttons (renderers and colliders), and restores the
+    /// default name, picture and text positions and scales. Callers apply their own layout
+    /// afterwards, so this must always run first.
     /// </summary>
     private static void HideEverything () {
         dialogEquipment.transform.localPosition = new Vector3 (dialogEquipment.transform.localPosition.x, dialogEquipment.transform.localPosition.y, 10f);

@@ -362,11 +362,12 @@ public class Person : BELNODORObject
 	public const int LIVE = 2;
     public const int ATACK = 3;
 	public const int DEATH = 4;
-	// Other names the subclasses give LIVE and ATACK (their own states are 5-7, Wolf's RUN among them).
+	// Other names the subclasses give LIVE and ATACK; their own states are 5-7, Wolf's RUN among them.
 	public const int WALK = LIVE;
-	public const int WIN = 9;
 	public const int ATACKING = ATACK;
 	public const int GUARDING = LIVE;
+	// A state that no code sets.
+	public const int WIN = 9;
 
 	// Damage types of Atacked: 1 mechanic, 2 fire, 3 water, 4 poison, any other unshielded.
 	public const int NORMALATACK = 1;
