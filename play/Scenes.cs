@@ -71,9 +71,10 @@ public static class Scenes
 				// CancelButton.In, SpellsButton.In) before anything could start them.
 				Dialog dialog = GameObject.Find("Dialog").GetComponent<Dialog>();
 				// The pause page lies in the dialog, and its NewGameButton on it with the dialog set as its bar.
-				GameObject.Find("PauseDialog").transform.parent = dialog.transform;
-				GameObject.Find("NewGameButton").transform.parent = GameObject.Find("PauseDialog").transform;
-				GameObject.Find("NewGameButton").GetComponent<Button>().buttonBar = dialog;
+				GameObject pause = GameObject.Find("PauseDialog"), newGame = GameObject.Find("NewGameButton");
+				pause.transform.parent = dialog.transform;
+				newGame.transform.parent = pause.transform;
+				newGame.GetComponent<Button>().buttonBar = dialog;
 				GameObject.Find("PixelStars").GetComponent<PixelStars>();
 				GameObject.Find("Sounds").GetComponent<Sounds>();
 				GameObject.Find("UndoButton").GetComponent<CancelButton>();
@@ -100,15 +101,15 @@ public static class Scenes
 				for (int i = 0; i < 3; i++)
 					GameObject.Find("Coins").transform.Find("Coin" + i).GetComponent<SpriteRenderer>();
 				GameObject.Find("VikingGuardian").GetComponent<VikingGuardian>();
-				// The spells' prefabs' parts: the hypnosis beam's middle and tip, the dust cloud's clipped sprite.
+				// The spells' prefabs' parts: the hypnosis beam's middle and tip (whose clip removes the beam,
+				// Child.DeytroyParent), the dust cloud's clipped sprite.
 				GameObject.Find("HypnoStart").transform.Find("HypnoMid");
-				GameObject.Find("HypnoStart").transform.Find("HypnoEnd");
+				GameObject.Find("HypnoStart").transform.Find("HypnoEnd").GetComponent<Child>();
 				GameObject.Find("DustCloud").transform.Find("Dust");
-				// The prefabs whose clips end in their removal (Child.DeytroyThis, the beam's by its tip).
+				// The prefabs whose clips end in their removal (Child.DeytroyThis).
 				foreach (string name in new[] { "FireBigExp", "SmallWind", "DustCloud", "LightningBegin", "LightningEnd", "ShieldFire", "Coins" })
 					GameObject.Find(name).GetComponent<Child>();
 				GameObject.Find("IceMagic").transform.Find("IceSparkle").GetComponent<Child>();
-				GameObject.Find("HypnoStart").transform.Find("HypnoEnd").GetComponent<Child>();
 				for (int i = 0; i < 2; i++)
 					EngineHost.AddComponent<AudioSource>(GameObject.Find("ShadowMonk"));
 				// The battle field's picture is twice as wide as high, which leaves the board the

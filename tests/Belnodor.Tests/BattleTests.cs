@@ -103,8 +103,6 @@ public class BattleTests : IDisposable
 		Assert.Equal(90, saved.CurrentGameHistory.Achivements[GameHistory.ACHI_OPPENHEIMER]);
 	}
 
-	static Person[] Enemies() { return GamePlace.enemies.GetComponentsInChildren<Person>(); }
-
 	[Fact]
 	public void AnArcherWalksInAndShootsTheWizardAndAnEfreetiRaisesSkeletons()
 	{

@@ -3,7 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// What the tests share: a new save in a folder of its own, the player's clicks, waits for the game.
+// What the tests share: a new save in a folder of its own, the player's clicks and drags, the enemies,
+// waits for the game.
 static class Game
 {
 	/// <summary>A fresh engine and a new save in a folder of its own.</summary>
@@ -49,6 +50,24 @@ static class Game
 		go.transform.parent = bar.transform;
 		go.GetComponent<Button>();
 		return go;
+	}
+
+	/// <summary>The enemies on the battle field.</summary>
+	public static Person[] Enemies() { return GamePlace.enemies.GetComponentsInChildren<Person>(); }
+
+	/// <summary>Mouse down on the gem, then moved by that many pixels in even steps a frame each, then up.</summary>
+	public static void Drag(GameObject gem, Vector3 by, int steps)
+	{
+		Vector3 start = new Vector3(500, 100, 0);
+		EngineHost.MousePosition = start;
+		EngineHost.MouseDown(gem);
+		for (int i = 1; i <= steps; i++)
+		{
+			EngineHost.MousePosition = start + by * ((float)i / steps);
+			EngineHost.MouseDrag(gem);
+			EngineHost.RunFrame();
+		}
+		EngineHost.MouseUp(gem);
 	}
 
 	/// <summary>Runs frames until the game gets there, for at most that many seconds.</summary>

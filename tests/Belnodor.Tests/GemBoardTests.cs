@@ -51,17 +51,7 @@ public class GemBoardTests
 	// Drags the gem at (row, column) by steps along its row (one step is two cells; negative is left).
 	static void DragRow(int row, int column, int steps)
 	{
-		GameObject gem = At(row, column).gameObject;
-		float dx = steps * 2 * GemFrame.distanceHorizontalPix;
-		EngineHost.MousePosition = new Vector3(500, 100, 0);
-		EngineHost.MouseDown(gem);
-		for (int i = 1; i <= 4; i++)
-		{
-			EngineHost.MousePosition = new Vector3(500 + dx * i / 4, 100, 0);
-			EngineHost.MouseDrag(gem);
-			EngineHost.RunFrame();
-		}
-		EngineHost.MouseUp(gem);
+		Drag(At(row, column).gameObject, new Vector3(steps * 2 * GemFrame.distanceHorizontalPix, 0, 0), 4);
 		EngineHost.RunFor(0.8f);
 	}
 

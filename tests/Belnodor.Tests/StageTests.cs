@@ -19,11 +19,6 @@ public class StageTests : IDisposable
 		EngineHost.LoadScene("GameScene");
 	}
 
-	static Person[] Enemies()
-	{
-		return GamePlace.enemies.GetComponentsInChildren<Person>();
-	}
-
 	[Fact]
 	public void AStageTutorialBringsTheStagesEnemiesAndItsSkipGivesTheFirstStar()
 	{

@@ -14,17 +14,7 @@ public class TutorialTests
 		GemPosition from = Arrow("arrowMoveFrom"), to = Arrow("arrowMoveTo");
 		Vector3 by = GemFrame.positionArray[to.y][to.x] - GemFrame.positionArray[from.y][from.x];
 		by.y = -by.y;
-		GameObject gem = GemFrame.moovableGem.gameObject;
-		Vector3 start = new Vector3(500, 100, 0);
-		EngineHost.MousePosition = start;
-		EngineHost.MouseDown(gem);
-		for (int i = 1; i <= 8; i++)
-		{
-			EngineHost.MousePosition = start + by * (i / 8f);
-			EngineHost.MouseDrag(gem);
-			EngineHost.RunFrame();
-		}
-		EngineHost.MouseUp(gem);
+		Drag(GemFrame.moovableGem.gameObject, by, 8);
 	}
 
 	static GemPosition Arrow(string end)
@@ -55,7 +45,7 @@ public class TutorialTests
 		FollowArrow();
 		Assert.Equal(Wizard.EARTHSPIKE, CastTheHandsGem());
 		// The weak scarecrow's death shows the next arrow.
-		RunUntil(() => GemFrame.tutorialSlideEnable && GamePlace.enemies.GetComponentsInChildren<Person>().Length == 0, 8);
+		RunUntil(() => GemFrame.tutorialSlideEnable && Enemies().Length == 0, 8);
 		Assert.Equal(new GemPosition(3, 1), Arrow("arrowMoveTo"));
 		EngineHost.SceneLoaded = null;
 	}
