@@ -21,7 +21,10 @@ public class Finale : ButtonBar
             centerToTop - 0.40f,
             Mathf.Max(-11, -(orthographicSize + 1)),
             1);
-        
+        // Only the dragon's death in the last Challenge (Dialog.IsFinale) or a save that has it
+        // comes here; from now on the credits open this scene.
+        _Save.saveData.CurrentGameHistory.bossKilled = true;
+        _Save.Save();
     }
 
     public void ShowBELNODOR()

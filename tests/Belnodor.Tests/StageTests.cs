@@ -52,7 +52,7 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
-	public void TheLastChallengesDragonWalksInHurtsTheWizardAndKilledBySpellsLeadsToTheFinale()
+	public void TheLastChallengesDragonWalksInHurtsTheWizardAndKilledBySpellsLeadsToTheFinaleWhichTheCreditsThenOpen()
 	{
 		Battle(8, 4);
 		Click("ChallengeButton", "Dialog");
@@ -75,6 +75,16 @@ public class StageTests : IDisposable
 		RunUntil(() => PixelStars.Stars == 1 && GamePlace.endTime >= 0, 4);
 		EngineHost.RunFor(2.5f);
 		Click("MenuButton", "Dialog");
+		RunUntil(() => SceneManager.GetActiveScene().name == "CongratulationScene", 3);
+
+		// The kill is saved, and from then on the settings' credits open the finale.
+		EngineHost.RunFor(1);
+		_Save.saveData = Saved();
+		Assert.True(_Save.saveData.CurrentGameHistory.bossKilled);
+		EngineHost.LoadScene("MenuScene");
+		EngineHost.RunFor(1);
+		Click("SettingsButton", "MenuLeft");
+		Click("CreditsButton", "Dialog");
 		RunUntil(() => SceneManager.GetActiveScene().name == "CongratulationScene", 3);
 	}
 
