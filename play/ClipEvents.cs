@@ -87,6 +87,8 @@ public class ClipEvents : MonoBehaviour
 		{ "Dialog", "in=True", "1 DialogIn" },
 		{ "Dialog", "in=False", "1 DialogOut" },
 		{ "Medal", "in=True", "1 ChangeMedal" },
+		{ "Cube", "in=True", "1 Enable" },
+		{ "Cube", "in=False", "1 Disable" },
 		{ "DifficultySelection", "enabled", "1 IsOut" },
 		{ "Finale", "", "0 ShowBELNODOR 5 ShowBPE 10 ShowMCS 15 ShowSTT 23 WriteThanks StartFireWork" },
 	};

@@ -52,9 +52,15 @@ public class SceneFlowTests : System.IDisposable
 	}
 
 	[Fact]
-	public void SelectGameStartsAnUnlockedStageAndRefusesALockedOne()
+	public void TheCubeComesInWithItsStagesMedalAndSelectGameStartsAnUnlockedStageAndRefusesALockedOne()
 	{
 		Begin("MenuLoadScene");
+		// A star saved once the menu is up and its medal shown, as the developer buttons give it, shows as
+		// the cube comes in.
+		EngineHost.RunFor(2);
+		_Save.saveData.CurrentStages.CurrentStageStar = 4;
+		Click("StartGameButton", "Chamber");
+		RunUntil(() => GameObject.Find("LittleGold").GetComponent<Renderer>().enabled, 2);
 		Click("ArrowRight", "Cube");
 		Click("ArrowRight", "Cube");
 		Assert.Equal(2, LevelSelectCube.I());
