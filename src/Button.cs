@@ -81,12 +81,10 @@ public class Button : MonoBehaviour
                /// Walks up parents until one has a ButtonBar. The ToString call throws when the
                /// component is missing, which moves the search to the next parent.
                /// </summary>
-               public  ButtonBar getButtonBar(Transform parent)
+               public  ButtonBar getButtonBar(Transform parent, int i = 0)
                 {
-                                // i is a new local on each recursive call, so it never gets past 1
-                                // and this limit does not stop the walk; it ends only when parent
-                                // becomes null and the catch block throws.
-                                int i = 0;
+                                // i counts the parents already walked; the walk gives null past
+                                // five of them or at the top of the hierarchy.
                                 try
                                 {
                                                 parent.gameObject.GetComponent<ButtonBar>().ToString();
@@ -95,9 +93,9 @@ public class Button : MonoBehaviour
                                 catch (System.Exception)
                                 {
                                                 i++;
-                                                if (i <= 5)
+                                                if (i <= 5 && parent != null)
                                                 {
-                                                               return getButtonBar(parent.parent);
+                                                               return getButtonBar(parent.parent, i);
                                                 }
                                                 else
                                                 {

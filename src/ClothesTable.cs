@@ -83,14 +83,14 @@ public class ClothesTable : MenuColumn {
 	}
 
 	/// <summary>
-	/// Level 4 is the maximum and can never be bought again. Three stars on stage index 8 lift the
-	/// stage lock here.
+	/// Level 4 is the maximum and can never be bought again. Four stars on stage index 8 lift the
+	/// stage lock here, as StartUp unlocks clothe 9.
 	/// </summary>
 	public static bool CanYouBuyClothe(int i)
 	{
 		int price = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.clothes [i], Equipment.Clothe, Property.Price);
 		bool can__t = ((i > _Save.saveData.CurrentStages.UnlockedStage));
-		if (_Save.saveData.CurrentStages.GetStageStar (8) >= 3) {
+		if (_Save.saveData.CurrentStages.GetStageStar (8) >= 4) {
 			can__t = false;
 		}
 		bool can = _Save.saveData.CurrentEvolution.Gold >= price && _Save.saveData.CurrentEvolution.clothes[i]!=4
@@ -102,7 +102,7 @@ public class ClothesTable : MenuColumn {
 	public static bool canBuyNewClothe()
 	{
 		int index = _Save.saveData.CurrentStages.UnlockedStage;
-		if (_Save.saveData.CurrentStages.GetStageStar (8) >= 3) {
+		if (_Save.saveData.CurrentStages.GetStageStar (8) >= 4) {
 			index = 9;
 		}
 		return CanYouBuyClothe (index);

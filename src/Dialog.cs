@@ -227,7 +227,7 @@ public class Dialog : ButtonBar
             if (IsFinale) {
                 StartCoroutine(TransferScreen.ExitScreen("CongratulationScene"));
             } else if (state == ENDBATTLE && GamePlace.Mode != GameMode.TUTORIAL) {
-                int newState = selectedMode == GameMode.NORMAL ? NORMAL : CHALLENGE;
+                int newState = selectedMode == GameMode.NORMAL ? NORMAL : selectedMode == GameMode.TRAINING ? TRAINING : CHALLENGE;
                 DialogSlideIn(newState);
             } else {
                 // Finishing the tutorial switches the next game to Normal, since the tutorial win

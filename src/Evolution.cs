@@ -84,7 +84,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
         public Evolution (SerializationInfo info, StreamingContext ctxt)
         {
-			gold = (int) info.GetValue ("gold", typeof(int));
+			gold = (float) info.GetValue ("gold", typeof(float));
 			exp = (float) info.GetValue ("exp", typeof(float));
 			
 			for (int i = 0; i < upgrades.Length; i ++) 

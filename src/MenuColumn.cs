@@ -87,7 +87,7 @@ public class MenuColumn : ButtonBar
                 // Past the top limit the overshoot is pulled back at 0.005 of the gap per
                 // millisecond; once the gap exceeds 1 unit the column is clamped to 1 unit past
                 // the limit and stops.
-                if( (newY + (speed * deltaTime) ) < topPoint.y)
+                if (newY < topPoint.y)
                 {
                     temp = ((topPoint.y - newY) * 0.005f * deltaTime);
                     if (topPoint.y - newY > 1)

@@ -4,6 +4,7 @@ public class MessageText : ButtonBar
 {
 	static string text = string.Empty;
 	public static int maxLine = 25;
+	bool hidden;
 	public MessageText()
 	{
 		
@@ -16,7 +17,7 @@ public class MessageText : ButtonBar
 	void Update ()
 	{
 		GetComponent<TextMesh> ().text = text;
-		GetComponent<Renderer> ().enabled = SaveData.DevelopFunctionsON;
+		GetComponent<Renderer> ().enabled = SaveData.DevelopFunctionsON && !hidden;
 	}
 
 	/// <summary>
@@ -46,6 +47,7 @@ public class MessageText : ButtonBar
 
 	public override void ButtonUp (string buttonName , GameObject go)
 	{
+		hidden = GetComponent<Renderer> ().enabled;
 		GetComponent<Renderer> ().enabled = ! GetComponent<Renderer> ().enabled && SaveData.DevelopFunctionsON;
 
 	}

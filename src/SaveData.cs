@@ -292,7 +292,7 @@ public class SaveData : ISerializable
         try
         {
             SaveData saveData = new SaveData();
-            Stream openFileStream = File.Open(PlatformDependent.PathForDocumentsFile(filename), FileMode.Open);
+            using Stream openFileStream = File.Open(PlatformDependent.PathForDocumentsFile(filename), FileMode.Open);
             BinaryFormatter deserializer = new BinaryFormatter();
             deserializer.Binder = new VersionDeserializationBinder();
             saveData = (SaveData)deserializer.Deserialize(openFileStream);
@@ -324,13 +324,17 @@ public class SaveData : ISerializable
         {
             Debug.Log("New Save File");
         }
+        catch (Exception e)
+        {
+            Debug.Log("Save File unreadable, a new one is used: " + e.Message);
+        }
     }
     public void Save()
     {
         try
         {
             SaveData saveData = this;
-            Stream openFileStream = File.Open(PlatformDependent.PathForDocumentsFile(filename), FileMode.Create);
+            using Stream openFileStream = File.Open(PlatformDependent.PathForDocumentsFile(filename), FileMode.Create);
             BinaryFormatter serializer = new BinaryFormatter();
             serializer.Binder = new VersionDeserializationBinder();
             serializer.Serialize(openFileStream, saveData);
@@ -338,7 +342,7 @@ public class SaveData : ISerializable
         }
         catch (Exception e)
         {
-
+            Debug.Log("Save failed: " + e.Message);
         }
     }
 }

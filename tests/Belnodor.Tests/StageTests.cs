@@ -34,7 +34,7 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
-	public void TrainingOnStageFiveSendsTheNextEnemyOfTheListOnceTheFieldIsClear()
+	public void TrainingOnStageFiveSendsTheNextEnemyOfTheListOnceTheFieldIsClearAndItsTryAgainOpensTrainingAgain()
 	{
 		Battle(4, 1);
 		Click("TrainingButton", "Dialog");
@@ -49,6 +49,12 @@ public class StageTests : IDisposable
 		first.Destroy();
 		RunUntil(() => Enemies().Length == 1 && Enemies()[0] != first, 3);
 		Assert.Equal(list[(list.IndexOf(first.Type) + 1) % list.Count], Enemies()[0].Type);
+
+		// Once ended, the end page's try-again opens the Training page again.
+		GamePlace.EndGame();
+		EngineHost.RunFor(2.5f);
+		Click("GameButton", "Dialog");
+		Assert.True(GameObject.Find("TrainingDialog").GetComponent<Renderer>().enabled);
 	}
 
 	[Fact]
