@@ -1217,7 +1217,7 @@ public class GemFrame : BELNODORObject {
 	{
 		bool result = false;
 		for (int x=0;x<4 && !result;x++)
-			for (int y=1;y<12 && !result;y++)
+			for (int y=0;y<13 && !result;y++)
 				try
 				{
 					if (gemArray[x][y].Type == type)
