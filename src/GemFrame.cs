@@ -1431,7 +1431,7 @@ public class GemFrame : BELNODORObject {
 		
 		GameObject.Find("BlackExp").GetComponent<AudioSource>().Play();
 		
-		for (int scale = 2;scale<Mathf.Abs(column-6)+7;scale++)
+		for (int scale = 2;scale<Mathf.Abs(column-6)+10-line;scale++)
 		{
 			for (int x=0;x<13;x++)
 			{
