@@ -1859,7 +1859,7 @@ public class GemFrame : BELNODORObject {
 			
 			if (x != 0)
 			{
-				rad = (arrowFromX>arrowToX ? 0 : 180)+Mathf.Atan(y/x)*Mathf.PI*18;
+				rad = (arrowFromX>arrowToX ? 0 : 180)+Mathf.Atan(y/x)*180/Mathf.PI;
 			}
 			else
 			{
