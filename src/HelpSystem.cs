@@ -70,7 +70,7 @@ class HelpSystem
 		public Axis axis;
 		public int color;
 
-		public _3InRow(int x, int y, Axis axis, int type)
+		public _3InRow(int y, int x, Axis axis, int type)
 		{
 			minddle = new GemPosition(x,y);
 			this.axis = axis;
