@@ -1217,7 +1217,7 @@ public class GemFrame : BELNODORObject {
 	{
 		bool result = false;
 		for (int x=0;x<4 && !result;x++)
-			for (int y=1;y<12 && !result;y++)
+			for (int y=0;y<13 && !result;y++)
 				try
 				{
 					if (gemArray[x][y].Type == type)
@@ -1431,7 +1431,7 @@ public class GemFrame : BELNODORObject {
 		
 		GameObject.Find("BlackExp").GetComponent<AudioSource>().Play();
 		
-		for (int scale = 2;scale<Mathf.Abs(column-6)+7;scale++)
+		for (int scale = 2;scale<Mathf.Abs(column-6)+10-line;scale++)
 		{
 			for (int x=0;x<13;x++)
 			{
@@ -1859,7 +1859,7 @@ public class GemFrame : BELNODORObject {
 			
 			if (x != 0)
 			{
-				rad = (arrowFromX>arrowToX ? 0 : 180)+Mathf.Atan(y/x)*Mathf.PI*18;
+				rad = (arrowFromX>arrowToX ? 0 : 180)+Mathf.Atan(y/x)*180/Mathf.PI;
 			}
 			else
 			{
