@@ -858,7 +858,9 @@ public class Person : BELNODORObject
             GameObject laf = GamePlace.NewPrefabInstance(go);
             laf.transform.parent = GamePlace.effects.transform;
 
-            Vector3 pos = new Vector3(lifeBar.transform.position.x - 1.6f, Mathf.Min(3.9f, lifeBar.transform.position.y), lifeBar.transform.position.z - 1);
+            // A person with no life bar drops the coins from its own place.
+            Transform bar = lifeBar != null ? lifeBar.transform : transform;
+            Vector3 pos = new Vector3(bar.position.x - 1.6f, Mathf.Min(3.9f, bar.position.y), bar.position.z - 1);
             laf.transform.position = pos;
             laf.transform.localScale = new Vector3(1, 1, 1);
             int am = al >= 10 ? (al >= 25 ? (al >= 100 ? 0 : 1) : 2) : 3;
