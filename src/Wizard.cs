@@ -645,10 +645,10 @@ public class Wizard : MonoBehaviour
 					if( enemyDamage >0 && p.Type!=-5 && p.Type!=-3 ) // -5 and -3 are about shield enemies
 						p.Atacked(0, enemyDamage );
 				}
-				if(SerennityStar5)
+				if(SerennityStar5 && lifePoint>0)
 				{
 					// The fifth star heals serenity/500 times Magic per second, which is twice the
-					// burn rate.
+					// burn rate; a dead wizard is not healed.
 					float recover = ((serenityRealValue / 500f )* ((float)deltaTime.TotalSeconds) * Magic);
 					ActualHP+=recover;
 				}

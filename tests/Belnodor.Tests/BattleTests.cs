@@ -70,8 +70,12 @@ public class BattleTests : IDisposable
 		champion.actualHP = 0;
 		RunUntil(() => PixelStars.Stars == 1, 5);
 
+		// Serenity's fifth star heals while serenity lasts, but not the dead wizard.
+		Wizard.SerennityStar2 = Wizard.SerennityStar5 = true;
+		Wizard.StartSerenity(20, 0);
 		Wizard.ActualHP = 0;
 		RunUntil(() => GameObject.Find("EndGameText2").GetComponent<TextMesh>().text == GamePlace.endTime.ToString("0.00") + " sec", 4);
+		Assert.Equal(0, Wizard.ActualHP);
 		SaveData saved = Saved();
 		Assert.Equal(2, saved.CurrentStages.CurrentStageStar);
 		Assert.Equal(GamePlace.endTime, saved.CurrentStages.CurrentStageHighScore);
