@@ -383,10 +383,11 @@ public class GamePlace : BELNODORObject {
 	}
 
 	static IEnumerator MarkerCoroutine() {
-		// Six toggles, an even count, leave the renderer as it was before blinking.
+		// Six toggles, an even count, leave the renderer as it was before blinking; a new
+		// StartMarker keeps it on through the remaining ones.
 		for (int i = 0; i < 6; i++) {
 			yield return new WaitForSeconds (0.12f);
-			spellMarker.GetComponent<Renderer> ().enabled = !spellMarker.GetComponent<Renderer> ().enabled;
+			spellMarker.GetComponent<Renderer> ().enabled = moveMarker || !spellMarker.GetComponent<Renderer> ().enabled;
 		}
 
 		yield return new WaitForSeconds (0.5f);

@@ -124,7 +124,7 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
-	public void AHealRaisesTheWizardsHPAndFreezeAndPoisonTakeTheEnemyAtTheMarker()
+	public void AHealRaisesTheWizardsHPAndFreezeAndPoisonTakeTheEnemyAtTheMarkerWhichStaysShownWhenAimedAgainAsItBlinksOut()
 	{
 		Battle();
 		Click("GameButton", "Dialog");
@@ -142,5 +142,13 @@ public class BattleTests : IDisposable
 		RunUntil(() => orc.GetComponentInChildren<Ice>() != null, 3);
 		Wizard.StartSpell(Wizard.POISONING, 10);
 		RunUntil(() => orc.GetComponentInChildren<Smoke>() != null, 4);
+
+		Renderer marker = GameObject.Find("SpellMarker").GetComponent<Renderer>();
+		GamePlace.StartMarker(0, 1);
+		GamePlace.StopMarker(false);
+		RunUntil(() => !marker.enabled, 1);
+		GamePlace.StartMarker(0, 1);
+		EngineHost.RunFor(1.5f);
+		Assert.True(marker.enabled);
 	}
 }
