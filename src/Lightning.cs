@@ -58,11 +58,12 @@ public class Lightning : Effect {
 					// The threshold moves below each match, so the nearest qualifying enemy wins
 					// the scan.
 					minPos = enemyList [i].Position-0.1f;
-					PersonIDs.Add(enemyList[i].ID);
 				}
 				while (GamePlace.Pause) yield return new WaitForSeconds(0.01f);
 			}
 			if(selected != null){
+				// Only the enemy struck is marked, so the others of the scan stay for the jumps.
+				PersonIDs.Add(selected.ID);
 				bool shielded = selected.Type == Person.SHIELD;
 				position = selected.Position;
 				corp.right = position + 0.2f;

@@ -554,13 +554,13 @@ public class Person : BELNODORObject
                 case 1:
                     if (shieldType == 1)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                         actualHP -= value * counterStamina * (1 - ability.armor);
                     break;
                 case 2:
                     if (shieldType == 2)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                     {
                         actualHP -= value * counterStamina * (1 - ability.fireImmunity);
                         if ((Type == ICE_SPIDER_EGG || Type == WASP_SPIDER_EGG) && actualHP <= 0)
@@ -570,13 +570,13 @@ public class Person : BELNODORObject
                 case 3:
                     if (shieldType == 3)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                         actualHP -= value * counterStamina * (1 - ability.waterImmunity);
                     break;
                 case 4:
                     if (shieldType == 4)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                     {
                         actualHP -= value * counterStamina * (1 - ability.poisonImmunity);
                         if (actualHP <= 0)

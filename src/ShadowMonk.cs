@@ -114,7 +114,7 @@ public class ShadowMonk : Person {
                     break;
                 }
             }
-            if (person != null && Time.time - startPrayTime > spellTime)
+            if (person != null && Age.TotalSeconds - startPrayTime > spellTime)
             {
                 startPrayTime = (float)Age.TotalSeconds;
                 startEffect(person);

@@ -124,6 +124,34 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
+	public void ALightningBoltJumpsOnToTheEnemyBehindItsTargetAFireShieldTakesItsHitAndAMonkShieldsOnlyOnceItsSpellTimeHasPassed()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		_Save.saveData.CurrentEvolution.upgrades[7] = 1;
+		foreach (int at in new[] { 118, 105, 320 }) {
+			PersonAbility still = PersonAbility.GetPersonAbility(Person.ORC);
+			still.maxHP = 100000;
+			still.minSpeed = still.maxSpeed = 0;
+			Person.StartNewPerson(Person.ORC, true, at, still);
+		}
+		Person.StartNewPerson(Person.SHADOW_MONK, 300);
+		Person[] orcs = Array.FindAll(Enemies(), p => p.Type == Person.ORC);
+		orcs[1].shieldType = Person.FIRE;
+		float full = orcs[0].actualHP;
+		Wizard.StartSpell(Wizard.LIGHTNINGSTRIKE, 10);
+		RunUntil(() => orcs[0].actualHP < full, 4);
+		Assert.Equal(0, orcs[1].shieldType);
+		Assert.Equal(full, orcs[1].actualHP);
+
+		// The monk beside the last orc casts its first shield ten seconds after it came.
+		EngineHost.RunFor(6);
+		Assert.DoesNotContain(Enemies(), p => p.shieldType != 0);
+		RunUntil(() => Array.Exists(Enemies(), p => p.shieldType != 0), 5);
+	}
+
+	[Fact]
 	public void AHealRaisesTheWizardsHPAndFreezeAndPoisonTakeTheEnemyAtTheMarkerWhichStaysShownWhenAimedAgainAsItBlinksOut()
 	{
 		Battle();
