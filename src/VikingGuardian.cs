@@ -23,6 +23,7 @@ public class VikingGuardian: Person
             if ((DateTime.Now - fresh).TotalSeconds > 0.2f)
             {
                 firstPosition = 5000;
+                firstPerson = null;
                 // A null list throws here; the exception is swallowed and the 5000 default is
                 // kept.
                 try
