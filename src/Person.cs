@@ -554,13 +554,13 @@ public class Person : BELNODORObject
                 case 1:
                     if (shieldType == 1)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                         actualHP -= value * counterStamina * (1 - ability.armor);
                     break;
                 case 2:
                     if (shieldType == 2)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                     {
                         actualHP -= value * counterStamina * (1 - ability.fireImmunity);
                         if ((Type == ICE_SPIDER_EGG || Type == WASP_SPIDER_EGG) && actualHP <= 0)
@@ -570,13 +570,13 @@ public class Person : BELNODORObject
                 case 3:
                     if (shieldType == 3)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                         actualHP -= value * counterStamina * (1 - ability.waterImmunity);
                     break;
                 case 4:
                     if (shieldType == 4)
                         shieldType = 0;
-                    if (shieldType == 0)
+                    else if (shieldType == 0)
                     {
                         actualHP -= value * counterStamina * (1 - ability.poisonImmunity);
                         if (actualHP <= 0)
@@ -858,7 +858,9 @@ public class Person : BELNODORObject
             GameObject laf = GamePlace.NewPrefabInstance(go);
             laf.transform.parent = GamePlace.effects.transform;
 
-            Vector3 pos = new Vector3(lifeBar.transform.position.x - 1.6f, Mathf.Min(3.9f, lifeBar.transform.position.y), lifeBar.transform.position.z - 1);
+            // A person with no life bar drops the coins from its own place.
+            Transform bar = lifeBar != null ? lifeBar.transform : transform;
+            Vector3 pos = new Vector3(bar.position.x - 1.6f, Mathf.Min(3.9f, bar.position.y), bar.position.z - 1);
             laf.transform.position = pos;
             laf.transform.localScale = new Vector3(1, 1, 1);
             int am = al >= 10 ? (al >= 25 ? (al >= 100 ? 0 : 1) : 2) : 3;

@@ -70,8 +70,12 @@ public class BattleTests : IDisposable
 		champion.actualHP = 0;
 		RunUntil(() => PixelStars.Stars == 1, 5);
 
+		// Serenity's fifth star heals while serenity lasts, but not the dead wizard.
+		Wizard.SerennityStar2 = Wizard.SerennityStar5 = true;
+		Wizard.StartSerenity(20, 0);
 		Wizard.ActualHP = 0;
 		RunUntil(() => GameObject.Find("EndGameText2").GetComponent<TextMesh>().text == GamePlace.endTime.ToString("0.00") + " sec", 4);
+		Assert.Equal(0, Wizard.ActualHP);
 		SaveData saved = Saved();
 		Assert.Equal(2, saved.CurrentStages.CurrentStageStar);
 		Assert.Equal(GamePlace.endTime, saved.CurrentStages.CurrentStageHighScore);
@@ -120,7 +124,35 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
-	public void AHealRaisesTheWizardsHPAndFreezeAndPoisonTakeTheEnemyAtTheMarker()
+	public void ALightningBoltJumpsOnToTheEnemyBehindItsTargetAFireShieldTakesItsHitAndAMonkShieldsOnlyOnceItsSpellTimeHasPassed()
+	{
+		Battle();
+		Click("GameButton", "Dialog");
+		RunUntil(() => Stage.latestSecond >= 1, 5);
+		_Save.saveData.CurrentEvolution.upgrades[7] = 1;
+		foreach (int at in new[] { 118, 105, 320 }) {
+			PersonAbility still = PersonAbility.GetPersonAbility(Person.ORC);
+			still.maxHP = 100000;
+			still.minSpeed = still.maxSpeed = 0;
+			Person.StartNewPerson(Person.ORC, true, at, still);
+		}
+		Person.StartNewPerson(Person.SHADOW_MONK, 300);
+		Person[] orcs = Array.FindAll(Enemies(), p => p.Type == Person.ORC);
+		orcs[1].shieldType = Person.FIRE;
+		float full = orcs[0].actualHP;
+		Wizard.StartSpell(Wizard.LIGHTNINGSTRIKE, 10);
+		RunUntil(() => orcs[0].actualHP < full, 4);
+		Assert.Equal(0, orcs[1].shieldType);
+		Assert.Equal(full, orcs[1].actualHP);
+
+		// The monk beside the last orc casts its first shield ten seconds after it came.
+		EngineHost.RunFor(6);
+		Assert.DoesNotContain(Enemies(), p => p.shieldType != 0);
+		RunUntil(() => Array.Exists(Enemies(), p => p.shieldType != 0), 5);
+	}
+
+	[Fact]
+	public void AHealRaisesTheWizardsHPAndFreezeAndPoisonTakeTheEnemyAtTheMarkerWhichStaysShownWhenAimedAgainAsItBlinksOut()
 	{
 		Battle();
 		Click("GameButton", "Dialog");
@@ -138,5 +170,13 @@ public class BattleTests : IDisposable
 		RunUntil(() => orc.GetComponentInChildren<Ice>() != null, 3);
 		Wizard.StartSpell(Wizard.POISONING, 10);
 		RunUntil(() => orc.GetComponentInChildren<Smoke>() != null, 4);
+
+		Renderer marker = GameObject.Find("SpellMarker").GetComponent<Renderer>();
+		GamePlace.StartMarker(0, 1);
+		GamePlace.StopMarker(false);
+		RunUntil(() => !marker.enabled, 1);
+		GamePlace.StartMarker(0, 1);
+		EngineHost.RunFor(1.5f);
+		Assert.True(marker.enabled);
 	}
 }
