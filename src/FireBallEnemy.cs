@@ -17,10 +17,12 @@ class FireBallEnemy : Person {
 
 		if (queensGuard != null) {
 			Bumm (transform.localPosition.x);
+			return;
 		}
 
 		if (queensGuard == null && IsWisardInRange (false)) {
 			Bumm (transform.localPosition.x);
+			return;
 		}
 
 		base.TimeLast (seconds);
