@@ -19,7 +19,7 @@ public class Ice : Effect {
     /// <param name="makeWeaker">Czy <c>true</c> postać, która dostaje zaklęcie, jest słabsza.</param>
 	public void StartIce(Person p, float t, bool makeWeaker){
 		GameObject.Find("SpellIceSound").GetComponent<AudioSource>().Play();
-		weaker = makeWeaker;
+		weaker = makeWeaker && p != null && p.Enemy;
 		person = p;
 		lifeTime = t;
 		melted = false;
@@ -27,7 +27,7 @@ public class Ice : Effect {
 		anim.SetTrigger("start");
 		if(person != null){
 			person.StopPerson();
-			if(weaker && person.Enemy){
+			if(weaker){
 				// The 1.6 divisor here and the 1.6 multiplier on melt must match, or HP drifts
 				// after every freeze.
 				person.ability.maxHP /= 1.6f;
@@ -55,9 +55,8 @@ public class Ice : Effect {
 			if(person != null){
 				anim.SetTrigger("end");
 				person.StartPerson();
-				// Uses the same condition as at the start so only targets that were weakened are
-				// restored; if Enemy changes while frozen, HP will not be restored as expected.
-				if(weaker && person.Enemy){
+				// Only targets that were weakened are restored, even if Enemy changed while frozen.
+				if(weaker){
 					person.ability.maxHP *= 1.6f;
 					person.actualHP *= 1.6f;
 				}
