@@ -316,7 +316,7 @@ public class Wolf: Person
                 float oldPosition = Mathf.Abs(Position - jumpBase);
                 // The jump speeds up for the first 0.5 from jumpBase, peaking at 4.5, then slows
                 // and never drops below 1.
-                float al = 1f + Mathf.Max(0, oldPosition < 0.5f ? 7f * oldPosition : guardPosMin - 5f * oldPosition);
+                float al = 1f + Mathf.Max(0, oldPosition < 0.5f ? 7f * oldPosition : 6f - 5f * oldPosition);
                 Position += ((Direction ? -1 : 1) * (float)seconds * al);
             }
     }
