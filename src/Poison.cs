@@ -116,7 +116,7 @@ public class Poison : Effect {
 	
 	private void Explode(){
 		transform.localPosition = new Vector3(spellPos, 0, 0);
-		transform.rotation = new Quaternion(0, 0, 0, 0);
+		transform.rotation = Quaternion.identity;
 		exploded = true;
 		anim.SetTrigger("start");
 	}
