@@ -42,7 +42,7 @@ public class SandWorm : Person
         if ((DateTime.Now - lastStateChanged).TotalSeconds > 2)
         {
 		    oponent = FindFriendInRange(false, false);
-            if (oponent == null)
+            if (oponent == null || oponent.State == DEATH)
             {
                 wizardIsOponent = IsWisardInRange(false);
             }
