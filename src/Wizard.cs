@@ -352,8 +352,8 @@ public class Wizard : MonoBehaviour
 	
 	static void setLifebar(float max, float current)
 	{
-		// If max is zero this divides to NaN or infinity. The bars are hidden only while HP is
-		// full, meaning the ratio is 0.
+		// If max is zero this divides to NaN or infinity. The bars are hidden only at zero HP,
+		// meaning the ratio is 1, as LifeBar.setLifebar hides a person's bar.
 		float ratio= (1 - current/max);
 		lifeBar_m.transform.localScale=new Vector3(ratio, 1, 1);
 		bool activeLifeBar = ratio < 1; 
