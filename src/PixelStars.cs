@@ -182,7 +182,7 @@ public class PixelStars : MonoBehaviour
                             {
                                 star[i].GetComponent<Animation>().Play("NewStar");
                                 Sounds.PlaySound(Sounds.STARGETS);
-                                KillEnemies();
+                                StartCoroutine(KillEnemies());
                                 stars++;
                             }
 
