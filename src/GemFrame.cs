@@ -1368,7 +1368,7 @@ public class GemFrame : BELNODORObject {
 			gemArray[line][column+1].GetComponentsInChildren<Animation>()[0].GetComponent<Animation>()["gemin"].speed = 1;
 			
 			gemArray[line][column].GetComponentsInChildren<Animation>()[0].Stop();
-			gemArray[line][column].GetComponentsInChildren<Transform>()[1].rotation = new Quaternion(0,0,0,0);
+			gemArray[line][column].GetComponentsInChildren<Transform>()[1].rotation = Quaternion.identity;
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].transform.localScale = new Vector3(1f,1f,1f);
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].localPosition = new Vector3(0.88f,-0.78f,0f);
 		}
@@ -1395,7 +1395,7 @@ public class GemFrame : BELNODORObject {
 			gemArray[line+1][column].GetComponentsInChildren<Animation>()[0].Play("gemin");
 
 			gemArray[line][column].GetComponentsInChildren<Animation>()[0].Stop();
-			gemArray[line][column].GetComponentsInChildren<Transform>()[1].rotation = new Quaternion(0,0,0,0);
+			gemArray[line][column].GetComponentsInChildren<Transform>()[1].rotation = Quaternion.identity;
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].transform.localScale = new Vector3(1f,1f,1f);
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].localPosition = new Vector3(0.88f,-0.78f,0f);
 		}
