@@ -129,7 +129,7 @@ public class BattleTests : IDisposable
 		Battle();
 		Click("GameButton", "Dialog");
 		RunUntil(() => Stage.latestSecond >= 1, 5);
-		_Save.saveData.CurrentEvolution.upgrades[7] = 1;
+		_Save.saveData.CurrentEvolution.upgrades[Evolution.LIGHTNING] = 1;
 		foreach (int at in new[] { 118, 105, 320 }) {
 			PersonAbility still = PersonAbility.GetPersonAbility(Person.ORC);
 			still.maxHP = 100000;
