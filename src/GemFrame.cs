@@ -120,7 +120,7 @@ public class GemFrame : BELNODORObject {
 	private static bool helpSlideEnable;
 
 	void Start () {
-		ngd = null;
+		newGemDelegate = null;
 		InicilalizeGemArray();
 		gemFrameShadow = GameObject.Find ("RuneFrameShadow").GetComponent<SpriteRenderer>();
 		
@@ -284,7 +284,7 @@ public class GemFrame : BELNODORObject {
 		tutorialSlideEnable = false;
 		tutorialClickEnable = false;
 		helpSlideEnable = false;
-		ngd = null;
+		newGemDelegate = null;
 		TutorialHand.GetComponent<Animator>().SetBool("clicking", false);
 		for (int i=0;i<20;i++)
 		{
@@ -1229,13 +1229,13 @@ public class GemFrame : BELNODORObject {
 	}//IsGemOnField
 	
 	/// <summary>
-	/// A stage may replace the random tile generator through ngd. Start and Restart reset it to
+	/// A stage may replace the random tile generator through newGemDelegate. Start and Restart reset it to
 	/// null.
 	/// </summary>
 	public delegate GemInfo NewGemDelegate (bool up, bool firstFill, bool joinOrSelect);
 	
 	// made public to be accessed from Stages
-	public static NewGemDelegate ngd;
+	public static NewGemDelegate newGemDelegate;
 	
 	public static void NewGem (Gem g, bool up, bool firstFill, bool joinOrSelect)
 	{
@@ -1245,7 +1245,7 @@ public class GemFrame : BELNODORObject {
 			helpSlideEnable = false;
 		}
 		
-		if (ngd == null)
+		if (newGemDelegate == null)
 		{
 			// Special tiles are disabled in challenge mode except on stage index 8. Type 6 is
 			// always possible.
@@ -1281,7 +1281,7 @@ public class GemFrame : BELNODORObject {
 		}
 		else
 		{
-			GemInfo gemInfo = ngd(up, firstFill, joinOrSelect);
+			GemInfo gemInfo = newGemDelegate(up, firstFill, joinOrSelect);
 			g.setParams(gemInfo.type, gemInfo.value, up);
 		}
 	}

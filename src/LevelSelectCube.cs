@@ -11,7 +11,7 @@ public class LevelSelectCube : ButtonBar
 		l6L, l7, l7L, l8, l8L, l9, l9L, cs1, cs2, cs3, cs4;
     DateTime lastUpdate;
     /// <summary>
-    /// Static so I(), Unlocked() and InDemoGame() can read the angle without an instance.
+    /// Static so SelectedStage(), Unlocked() and InDemoGame() can read the angle without an instance.
     /// </summary>
     static float rotated, rotatedTemp;
     Vector3 clickPoint;
@@ -579,18 +579,18 @@ public class LevelSelectCube : ButtonBar
     /// <summary>
     /// Same nearest-face rounding as ChangeMedal, usable without an instance.
     /// </summary>
-    public static int I()
+    public static int SelectedStage()
     {
         return (int)(rotated + rotatedTemp + 45) / 90;
     }
 
     public static bool Unlocked()
     {
-        return _Save.saveData.CurrentStages.UnlockedStage >= I();
+        return _Save.saveData.CurrentStages.UnlockedStage >= SelectedStage();
     }
 
     public static bool InDemoGame()
     {
-        return SaveData.demoLevels > I();
+        return SaveData.demoLevels > SelectedStage();
     }
 }

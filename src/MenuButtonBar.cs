@@ -78,7 +78,7 @@ public class MenuButtonBar : ButtonBar {
 
     private void startGame()
     {
-        int selectedStage = LevelSelectCube.I();
+        int selectedStage = LevelSelectCube.SelectedStage();
         // A stage above the unlocked one does nothing, so a locked stage cannot be started.
         if (_Save.saveData.CurrentStages.UnlockedStage>=selectedStage)
         {

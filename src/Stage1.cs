@@ -56,9 +56,9 @@ class Stage1 { //TUTORIAL
                 }
                 tableGF.FillGemFrame(table);
                 tableGF.StartCoroutine(tableGF.ShowGemsFirst());
-                // From here every new gem comes from NewGem1 until phase 2 clears ngd, so the
+                // From here every new gem comes from NewGem1 until phase 2 clears newGemDelegate, so the
                 // board stays scripted.
-                GemFrame.ngd = NewGem1;
+                GemFrame.newGemDelegate = NewGem1;
                 GemFrame.tutorialLock = true;
                 GemFrame.tutorialJoin = true;
                 break;
@@ -146,7 +146,7 @@ class Stage1 { //TUTORIAL
                         lifeNum.sprite = Resources.LoadAsync("brown10", typeof(Sprite)).asset as Sprite;
                         phase2 = true;
                         GemFrame.tutorialLock = false;
-                        GemFrame.ngd = null;
+                        GemFrame.newGemDelegate = null;
                         GameObject.Find("Dummy").GetComponent<MonoBehaviour>().StartCoroutine(FreshGems(2));
                         break;
                 }

@@ -45,7 +45,7 @@ class Stage2 { //TUTORIAL
                 }
                 GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
                 tableGF.FillGemFrame(table);
-                GemFrame.ngd = NewGem1;
+                GemFrame.newGemDelegate = NewGem1;
                 GemFrame.tutorialLock = true;
                 // Table and undo start locked and are opened one at a time as each lesson step
                 // asks for them.
@@ -184,7 +184,7 @@ class Stage2 { //TUTORIAL
                     CancelButton.Unlock();
                     GemTable.Unlock();
                     GemFrame.tutorialLock = false;
-                    GemFrame.ngd = null;
+                    GemFrame.newGemDelegate = null;
                     GameObject.Find("Dummy").GetComponent<MonoBehaviour>().StartCoroutine(FreshGems());
                     GameObject.Find("Dummy").GetComponent<MonoBehaviour>().StartCoroutine(ManyEnemyCourutine());
                 }

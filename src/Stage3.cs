@@ -53,7 +53,7 @@ class Stage3 { //TUTORIAL
                 }
                 GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
                 tableGF.FillGemFrame(table);
-                GemFrame.ngd = NewGem1;
+                GemFrame.newGemDelegate = NewGem1;
                 GemFrame.tutorialLock = true;
                 GemTable.Lock();
                 CancelButton.Lock();
@@ -151,7 +151,7 @@ class Stage3 { //TUTORIAL
                     CancelButton.Unlock();
                     GemTable.Unlock();
                     GemFrame.tutorialLock = false;
-                    GemFrame.ngd = null;
+                    GemFrame.newGemDelegate = null;
                     GameObject.Find("Dummy").GetComponent<MonoBehaviour>().StartCoroutine(FreshGems());
                 }
                 break;

@@ -21,7 +21,7 @@ public class GemBoardTests
 		frame.SetSize();
 		frame.Restart();
 		fresh = 0;
-		GemFrame.ngd = (up, firstFill, joinOrSelect) => new GemInfo(joinOrSelect ? 2 + 3 * (fresh++ % 2) : up ? 3 : 4, 1);
+		GemFrame.newGemDelegate = (up, firstFill, joinOrSelect) => new GemInfo(joinOrSelect ? 2 + 3 * (fresh++ % 2) : up ? 3 : 4, 1);
 		GemInfo[,] board = new GemInfo[4, 13];
 		for (int i = 0; i < 52; i++)
 			board[i / 13, i % 13] = new GemInfo((i / 13 + i % 13) % 2 == 1 ? 3 : 4, value);

@@ -31,7 +31,7 @@ public class GemTableTests
 				board[line, unit] = new GemInfo((line + unit) % 2 == 1 ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
 		board[2, 4] = new GemInfo(GemInfo.Types.Fire, 3);
 		GameObject.Find("GemFrame").GetComponent<GemFrame>().FillGemFrame(board);
-		GemFrame.ngd = (up, firstFill, joinOrSelect) => new GemInfo(GemInfo.Types.Water, 1);
+		GemFrame.newGemDelegate = (up, firstFill, joinOrSelect) => new GemInfo(GemInfo.Types.Water, 1);
 		GamePlace.StartGame();
 		EngineHost.RunFrames(2);
 	}

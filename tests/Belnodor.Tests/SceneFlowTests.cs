@@ -63,7 +63,7 @@ public class SceneFlowTests : System.IDisposable
 		RunUntil(() => GameObject.Find("LittleGold").GetComponent<Renderer>().enabled, 2);
 		Click("ArrowRight", "Cube");
 		Click("ArrowRight", "Cube");
-		Assert.Equal(2, LevelSelectCube.I());
+		Assert.Equal(2, LevelSelectCube.SelectedStage());
 		Click("SelectGameButton", "MenuRight");
 		Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
 
