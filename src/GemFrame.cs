@@ -437,33 +437,33 @@ public class GemFrame : BELNODORObject {
 		DragTime = System.DateTime.Now;
 		sliding = true;
 		int axis = g.dragAxis;
-		int j=0,z=0;
+		int gemColumn=0,gemRow=0;
 
-		// write slideArray and store start (j,z)
+		// write slideArray and store start (gemColumn,gemRow)
 		
 		for (int x=0;x<4;x++)
 			for (int y=0;y<13;y++)
 				if (g.Equals(gemArray[x][y]))
 				{
-					j = y;
-					z = x;
+					gemColumn = y;
+					gemRow = x;
 					// Setting x to 4 together with break leaves both loops once the grabbed gem is
 					// found.
 					x = 4;
 					break;
 				}
 		
-		int number = 0;
-		int auxInt;
+		int count = 0;
+		int column;
 		
 		switch (axis)
 		{
 			case 1 : //Right
 			for (int n=0;n<13;n++)
-				if (gemArray[z][n] != null)
+				if (gemArray[gemRow][n] != null)
 				{
-					slideArray[number] = new GemPosition(z,n);
-					number++;
+					slideArray[count] = new GemPosition(gemRow,n);
+					count++;
 				}
 			break;
 			
@@ -472,49 +472,49 @@ public class GemFrame : BELNODORObject {
 			// neighbours. The value is forced to even so the walk starts on a fixed parity. Each
 			// row then contributes up to two cells, and column bounds that fall outside the frame
 			// are skipped.
-			auxInt = j+z;
-			auxInt += auxInt%2;
-			for (int scale = 0; scale<=3; scale++)
+			column = gemColumn+gemRow;
+			column += column%2;
+			for (int row = 0; row<=3; row++)
 			{
-				if (auxInt-scale < 10)
+				if (column-row < 10)
 				{
-					slideArray[number] = new GemPosition(scale,auxInt);
-					number++;
+					slideArray[count] = new GemPosition(row,column);
+					count++;
 				}
-				auxInt--;
-				if (auxInt-scale < 10)
+				column--;
+				if (column-row < 10)
 				{
-					slideArray[number] = new GemPosition(scale,auxInt);
-					number++;
+					slideArray[count] = new GemPosition(row,column);
+					count++;
 				}
 			}
 			break;
 			
 			case 3 : //Right
-			auxInt = j-z;
-			auxInt -= Mathf.Abs(auxInt%2);
-			for (int scale = 0; scale<=3; scale++)
+			column = gemColumn-gemRow;
+			column -= Mathf.Abs(column%2);
+			for (int row = 0; row<=3; row++)
 			{
-				if (auxInt+scale > 2)
+				if (column+row > 2)
 				{
-					slideArray[number] = new GemPosition(scale,auxInt);
-					number++;
+					slideArray[count] = new GemPosition(row,column);
+					count++;
 				}
-				auxInt++;
-				if (auxInt+scale > 2)
+				column++;
+				if (column+row > 2)
 				{
-					slideArray[number] = new GemPosition(scale,auxInt);
-					number++;
+					slideArray[count] = new GemPosition(row,column);
+					count++;
 				}
 			}
 			break;
 		}// switch
 		
-		length = number;
+		length = count;
 		// Clears the leftover slots to the (0,0) end marker so that nothing from the previous drag
 		// remains.
-		for (;number<13;number++)
-			slideArray[number] = new GemPosition(0,0);
+		for (;count<13;count++)
+			slideArray[count] = new GemPosition(0,0);
 		
 		// set beginning scale of the back gems
 		for (int n = 0; n < 13; n++)
@@ -536,25 +536,25 @@ public class GemFrame : BELNODORObject {
 		switch (axis)
 		{
 		// For a row, the helpers continue beyond each end at one slot pitch per tile. The start
-		// and end cells depend on the row's length, for example 4−z and 9+z.
+		// and end cells depend on the row's length, for example 4−gemRow and 9+gemRow.
 		case 1: //Rechts
 			distanceUpX = -(distanceHorizontalPix*2);
 			distanceUpY = 0;
-			startUpX = positionArray[z][9+z].x;
-			startUpY = positionArray[z][9+z].y;
-			startDownX = positionArray[z][8+z].x;
-			startDownY = positionArray[z][8+z].y;
-			endUpX = positionArray[z][3-z].x;
-			endUpY = positionArray[z][3-z].y;
-			endDownX = positionArray[z][4-z].x;
-			endDownY = positionArray[z][4-z].y;
+			startUpX = positionArray[gemRow][9+gemRow].x;
+			startUpY = positionArray[gemRow][9+gemRow].y;
+			startDownX = positionArray[gemRow][8+gemRow].x;
+			startDownY = positionArray[gemRow][8+gemRow].y;
+			endUpX = positionArray[gemRow][3-gemRow].x;
+			endUpY = positionArray[gemRow][3-gemRow].y;
+			endDownX = positionArray[gemRow][4-gemRow].x;
+			endDownY = positionArray[gemRow][4-gemRow].y;
 			break;
 		case 2:	//schräg rechts oben nach links unten
 			distanceUpX = distanceHorizontalPix;
 			distanceUpY = distanceVerticalPix;
 			// aJ numbers the axis-2 diagonals. The value 7 is the diagonal that consists of the
 			// single corner cell [3][12], so its helpers are anchored around that cell only.
-			int aJ = ((j+z-1) / 2);
+			int aJ = ((gemColumn+gemRow-1) / 2);
 			if (aJ==7)
 			{
 				startUpX = positionArray[3][12].x;
@@ -593,7 +593,7 @@ public class GemFrame : BELNODORObject {
 			distanceUpY = distanceVerticalPix;
 			// bJ numbers the axis-3 diagonals. The value 1 is the single corner cell [3][0], which
 			// is handled like the axis-2 corner.
-			int bJ = (j-z+6)/2;
+			int bJ = (gemColumn-gemRow+6)/2;
 			if (bJ==1)
 			{
 				startUpX = positionArray[3][0].x;
@@ -720,7 +720,7 @@ public class GemFrame : BELNODORObject {
 				// The tutorial clamps the drag to the span between the arrow's start and end, plus
 				// a little under a quarter step of slack. The row axis uses double slack because
 				// its x pitch per step is twice as large.
-				float swap = distanceHorizontalPix/2-1;
+				float slack = distanceHorizontalPix/2-1;
 				float fromX = positionArray[arrowMoveFrom.y][arrowMoveFrom.x].x;
 				float toX = positionArray[arrowMoveTo.y][arrowMoveTo.x].x;
 				float minX, maxX;
@@ -729,26 +729,26 @@ public class GemFrame : BELNODORObject {
 				{
 					if (axis == 1)
 					{
-						minX = fromX < toX ? -2*swap : toX-fromX-2*swap;
-						maxX = fromX > toX ? 2*swap : toX-fromX+2*swap;
+						minX = fromX < toX ? -2*slack : toX-fromX-2*slack;
+						maxX = fromX > toX ? 2*slack : toX-fromX+2*slack;
 					}
 					else
 					{
-						minX = fromX < toX ? -swap : toX-fromX-swap;
-						maxX = fromX > toX ? swap : toX-fromX+swap;
+						minX = fromX < toX ? -slack : toX-fromX-slack;
+						maxX = fromX > toX ? slack : toX-fromX+slack;
 					}
 				}
 				else
 				{
 					if (axis == 1)
 					{
-						minX = -2*swap;
-						maxX = 2*swap;
+						minX = -2*slack;
+						maxX = 2*slack;
 					}
 					else
 					{
-						minX = -swap;
-						maxX = swap;
+						minX = -slack;
+						maxX = slack;
 					}
 				}
 				
@@ -789,8 +789,8 @@ public class GemFrame : BELNODORObject {
 		float realDistance = Mathf.Sqrt(x*x+y*y);
 		// Steps are counted in full slot pairs of 2*distanceHorizontalPix. For example, with a
 		// half-pitch of 40 px a 100 px drag gives 1.25, which rounds to 1 step.
-		float roundedSlideDistance = realDistance/(distanceHorizontalPix*2);
-		distance = ((int)Mathf.Round(roundedSlideDistance))*(inverseDir ? -1 : 1);
+		float slideSteps = realDistance/(distanceHorizontalPix*2);
+		distance = ((int)Mathf.Round(slideSteps))*(inverseDir ? -1 : 1);
 		
 		if (maxSlide >= 0 || minSlide >= 0)
 		{
@@ -799,9 +799,9 @@ public class GemFrame : BELNODORObject {
 			int max = inverseDir ? (maxSlide>=0) ? maxSlide : 100 : (minSlide>=0) ? minSlide : 100;
 			// Allows 0.15 of a step of overshoot past the limit so the line visibly pushes against
 			// the lock, while the committed distance stays at the limit.
-			if (roundedSlideDistance > max+0.15f) {
-				x *= (max+0.15f)/roundedSlideDistance;
-				y *= (max+0.15f)/roundedSlideDistance;
+			if (slideSteps > max+0.15f) {
+				x *= (max+0.15f)/slideSteps;
+				y *= (max+0.15f)/slideSteps;
 				distance = max*(inverseDir ? -1 : 1);
 			}
 		}
@@ -871,14 +871,14 @@ public class GemFrame : BELNODORObject {
 			Disable();
 			bool firstEven = ((slideArray[0].x + slideArray[0].y % 2) == 0);
 			
-			GemPosition[] tempGemPositer = new GemPosition[13];
+			GemPosition[] oldPositions = new GemPosition[13];
 			
 			for (int n=0;n<13;n++)
 			{
 				if (n < length)
 				{
 					temporarilyGems[n] = gemArray[slideArray[n].x][slideArray[n].y];
-					tempGemPositer[n] = new GemPosition(slideArray[n].x,slideArray[n].y);
+					oldPositions[n] = new GemPosition(slideArray[n].x,slideArray[n].y);
 				}
 				else
 					temporarilyGems[n] = null;
@@ -895,7 +895,7 @@ public class GemFrame : BELNODORObject {
 					int y = slideArray[n+distance*2].y;
 					gemArray[x][y] = temporarilyGems[n];
 					temporarilyGems[n] = null;
-					GemLock.ChangePos(tempGemPositer[n].x,tempGemPositer[n].y, new GemPosition(x,y));
+					GemLock.ChangePos(oldPositions[n].x,oldPositions[n].y, new GemPosition(x,y));
 				}
 			}
 			else
@@ -906,7 +906,7 @@ public class GemFrame : BELNODORObject {
 					int y = slideArray[n].y;
 					gemArray[x][y] = temporarilyGems[n+-distance*2];
 					temporarilyGems[n+-distance*2] = null;
-					GemLock.ChangePos(tempGemPositer[n+-distance*2].x,tempGemPositer[n+-distance*2].y, new GemPosition(x,y));
+					GemLock.ChangePos(oldPositions[n+-distance*2].x,oldPositions[n+-distance*2].y, new GemPosition(x,y));
 				}
 			}
 			
@@ -1159,17 +1159,17 @@ public class GemFrame : BELNODORObject {
 			}
 		}
 		
-		GemInfo[,] returnField = new GemInfo[4,13];
+		GemInfo[,] board = new GemInfo[4,13];
 		for (int i=0;i<4;i++)
 			for (int j=0;j<13;j++)
 				if (gemArray[i][j] != null)
-					returnField[i,j] = gemArray[i][j].gemInfo;
+					board[i,j] = gemArray[i][j].gemInfo;
 				else
-					returnField[i,j] = new GemInfo(0,0);
+					board[i,j] = new GemInfo(0,0);
 		// The help system receives the board only when at most one Disable is pending, meaning no
 		// chain is in progress beyond the current one.
 		if (disable <= 1)
-			HelpSystem.NewGemOrder(returnField);
+			HelpSystem.NewGemOrder(board);
 		helpSlideEnable = false;
 	}//checkJoin
 	
@@ -1431,13 +1431,13 @@ public class GemFrame : BELNODORObject {
 		
 		GameObject.Find("BlackExp").GetComponent<AudioSource>().Play();
 		
-		for (int scale = 2;scale<Mathf.Abs(column-6)+10-line;scale++)
+		for (int ring = 2;ring<Mathf.Abs(column-6)+10-line;ring++)
 		{
 			for (int x=0;x<13;x++)
 			{
 				for (int y=0;y<5;y++)
 				{
-					if (Mathf.Abs(line-y)+Mathf.Abs(column-x) == scale)
+					if (Mathf.Abs(line-y)+Mathf.Abs(column-x) == ring)
 					{
 						try
 						{
@@ -1656,12 +1656,12 @@ public class GemFrame : BELNODORObject {
 				for (int y = 0; y < gemArray[x].Length; y++)
 				{
 					Gem g = gemArray[x][y];
-					bool sliding = false;
+					bool onSlideLine = false;
 					try {
 					foreach (GemPosition gp in slideArray)
-						if (gp.Equals(x, y)) { sliding = true; break; }
+						if (gp.Equals(x, y)) { onSlideLine = true; break; }
 					} catch (System.Exception) {}
-					if (!sliding && !GemLock.IsLocked(x, y) && g != null && g.Value == 1 &&
+					if (!onSlideLine && !GemLock.IsLocked(x, y) && g != null && g.Value == 1 &&
 						g.Type >=1 && g.Type <=5)
 						gems.Add(new GemPosition(x, y));
 				}
@@ -1852,31 +1852,31 @@ public class GemFrame : BELNODORObject {
 			TutorialArrowEnd.transform.localScale = new Vector3(scale,scale,1);
 			TutorialArrowEnd.transform.localPosition = new Vector3(distance,0,0);
 			
-			float rad = 0;
+			float angle = 0;
 			
 			float x = arrowFromX-arrowToX;
 			float y = arrowFromY-arrowToY;
 			
 			if (x != 0)
 			{
-				rad = (arrowFromX>arrowToX ? 0 : 180)+Mathf.Atan(y/x)*180/Mathf.PI;
+				angle = (arrowFromX>arrowToX ? 0 : 180)+Mathf.Atan(y/x)*180/Mathf.PI;
 			}
 			else
 			{
-				rad = (arrowFromY>arrowToY ? 90 : -90);
+				angle = (arrowFromY>arrowToY ? 90 : -90);
 			}
 			
 			TutorialArrow.transform.localRotation = new Quaternion();
-			TutorialArrow.transform.Rotate(new Vector3(0,0,1),rad);
+			TutorialArrow.transform.Rotate(new Vector3(0,0,1),angle);
 			
 			// The hand cycles from start to end every 2 s with cosine easing. It tilts only during
 			// the return half of the cycle.
-			float animRad = 0.5f*(float)(GamePlace.GetTime()-startShowingArrow).TotalSeconds%1;
+			float cycle = 0.5f*(float)(GamePlace.GetTime()-startShowingArrow).TotalSeconds%1;
 			
-			float offset = -Mathf.Cos(2*animRad*Mathf.PI)/2+0.5f;
+			float offset = -Mathf.Cos(2*cycle*Mathf.PI)/2+0.5f;
 			float handPosX = offset*arrowToX+(1-offset)*arrowFromX;
 			float handPosY = offset*arrowToY+(1-offset)*arrowFromY;
-			float rotation = Mathf.Max(0,Mathf.Min(0.6f,-Mathf.Sin(2*animRad*Mathf.PI)/3));
+			float rotation = Mathf.Max(0,Mathf.Min(0.6f,-Mathf.Sin(2*cycle*Mathf.PI)/3));
 			TutorialHand.transform.localRotation = new Quaternion();
 			TutorialHand.transform.Rotate(new Vector3(0,0,1),rotation*-75);
 			handPosY+=rotation*2;
@@ -1897,11 +1897,11 @@ public class GemFrame : BELNODORObject {
 		bool orientationUp = (plane.from.x+plane.from.y)%2 == 1;
 		// The hint arrow gets a small offset that depends on axis and tile orientation, so it sits
 		// inside the triangle. Both ends use the same offset.
-		Vector3 small = arrowMoveAxis == 2 ? orientationUp ? new Vector3(0.015f,-0.15f,0) : new Vector3(-0.15f,0,0) : arrowMoveAxis == 3 ? orientationUp ? new Vector3(-0.1f,-0.1f,0) : new Vector3(0.15f,0,0) : orientationUp ? new Vector3(0,0.1f,0) : new Vector3(0,-0.1f,0);
-		arrowFromX = gemArray[plane.from.y][plane.from.x].transform.localPosition.x+distanceHorizontal/2+small.x;
-		arrowFromY = gemArray[plane.from.y][plane.from.x].transform.localPosition.y+distanceVertical/4+(gemArray[plane.from.y][plane.from.x].OrientationUp ? -0.1f : 0.1f)+small.y;
-		arrowToX = gemArray[plane.to.y][plane.to.x].transform.localPosition.x+distanceHorizontal/2+small.x;
-		arrowToY = gemArray[plane.to.y][plane.to.x].transform.localPosition.y+distanceVertical/4+(gemArray[plane.to.y][plane.to.x].OrientationUp ? -0.1f : 0.1f)+small.y;
+		Vector3 offset = arrowMoveAxis == 2 ? orientationUp ? new Vector3(0.015f,-0.15f,0) : new Vector3(-0.15f,0,0) : arrowMoveAxis == 3 ? orientationUp ? new Vector3(-0.1f,-0.1f,0) : new Vector3(0.15f,0,0) : orientationUp ? new Vector3(0,0.1f,0) : new Vector3(0,-0.1f,0);
+		arrowFromX = gemArray[plane.from.y][plane.from.x].transform.localPosition.x+distanceHorizontal/2+offset.x;
+		arrowFromY = gemArray[plane.from.y][plane.from.x].transform.localPosition.y+distanceVertical/4+(gemArray[plane.from.y][plane.from.x].OrientationUp ? -0.1f : 0.1f)+offset.y;
+		arrowToX = gemArray[plane.to.y][plane.to.x].transform.localPosition.x+distanceHorizontal/2+offset.x;
+		arrowToY = gemArray[plane.to.y][plane.to.x].transform.localPosition.y+distanceVertical/4+(gemArray[plane.to.y][plane.to.x].OrientationUp ? -0.1f : 0.1f)+offset.y;
 		
 		startShowingArrow = GamePlace.GetTime();
 	}
