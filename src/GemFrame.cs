@@ -140,8 +140,8 @@ public class GemFrame : BELNODORObject {
 			// The array is sorted by name once so that GetSprite can use binary search. Any new
 			// sprite in this sheet must keep the names comparable with string.CompareTo.
 			gemSprites = Resources.LoadAll<Sprite>("BigOne 2");
-			System.Array.Sort(gemSprites, delegate(Sprite user1, Sprite user2) {
-                     return user1.name.CompareTo(user2.name);
+			System.Array.Sort(gemSprites, delegate(Sprite sprite1, Sprite sprite2) {
+                     return sprite1.name.CompareTo(sprite2.name);
                  });
 			spritesLaded = true;
 		}
@@ -1887,21 +1887,21 @@ public class GemFrame : BELNODORObject {
 		catch (System.NullReferenceException) {}
 	}
 	
-	public static void setHelpArrow(Move plane)
+	public static void setHelpArrow(Move plan)
 	{
 		helpSlideEnable = true;
-		arrowMoveTo = plane.to;
-		arrowMoveFrom = plane.from;
-		arrowMoveAxis = plane.from.y==plane.to.y ? 1 : (plane.from.x<plane.to.x)!=(plane.from.y<plane.to.y) ? 2 : 3;
-		moovableGem = gemArray[plane.from.y][plane.from.x];
-		bool orientationUp = (plane.from.x+plane.from.y)%2 == 1;
+		arrowMoveTo = plan.to;
+		arrowMoveFrom = plan.from;
+		arrowMoveAxis = plan.from.y==plan.to.y ? 1 : (plan.from.x<plan.to.x)!=(plan.from.y<plan.to.y) ? 2 : 3;
+		moovableGem = gemArray[plan.from.y][plan.from.x];
+		bool orientationUp = (plan.from.x+plan.from.y)%2 == 1;
 		// The hint arrow gets a small offset that depends on axis and tile orientation, so it sits
 		// inside the triangle. Both ends use the same offset.
 		Vector3 offset = arrowMoveAxis == 2 ? orientationUp ? new Vector3(0.015f,-0.15f,0) : new Vector3(-0.15f,0,0) : arrowMoveAxis == 3 ? orientationUp ? new Vector3(-0.1f,-0.1f,0) : new Vector3(0.15f,0,0) : orientationUp ? new Vector3(0,0.1f,0) : new Vector3(0,-0.1f,0);
-		arrowFromX = gemArray[plane.from.y][plane.from.x].transform.localPosition.x+distanceHorizontal/2+offset.x;
-		arrowFromY = gemArray[plane.from.y][plane.from.x].transform.localPosition.y+distanceVertical/4+(gemArray[plane.from.y][plane.from.x].OrientationUp ? -0.1f : 0.1f)+offset.y;
-		arrowToX = gemArray[plane.to.y][plane.to.x].transform.localPosition.x+distanceHorizontal/2+offset.x;
-		arrowToY = gemArray[plane.to.y][plane.to.x].transform.localPosition.y+distanceVertical/4+(gemArray[plane.to.y][plane.to.x].OrientationUp ? -0.1f : 0.1f)+offset.y;
+		arrowFromX = gemArray[plan.from.y][plan.from.x].transform.localPosition.x+distanceHorizontal/2+offset.x;
+		arrowFromY = gemArray[plan.from.y][plan.from.x].transform.localPosition.y+distanceVertical/4+(gemArray[plan.from.y][plan.from.x].OrientationUp ? -0.1f : 0.1f)+offset.y;
+		arrowToX = gemArray[plan.to.y][plan.to.x].transform.localPosition.x+distanceHorizontal/2+offset.x;
+		arrowToY = gemArray[plan.to.y][plan.to.x].transform.localPosition.y+distanceVertical/4+(gemArray[plan.to.y][plan.to.x].OrientationUp ? -0.1f : 0.1f)+offset.y;
 		
 		startShowingArrow = GamePlace.GetTime();
 	}
