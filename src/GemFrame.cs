@@ -269,9 +269,9 @@ public class GemFrame : BELNODORObject {
 		// Row height of an equilateral triangle with side 2*distanceHorizontalPix is
 		// side*sqrt(3)/2. For example, a half-pitch of 40 px gives a side of 80 and a height of
 		// about -69.3 px. The sign is negative because rows go downward.
-		distanceVerticalPix = -(distanceHorizontalPix * Mathf.Sqrt((float)0.75)*2);
+		distanceVerticalPix = -(distanceHorizontalPix * Mathf.Sqrt(0.75f)*2);
 		distanceHorizontal = gemArray[1][4].transform.localPosition.x - gemArray[1][2].transform.localPosition.x;
-		distanceVertical = -(distanceHorizontal * Mathf.Sqrt((float)0.75)*2);
+		distanceVertical = -(distanceHorizontal * Mathf.Sqrt(0.75f)*2);
 		
 	} //SetSize
 	
@@ -1298,8 +1298,8 @@ public class GemFrame : BELNODORObject {
 			{
 				// Some challenge stages exclude one colour by rerolling recursively until a
 				// different type comes up.
-				if ((_Save.saveData.CurrentStages.currentStage == 3 && gemType == 2) || 
-					(_Save.saveData.CurrentStages.currentStage == 6 && gemType == 5))
+				if ((_Save.saveData.CurrentStages.currentStage == 3 && gemType == GemInfo.Types.Water) || 
+					(_Save.saveData.CurrentStages.currentStage == 6 && gemType == GemInfo.Types.Earth))
 					gemType = SimpleGem;
 			}
 			return gemType;
@@ -1458,7 +1458,7 @@ public class GemFrame : BELNODORObject {
 								success = Random.Range(0,5) == 0;
 								value = (int)Random.Range(1.5f,4f)*3;
 							}
-							if (success && gemArray[y][x].Type <= 5)
+							if (success && gemArray[y][x].Type <= GemInfo.Types.Earth)
 							{
 								if (goodBumm)
 								{
@@ -1662,7 +1662,7 @@ public class GemFrame : BELNODORObject {
 						if (gp.Equals(x, y)) { onSlideLine = true; break; }
 					} catch (System.Exception) {}
 					if (!onSlideLine && !GemLock.IsLocked(x, y) && g != null && g.Value == 1 &&
-						g.Type >=1 && g.Type <=5)
+						g.Type >= GemInfo.Types.Fire && g.Type <= GemInfo.Types.Earth)
 						gems.Add(new GemPosition(x, y));
 				}
 			}
