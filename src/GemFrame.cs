@@ -632,39 +632,37 @@ public class GemFrame : BELNODORObject {
 		
 		for (int n=0;n<10;n++)
 		{
-			int m = n;
-			auxUpGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
+			auxUpGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
 			// Helpers 0–9 extend past the far end one pitch apart, for example (n+1)*distanceUp
 			// from the end cell. Each gets a fresh random tile because it may be pulled onto the
 			// board.
-			auxUpGemArray[m].virtualPos.x = endUpX + (n+1)*distanceUpX;
-			auxUpGemArray[m].virtualPos.y = endUpY + (n+1)*distanceUpY;
-			auxUpGemArray[m].GoToVirtualPos();
-			NewGem(auxUpGemArray[m],true,false,false);
+			auxUpGemArray[n].virtualPos.x = endUpX + (n+1)*distanceUpX;
+			auxUpGemArray[n].virtualPos.y = endUpY + (n+1)*distanceUpY;
+			auxUpGemArray[n].GoToVirtualPos();
+			NewGem(auxUpGemArray[n],true,false,false);
 			
-			auxDownGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
-			auxDownGemArray[m].virtualPos.x = endDownX + (n+1)*distanceUpX;
-			auxDownGemArray[m].virtualPos.y = endDownY + (n+1)*distanceUpY;
-			auxDownGemArray[m].GoToVirtualPos();
-			NewGem(auxDownGemArray[m],false,false,false);
+			auxDownGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
+			auxDownGemArray[n].virtualPos.x = endDownX + (n+1)*distanceUpX;
+			auxDownGemArray[n].virtualPos.y = endDownY + (n+1)*distanceUpY;
+			auxDownGemArray[n].GoToVirtualPos();
+			NewGem(auxDownGemArray[n],false,false,false);
 		}
 		
 		for (int n=10;n<20;n++)
 		{
-			int m = n;
-			auxUpGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
+			auxUpGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
 			// Helpers 10–19 extend before the start, (n−9) pitches back, so index 10 is the
 			// nearest one.
-			auxUpGemArray[m].virtualPos.x = startUpX - (n-9)*distanceUpX;
-			auxUpGemArray[m].virtualPos.y = startUpY - (n-9)*distanceUpY;
-			auxUpGemArray[m].GoToVirtualPos();
-			NewGem(auxUpGemArray[m],true,false,false);
+			auxUpGemArray[n].virtualPos.x = startUpX - (n-9)*distanceUpX;
+			auxUpGemArray[n].virtualPos.y = startUpY - (n-9)*distanceUpY;
+			auxUpGemArray[n].GoToVirtualPos();
+			NewGem(auxUpGemArray[n],true,false,false);
 			
-			auxDownGemArray[m].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
-			auxDownGemArray[m].virtualPos.x = startDownX - (n-9)*distanceUpX;
-			auxDownGemArray[m].virtualPos.y = startDownY - (n-9)*distanceUpY;
-			auxDownGemArray[m].GoToVirtualPos();
-			NewGem(auxDownGemArray[m],false,false,false);
+			auxDownGemArray[n].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1,1,1);
+			auxDownGemArray[n].virtualPos.x = startDownX - (n-9)*distanceUpX;
+			auxDownGemArray[n].virtualPos.y = startDownY - (n-9)*distanceUpY;
+			auxDownGemArray[n].GoToVirtualPos();
+			NewGem(auxDownGemArray[n],false,false,false);
 		}
 		
 		// prepare gems for sldiing
@@ -1016,7 +1014,7 @@ public class GemFrame : BELNODORObject {
 	/// </summary>
 	public static void checkJoin (bool first)
 	{
-		int type = 0;
+		int type;
 		bool found = false;
 		for (int x=0;x<4 && !found;x++)
 		{
