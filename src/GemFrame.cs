@@ -559,7 +559,7 @@ public class GemFrame : BELNODORObject {
 			{
 				startUpX = positionArray[3][12].x;
 				startUpY = positionArray[3][12].y;
-				startDownX = positionArray[3][12].x + distanceHorizontalPix*2/2;
+				startDownX = positionArray[3][12].x + distanceHorizontalPix;
 				startDownY = positionArray[3][12].y;
 				endUpX = positionArray[3][12].x;
 				endUpY = positionArray[3][12].y;
@@ -598,7 +598,7 @@ public class GemFrame : BELNODORObject {
 			{
 				startUpX = positionArray[3][0].x;
 				startUpY = positionArray[3][0].y;
-				startDownX = positionArray[3][0].x - distanceHorizontalPix*2/2;
+				startDownX = positionArray[3][0].x - distanceHorizontalPix;
 				startDownY = positionArray[3][0].y;
 				endUpX = positionArray[3][0].x;
 				endUpY = positionArray[3][0].y;
@@ -1367,7 +1367,7 @@ public class GemFrame : BELNODORObject {
 			
 			gemArray[line][column].GetComponentsInChildren<Animation>()[0].Stop();
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].rotation = Quaternion.identity;
-			gemArray[line][column].GetComponentsInChildren<Transform>()[1].transform.localScale = new Vector3(1f,1f,1f);
+			gemArray[line][column].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f,1f,1f);
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].localPosition = new Vector3(0.88f,-0.78f,0f);
 		}
 		else
@@ -1394,7 +1394,7 @@ public class GemFrame : BELNODORObject {
 
 			gemArray[line][column].GetComponentsInChildren<Animation>()[0].Stop();
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].rotation = Quaternion.identity;
-			gemArray[line][column].GetComponentsInChildren<Transform>()[1].transform.localScale = new Vector3(1f,1f,1f);
+			gemArray[line][column].GetComponentsInChildren<Transform>()[1].localScale = new Vector3(1f,1f,1f);
 			gemArray[line][column].GetComponentsInChildren<Transform>()[1].localPosition = new Vector3(0.88f,-0.78f,0f);
 		}
 		
