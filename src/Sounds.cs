@@ -45,152 +45,152 @@ public class Sounds : MonoBehaviour {
 		soundLists = new List<AudioSource>[soundTypes];
 		lastPlayed = new int[soundTypes];
 		for (int i = 0; i < soundTypes; i++) { lastPlayed [i] = 0; }
-		List<AudioSource> temp;
+		List<AudioSource> sources;
 
 		// SWORD
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleSwordSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleSwordSound2").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleSwordSound3").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleSwordSound4").GetComponent<AudioSource>());
-		soundLists[0] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleSwordSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleSwordSound2").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleSwordSound3").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleSwordSound4").GetComponent<AudioSource>());
+		soundLists[SWORD] = sources;
 		// MALLET
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleMalletSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleMalletSound2").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleMalletSound3").GetComponent<AudioSource>());
-		soundLists[1] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleMalletSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleMalletSound2").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleMalletSound3").GetComponent<AudioSource>());
+		soundLists[MALLET] = sources;
 		// SCRACH
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleScratchSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleScratchSound2").GetComponent<AudioSource>());
-		soundLists[2] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleScratchSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleScratchSound2").GetComponent<AudioSource>());
+		soundLists[SCRACH] = sources;
 		// MAN_DEATH
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleHumanDieSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleHumanDieSound2").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleHumanDieSound3").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleHumanDieSound4").GetComponent<AudioSource>());
-		soundLists[3] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleHumanDieSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleHumanDieSound2").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleHumanDieSound3").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleHumanDieSound4").GetComponent<AudioSource>());
+		soundLists[MAN_DEATH] = sources;
 		// ARROW
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("SpellArrowSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellArrowSound2").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellArrowSound3").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellArrowSound4").GetComponent<AudioSource>());
-		soundLists[4] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("SpellArrowSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellArrowSound2").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellArrowSound3").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellArrowSound4").GetComponent<AudioSource>());
+		soundLists[ARROW] = sources;
 		// DUST
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("SpellDustSound").GetComponent<AudioSource>());
-		soundLists[5] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("SpellDustSound").GetComponent<AudioSource>());
+		soundLists[DUST] = sources;
 		// BEAST_DEATH
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleBeastDieSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleBeastDieSound2").GetComponent<AudioSource>());
-		soundLists[6] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleBeastDieSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleBeastDieSound2").GetComponent<AudioSource>());
+		soundLists[BEAST_DEATH] = sources;
 		// DRAGON_STEP
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleDragonStep1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BattleDragonStep2").GetComponent<AudioSource>());
-		soundLists[7] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleDragonStep1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BattleDragonStep2").GetComponent<AudioSource>());
+		soundLists[DRAGON_STEP] = sources;
 		// ANIMAL_DEATH
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleAnimalDieSound").GetComponent<AudioSource>());
-		soundLists[8] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleAnimalDieSound").GetComponent<AudioSource>());
+		soundLists[ANIMAL_DEATH] = sources;
 		// WOMAN_DEATH
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleWomanDieSound").GetComponent<AudioSource>());
-		soundLists[9] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleWomanDieSound").GetComponent<AudioSource>());
+		soundLists[WOMAN_DEATH] = sources;
 		// GHOST_DEATH
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BattleGhostDieSound").GetComponent<AudioSource>());
-		soundLists[GHOST_DEATH] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BattleGhostDieSound").GetComponent<AudioSource>());
+		soundLists[GHOST_DEATH] = sources;
 		// BLAST
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BlastSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("BlastSound2").GetComponent<AudioSource>());
-		soundLists[BLAST] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BlastSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("BlastSound2").GetComponent<AudioSource>());
+		soundLists[BLAST] = sources;
 		// BLACK_WIDOW_DIE
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BlackWidowDieSound").GetComponent<AudioSource>());
-		soundLists[BLACK_WIDOW_DIE] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BlackWidowDieSound").GetComponent<AudioSource>());
+		soundLists[BLACK_WIDOW_DIE] = sources;
 		// BLACK_WIDOW_LAUGH
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("BlackWidowLaughSound").GetComponent<AudioSource>());
-		soundLists[BLACK_WIDOW_LAUGH] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("BlackWidowLaughSound").GetComponent<AudioSource>());
+		soundLists[BLACK_WIDOW_LAUGH] = sources;
 		// WHITE_JOGGER_DIE
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("WhiteJoggerDieSound").GetComponent<AudioSource>());
-		soundLists[WHITE_JOGGER_DIE] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("WhiteJoggerDieSound").GetComponent<AudioSource>());
+		soundLists[WHITE_JOGGER_DIE] = sources;
 		// WHITE_JOGGER_SCREEM
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("WhiteJoggerScreemSound").GetComponent<AudioSource>());
-		soundLists[WHITE_JOGGER_SCREEM] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("WhiteJoggerScreemSound").GetComponent<AudioSource>());
+		soundLists[WHITE_JOGGER_SCREEM] = sources;
 		// MONK_DIE
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("MonkDieSound").GetComponent<AudioSource>());
-		soundLists[MONK_DIE] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("MonkDieSound").GetComponent<AudioSource>());
+		soundLists[MONK_DIE] = sources;
 		// DEMENTOR_ATTACK
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("DementorAttackSound").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("DementorAttackSound2").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("DementorAttackSound3").GetComponent<AudioSource>());
-		soundLists[DEMENTOR_ATTACK] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("DementorAttackSound").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("DementorAttackSound2").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("DementorAttackSound3").GetComponent<AudioSource>());
+		soundLists[DEMENTOR_ATTACK] = sources;
 		// DEMENTOR_DIE
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("DementorDieSound").GetComponent<AudioSource>());
-		soundLists[DEMENTOR_DIE] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("DementorDieSound").GetComponent<AudioSource>());
+		soundLists[DEMENTOR_DIE] = sources;
         // HMMM
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("WizardHmm1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("WizardHmm2").GetComponent<AudioSource>());
-		soundLists[HMMM] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("WizardHmm1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("WizardHmm2").GetComponent<AudioSource>());
+		soundLists[HMMM] = sources;
         // FIRE
-        temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("SpellFierebellSound").GetComponent<AudioSource>());
-		soundLists[FIRE] = temp;
+        sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("SpellFierebellSound").GetComponent<AudioSource>());
+		soundLists[FIRE] = sources;
         // PHOENIX
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("SpellPhoenixSound").GetComponent<AudioSource>());
-		soundLists[PHOENIX] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("SpellPhoenixSound").GetComponent<AudioSource>());
+		soundLists[PHOENIX] = sources;
         // LIGHTNING_SHOCK
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("SpellElectricShockSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellElectricShockSound2").GetComponent<AudioSource>());
-		soundLists[LIGHTNING_SHOCK] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("SpellElectricShockSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellElectricShockSound2").GetComponent<AudioSource>());
+		soundLists[LIGHTNING_SHOCK] = sources;
         // LIGHTNING
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("SpellElectricSound").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellElectricSound").GetComponent<AudioSource>());
-		soundLists[LIGHTNING] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("SpellElectricSound").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellElectricSound").GetComponent<AudioSource>());
+		soundLists[LIGHTNING] = sources;
         // EARTH_SPIKES
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("SpellEarthcSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellEarthcSound2").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellEarthcSound3").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellEarthcSound4").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("SpellEarthcSound5").GetComponent<AudioSource>());
-		soundLists[EARTH_SPIKES] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("SpellEarthcSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellEarthcSound2").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellEarthcSound3").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellEarthcSound4").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("SpellEarthcSound5").GetComponent<AudioSource>());
+		soundLists[EARTH_SPIKES] = sources;
 
-        temp = new List<AudioSource>();
-        temp.Add(GameObject.Find("SpellChickenSound").GetComponent<AudioSource>());
-        soundLists[CHICKEN] = temp;
+        sources = new List<AudioSource>();
+        sources.Add(GameObject.Find("SpellChickenSound").GetComponent<AudioSource>());
+        soundLists[CHICKEN] = sources;
 
-        temp = new List<AudioSource>();
-        temp.Add(GameObject.Find("ChingSound").GetComponent<AudioSource>());
-        soundLists[CHING] = temp;
+        sources = new List<AudioSource>();
+        sources.Add(GameObject.Find("ChingSound").GetComponent<AudioSource>());
+        soundLists[CHING] = sources;
 
 
-        temp = new List<AudioSource>();
-        temp.Add(GameObject.Find("MonkChantSound1").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("MonkChantSound2").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("MonkChantSound3").GetComponent<AudioSource>());
-		temp.Add(GameObject.Find("MonkChantSound4").GetComponent<AudioSource>());
-		soundLists[CHANT] = temp;
+        sources = new List<AudioSource>();
+        sources.Add(GameObject.Find("MonkChantSound1").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("MonkChantSound2").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("MonkChantSound3").GetComponent<AudioSource>());
+		sources.Add(GameObject.Find("MonkChantSound4").GetComponent<AudioSource>());
+		soundLists[CHANT] = sources;
 
-		temp = new List<AudioSource>();
-		temp.Add(GameObject.Find("StarGetsSound1").GetComponent<AudioSource>());
-		soundLists[STARGETS] = temp;
+		sources = new List<AudioSource>();
+		sources.Add(GameObject.Find("StarGetsSound1").GetComponent<AudioSource>());
+		soundLists[STARGETS] = sources;
 	}
     public static void PlaySound(int num)
     {
