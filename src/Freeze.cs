@@ -14,8 +14,8 @@ public class Freeze : Effect
 
     public void NewFreese(float val)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[14]>=1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[14] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FREEZE]>=1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FREEZE] == 2;
         GameObject newfreeze = GamePlace.NewPrefabInstance(this.gameObject);
         newfreeze.transform.parent = effects.transform;
         newfreeze.transform.position = transform.position;
@@ -45,10 +45,10 @@ public class Freeze : Effect
         for (int i = 0; i < enemyList.Length; i++)
         {
             float distance = enemyList[i].Distance(spellPos);
-            if (distance < 0.45 && enemyList[i].State != 4 && enemyList[i].ability.freezable)
+            if (distance < 0.45 && enemyList[i].State != Person.DEATH && enemyList[i].ability.freezable)
             {
                 FreesePerson(enemyList[i],time);
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(15, 1);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_MR_FREEZE, 1);
             }
         }
     }

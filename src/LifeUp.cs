@@ -36,8 +36,8 @@ public class LifeUp : Effect {
     /// <param name="val">Jego siła.</param>
     /// <param name="value">Jego wielkość</param>
 	public void WizardLifeUp(float val, float value){
-		star1 = _Save.saveData.CurrentEvolution.upgrades[4] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[4] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HEAL] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HEAL] == 2;
 		// Heal fraction grows with val and shrinks with level: val 10 at level 20 gives 20/40 =
 		// 0.5.
 		float rate = val*2/(_Save.saveData.CurrentEvolution.Level + 20);
@@ -65,7 +65,7 @@ public class LifeUp : Effect {
 				// half the rate.
 				if(h == null){
 					HealPerson(p, rate/2, val >= 4);
-					_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(11,1);
+					_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HIPPOCRATES,1);
 				}
 			}		
 		}

@@ -10,8 +10,8 @@ public class Lightning : Effect {
 	private static bool star2;
 
 	public void NewLightningSpell(float val, float value){
-		star1 = _Save.saveData.CurrentEvolution.upgrades[7] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[7] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.LIGHTNING] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.LIGHTNING] == 2;
 		StartCoroutine(GameObject.Find("Lightning").GetComponent<Lightning>().StartSpell(val, value));
 	}
 	public IEnumerator StartSpell(float val, float value) {

@@ -20,8 +20,8 @@ public class Phoenix : Effect {
     /// <param name="bigValue">Jego siła.</param>
     /// <param name="position">Miejsce.</param>
 	public void NewPhoenix(int smallValue, float bigValue, float position){
-		star1 = _Save.saveData.CurrentEvolution.upgrades[12] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[12] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.PHOENIX] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.PHOENIX] == 2;
 		GameObject inst = GamePlace.NewPrefabInstance(this.gameObject);
 		inst.transform.parent = effects.transform;
 		inst.transform.localScale = this.gameObject.transform.localScale;
