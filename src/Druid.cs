@@ -15,10 +15,10 @@ public class Druid : Person {
 		base.ChangeState ();
 		// Every 15 s of wall-clock time a living druid is forced into the attacking state for one
 		// special shot.
-		if (state != 4 && (DateTime.Now - lastShot).TotalSeconds > 15){
+		if (state != DEATH && (DateTime.Now - lastShot).TotalSeconds > 15){
 			lastShot = DateTime.Now;
 			shot = true;
-			State = 3;
+			State = ATACK;
 		}
 	}
 
@@ -27,10 +27,10 @@ public class Druid : Person {
 
 		if (shot) {
 			if (oponent == null) {
-				// Without an opponent it spawns type -3 forty pixels in front of itself; with one
+				// Without an opponent it spawns type ICE_MAGIC forty pixels in front of itself; with one
 				// it freezes that opponent for 5 s.
 				float pos = GamePlace.LengthToPixel (Position) - (Enemy ? 1 : -1) * 40;
-				Person.StartNewPerson (-3, enemy, pos);
+				Person.StartNewPerson (ICE_MAGIC, enemy, pos);
 			} else {
 				Freeze.FreesePerson (oponent, 5f);
 			}

@@ -3,7 +3,7 @@ using System.Collections;
 
 public class Eggs : Person {
 
-	public int SpiderType=5;
+	public int SpiderType=LITTLE_WASP_SPIDER;
 
 	protected override void StartSettings(){
 		transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y, 0.001f);
@@ -14,7 +14,7 @@ public class Eggs : Person {
 	}
 
 	/// <summary>
-	/// Spawns four spiders 0.3 s apart at the egg's position, then sets state 4.
+	/// Spawns four spiders 0.3 s apart at the egg's position, then sets the state to DEATH.
 	/// </summary>
 	IEnumerator HatchSpiders(){
 		Person.StartNewPerson (SpiderType, GamePlace.LengthToPixel(Position));
@@ -24,6 +24,6 @@ public class Eggs : Person {
 		Person.StartNewPerson (SpiderType, GamePlace.LengthToPixel(Position));
 		yield return new WaitForSeconds(0.3f);
 		Person.StartNewPerson (SpiderType, GamePlace.LengthToPixel(Position));
-		State = 4;
+		State = DEATH;
 	}
 }

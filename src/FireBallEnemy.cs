@@ -46,9 +46,9 @@ class FireBallEnemy : Person {
 				// Damage falls linearly from full at zero distance to none at the edge of range.
 				float factor = (range - dist) / range;
 				if (i < friends.Length) {
-					friends [i].Atacked (2, power * factor,DragonBoss.boss);
+					friends [i].Atacked (FIRE, power * factor,DragonBoss.boss);
 				} else {
-					Wizard.Atacked (2, power * factor,DragonBoss.boss);
+					Wizard.Atacked (FIRE, power * factor,DragonBoss.boss);
 				}
 			}
 		}

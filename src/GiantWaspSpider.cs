@@ -15,8 +15,8 @@ public class GiantWaspSpider : Person {
 	public override void EnemyChangeState()
 	{
 		Person target = FindFriendInRange (false, true);
-		// Only heroes in state 3 are taken as opponents.
-		oponent = target != null && target.State==3 ? target : null;
+		// Only heroes in the ATACK state are taken as opponents.
+		oponent = target != null && target.State==ATACK ? target : null;
 
 		if (oponent == null) {
 			wizardIsOponent = IsWisardInRange (false);
@@ -25,18 +25,18 @@ public class GiantWaspSpider : Person {
 		// Lays eggs at every multiple of a random 15–19 s interval of its age.
 		if (Age.TotalMilliseconds >= OvipositTime * (OvipositNum+1)) {
 			OvipositNum++;
-			State = 5;
+			State = OVIPOSIT;
 		} else {
-			State = wizardIsOponent || oponent != null ? 3 : 2;
+			State = wizardIsOponent || oponent != null ? ATACK : WALK;
 		}
 	}
 
 	public void Oviposit(){
 		// Spawns the eggs 0.34 ahead of its own position.
-		Person.StartNewPerson (-1, GamePlace.LengthToPixel (Position+0.34f));
+		Person.StartNewPerson (WASP_SPIDER_EGG, GamePlace.LengthToPixel (Position+0.34f));
 	}
 
 	public void EndOviposit(){
-		State = 2;
+		State = WALK;
 	}
 }
