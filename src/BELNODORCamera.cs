@@ -11,9 +11,9 @@ public class BELNODORCamera : MonoBehaviour
         screenHeight = Screen.height;
         // Screens taller than 16:10 get a centred, shorter viewport. For example, 4:3 gives height
         // 0.833 and offset 0.083.
-        if (screenHeight / screenWidth > 0.625f)
+        if (screenHeight / screenWidth > BELNODORObject.sideRate)
         {
-            float rate = 0.625f / (screenHeight / screenWidth);
+            float rate = BELNODORObject.sideRate / (screenHeight / screenWidth);
             GetComponent<Camera>().rect = new Rect(0f, (1f - rate) / 2f, 1f, rate);
         }
     }
