@@ -54,10 +54,10 @@ public class Phoenix : Effect {
 						enemyList[i].GetComponentInChildren<Curse>() == null && atackEnemy == 1){
 						Curse.Encourse(enemyList[i], (int)(val*1.5f*(star1?1.5f:1)), false);
 					}
-					float atackNum = star2?3:2;
+					float damageFactor = star2?3:2;
 					// Damage falls off linearly to zero at 0.5 from the phoenix; level 2 raises it
 					// by half.
-					enemyList[i].Atacked(Person.FIRE, (maxDist - distance)*atackNum*0.00035f*value*Wizard.Magic);
+					enemyList[i].Atacked(Person.FIRE, (maxDist - distance)*damageFactor*0.00035f*value*Wizard.Magic);
 				}
 			}
 		}

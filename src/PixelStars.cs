@@ -136,8 +136,8 @@ public class PixelStars : MonoBehaviour
     {
         if (!GamePlace.Pause)
         {
-            int num = 0;
-            int numOver = 0;
+            int wonStars = 0;
+            int placedStars = 0;
 
             for (var i = 0; i < 3; i++)
             {
@@ -147,7 +147,7 @@ public class PixelStars : MonoBehaviour
                     {
                         if (positions[i].x == 0 && positions[i].x == 0)
                         {
-                            ++num;
+                            ++wonStars;
                             // Finished stars are centred as a group. With starNum 2 the first sits
                             // at 1.625+0.06.
                             float xPosition = firtsStarX + (3 - starNum) * starDistance / 2f + i * starDistance;
@@ -156,7 +156,7 @@ public class PixelStars : MonoBehaviour
                             {
                                 if (Wizard.ActualHP > 0)
                                 {
-                                    starNum = Mathf.Max(starNum, num);
+                                    starNum = Mathf.Max(starNum, wonStars);
 
                                     float dife_x = star[i].transform.localPosition.x - xPosition;
                                     float dife_y = star[i].transform.localPosition.y - starY;
@@ -167,18 +167,18 @@ public class PixelStars : MonoBehaviour
                                     float speed = (float)(DateTime.Now - lastUpdate).TotalSeconds * 1.5f * Mathf.Max(Mathf.Sqrt(2 * distance), 0.1f);
 
 
-                                    float a = speed < Mathf.Abs(distance) ? (Mathf.Abs(distance) - speed) / Mathf.Abs(distance) : 0;
+                                    float remaining = speed < Mathf.Abs(distance) ? (Mathf.Abs(distance) - speed) / Mathf.Abs(distance) : 0;
 
-                                    star[i].transform.localPosition = new Vector3(xPosition + dife_x * a, starY + dife_y * a, -5f);                                    
+                                    star[i].transform.localPosition = new Vector3(xPosition + dife_x * remaining, starY + dife_y * remaining, -5f);                                    
                                 
                                     continue;
                                 }
                             }
 
-                            ++numOver;
+                            ++placedStars;
                             // Plays the star effect only for stars not yet counted, so each one
                             // plays once.
-                            if (numOver > stars)
+                            if (placedStars > stars)
                             {
                                 star[i].GetComponent<Animation>().Play("NewStar");
                                 Sounds.PlaySound(Sounds.STARGETS);
@@ -188,7 +188,7 @@ public class PixelStars : MonoBehaviour
 
                             // Collecting every available star ends the level while the wizard
                             // lives; the tutorial is not ended here.
-                            if (num == MaxStar && !endOfGame && Wizard.ActualHP > 0)
+                            if (wonStars == MaxStar && !endOfGame && Wizard.ActualHP > 0)
                             {
                                 endOfGame = true;
                                 if (GamePlace.Mode != GameMode.TUTORIAL)
@@ -223,8 +223,8 @@ public class PixelStars : MonoBehaviour
                }
             }
 
-            Stars = num;
-            if (numOver == MaxStar)
+            Stars = wonStars;
+            if (placedStars == MaxStar)
             {
                 KillEnemies();
             }

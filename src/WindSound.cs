@@ -11,18 +11,18 @@ public class WindSound : MonoBehaviour
 	void Update()
 	{
         // The volume follows the loudest active wind, capped at 1.
-        Wind[] ws = GamePlace.effects.transform.GetComponentsInChildren<Wind>();
-		if (ws.Length > 0 && !GamePlace.Pause)
+        Wind[] winds = GamePlace.effects.transform.GetComponentsInChildren<Wind>();
+		if (winds.Length > 0 && !GamePlace.Pause)
 		{
-			float maxy = 0;
-            foreach (Wind w in ws)
+			float maxVolume = 0;
+            foreach (Wind w in winds)
 			{
 				float act = w.volume;
-				maxy = act > maxy ? act : maxy;
+				maxVolume = act > maxVolume ? act : maxVolume;
 			}
-			maxy = maxy > 1 ? 1 : maxy;
+			maxVolume = maxVolume > 1 ? 1 : maxVolume;
 
-            auds.volume = _Save.saveData.Sounds * maxy;
+            auds.volume = _Save.saveData.Sounds * maxVolume;
             if (!auds.isPlaying)
                 auds.Play();
 		}
