@@ -32,12 +32,12 @@ class FireBallEnemy : Person {
 		}
 	}
 
-	void Bumm(float f){
+	void Bumm(float x){
 		// Reach and damage grow with the boss phase: phase 1 gives range 4/12 and power 400, phase
 		// 4 gives 7/12 and 700.
 		float range = (DragonBoss.boss.phase + 3) / 12f;
 		float power = (DragonBoss.boss.phase+3) * 100;
-		FireBall.Explosion (f);
+		FireBall.Explosion (x);
 		var friends = GamePlace.friends.transform.GetComponentsInChildren<Person>();
 		// The extra last pass stands for the wizard, whose distance is taken as x minus 0.5.
 		for(int i=0;i<=friends.Length;i++){

@@ -94,11 +94,11 @@ public class LifeUp : Effect {
 		}
 	}
 	
-	private static void HealFromPoisoning(Transform go){
+	private static void HealFromPoisoning(Transform target){
 		// A missing Smoke child surfaces as an exception here, and catching it makes "not
 		// poisoned" a no-op.
 		try{
-			Smoke s = go.GetComponentInChildren<Smoke>();
+			Smoke s = target.GetComponentInChildren<Smoke>();
 			s.Heal();
 		}
 		catch(System.Exception){}

@@ -7,7 +7,7 @@ public class Phoenix : Effect {
 	
 	private int val;
 	private float value;
-	private int atackEnemy;
+	private int pulses;
 	private bool determinatable;
 
 	private static bool star1;
@@ -35,7 +35,7 @@ public class Phoenix : Effect {
     /// <param name="val">Jego wielkość.</param>
     /// <param name="value">Jego siła.</param>
 	public void SetPhoenix(int val, float value){
-		atackEnemy = 0;
+		pulses = 0;
 		this.value = value;
 		this.val = val;
 		alive = true;
@@ -44,14 +44,14 @@ public class Phoenix : Effect {
 	
 	protected override void Fresh(){
 		// Ten pulses, the k-th after (k+5)·50 ms, so from 250 ms up to 700 ms.
-		if((age.TotalMilliseconds > (atackEnemy+5)*50) && atackEnemy < 10){
-			atackEnemy++;
+		if((age.TotalMilliseconds > (pulses+5)*50) && pulses < 10){
+			pulses++;
 			for(int i = 0; i < enemyList.Length; i++){
 				float distance = enemyList[i].Distance(transform.localPosition.x);
 				float maxDist = 0.5f;
 				if(maxDist >= distance){
 					if(enemyList[i].ability.resurrectable && enemyList[i].actualHP > 0 &&
-						enemyList[i].GetComponentInChildren<Curse>() == null && atackEnemy == 1){
+						enemyList[i].GetComponentInChildren<Curse>() == null && pulses == 1){
 						Curse.Encourse(enemyList[i], (int)(val*1.5f*(star1?1.5f:1)), false);
 					}
 					float damageFactor = star2?3:2;
@@ -63,7 +63,7 @@ public class Phoenix : Effect {
 		}
 		// An instance is only removed once all ten pulses have fired and Determinatable has been
 		// called.
-		if(atackEnemy == 10 && determinatable){
+		if(pulses == 10 && determinatable){
 			Destroy(gameObject);
 		}
 	}

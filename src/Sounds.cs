@@ -192,12 +192,12 @@ public class Sounds : MonoBehaviour {
 		sources.Add(GameObject.Find("StarGetsSound1").GetComponent<AudioSource>());
 		soundLists[STARGETS] = sources;
 	}
-    public static void PlaySound(int num)
+    public static void PlaySound(int sound)
     {
-		List<AudioSource> sounds = soundLists [num];
-		if (!sounds[lastPlayed[num]].isPlaying) {
-			sounds[lastPlayed[num]].Play ();		
+		List<AudioSource> sounds = soundLists [sound];
+		if (!sounds[lastPlayed[sound]].isPlaying) {
+			sounds[lastPlayed[sound]].Play ();		
 		}
-		lastPlayed[num] = lastPlayed[num] + 1 >= sounds.Count ? 0 : lastPlayed[num] + 1; 
+		lastPlayed[sound] = lastPlayed[sound] + 1 >= sounds.Count ? 0 : lastPlayed[sound] + 1; 
 	}
 }
