@@ -51,8 +51,8 @@ class Curse : Effect {
         if(startSkeleton)
         {
 
-            // Armored victims give type 14, others type 13; armor is capped at 0.35.
-            PersonAbility newAb = PersonAbility.GetPersonAbility(armor>0? 14 : 13);
+            // Armored victims give a SKELETON_KNIGHT, others a SKELETON; armor is capped at 0.35.
+            PersonAbility newAb = PersonAbility.GetPersonAbility(armor>0? Person.SKELETON_KNIGHT : Person.SKELETON);
             newAb.armor = Mathf.Min(armor,.35f);
             if(enemy)
             {
@@ -66,8 +66,8 @@ class Curse : Effect {
                 newAb.maxHP = Mathf.Min(400f, enemyHP);
                 newAb.strength = Mathf.Min(15, enemyStrengt * 0.25f);
             }
-            Person.StartNewPerson(armor > 0 ? 14:13,enemy,GamePlace.LengthToPixel(position),newAb);
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(14, 1);
+            Person.StartNewPerson(armor > 0 ? Person.SKELETON_KNIGHT:Person.SKELETON,enemy,GamePlace.LengthToPixel(position),newAb);
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_ITS_ALIVE, 1);
         }
 
         Destroy(this.gameObject);
@@ -84,8 +84,8 @@ class Curse : Effect {
         Vector3 position = new Vector3(0.03f, 0, 0);
         curse.transform.localPosition = position;
         float width = person.ability.width;
-        // Width is halved for type 29.
-        width *=person.Type==29?0.5f:1f;//Robot pri male zmensenem tam je.. ale nechci to minimalne takhle doplnovat
+        // Width is halved for VIKING_GUARDIAN.
+        width *=person.Type==Person.VIKING_GUARDIAN?0.5f:1f;//Robot pri male zmensenem tam je.. ale nechci to minimalne takhle doplnovat
         // Scale is width over 30, so a width-30 person gets scale 1.
         curse.transform.localScale = new Vector3(width/30,1,1);
         curse.GetComponent<Animator>().enabled = true;

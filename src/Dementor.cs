@@ -9,8 +9,8 @@ public class Dementor : Person  {
     public override float AtackOponent()
     {
 		float damage = base.AtackOponent ();
-		// Drains a third of the damage as life, capped at max, except from opponents of type 33.
-		if(oponent == null || oponent.Type != 33)
+		// Drains a third of the damage as life, capped at max, except from opponents of type DEMENTOR.
+		if(oponent == null || oponent.Type != DEMENTOR)
         	actualHP = Mathf.Min(ability.maxHP, actualHP + damage / 3);
 
         return damage;
@@ -21,7 +21,7 @@ public class Dementor : Person  {
         float v = base.Atacked(type, value, p);
 		// Counts the kill only on the hit that takes life from positive to zero or below.
 		if (actualHP <= 0 && ac > 0) {
-			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (16, 1);
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (GameHistory.ACHI_EXPECTO_PATRONUM, 1);
 		}
 
 		return v;

@@ -20,7 +20,6 @@ public class Person : BELNODORObject
 
     /// <summary>
     /// Type codes, used as the key for prefab lookup, abilities and the history's enemies table.
-    /// Some of them (JACK, SKELETON_KNIGHT) are also passed as achievement indices.
     /// </summary>
     public const int GOBLIN = 0;
     public const int ORC = 1;
@@ -246,9 +245,9 @@ public class Person : BELNODORObject
             person.ability.strength *= -1;
         }
 
-        // Only enemies outside the tutorial get the 1.1 boost when history flag 2 is set. Every
+        // Only enemies outside the tutorial get the 1.1 boost when the veteran flag is set. Every
         // other spawn, friends included, gets 0.9. Example: strength 50 becomes 55 or 45.
-        bool wasp2a = _Save.saveData.CurrentGameHistory.otherDatas[2] && enemy && GamePlace.Mode != GameMode.TUTORIAL;
+        bool wasp2a = _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] && enemy && GamePlace.Mode != GameMode.TUTORIAL;
         person.ability.strength *= (wasp2a ? 1.1f : 0.9f);
         person.ability.maxHP *= (wasp2a ? 1.1f : 0.9f);
         person.ability.instanceHP *= (wasp2a ? 1.1f : 0.9f);
@@ -296,7 +295,7 @@ public class Person : BELNODORObject
 
         // State 1 (INSTANTINATED) sets Direction from enemy. Enemy must therefore already be
         // assigned above.
-        person.State = 1;
+        person.State = INSTANTINATED;
 
         person.bornTime = GamePlace.GetTime();
 
@@ -564,7 +563,7 @@ public class Person : BELNODORObject
                     {
                         actualHP -= value * counterStamina * (1 - ability.fireImmunity);
                         if ((Type == ICE_SPIDER_EGG || Type == WASP_SPIDER_EGG) && actualHP <= 0)
-                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(5, 1);
+                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_RIPLEY, 1);
                     }
                     break;
                 case 3:
@@ -580,7 +579,7 @@ public class Person : BELNODORObject
                     {
                         actualHP -= value * counterStamina * (1 - ability.poisonImmunity);
                         if (actualHP <= 0)
-                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(8, 1);
+                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_GOOD_BORGIA, 1);
                     }
                     break;
                 default:
@@ -589,11 +588,11 @@ public class Person : BELNODORObject
                     break;
             }
 
-            // Killing blows from an attacker carrying Hypnosis count toward the achievement at
-            // index JACK.
+            // Killing blows from an attacker carrying Hypnosis count toward the achievement
+            // ACHI_PUPPPET_MASTER.
             if (atacker != null && atacker.GetComponentInChildren<Hypnosis>() != null && actualHP <= 0)
             {
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(JACK, 1);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_PUPPPET_MASTER, 1);
             }
         }
 
@@ -628,7 +627,7 @@ public class Person : BELNODORObject
         {
             float staminaScale = enemy ? 1 : Wizard.Stamina;
             damage += oponent.Atacked(damageType, staminaScale * ability.strength / ability.atackInSeconds, this);
-            if (ability.specialDamageType != 4)
+            if (ability.specialDamageType != POISON)
                 damage += oponent.Atacked(ability.specialDamageType, staminaScale * ability.specialDamageStrength / ability.atackInSeconds, this);
             else
                 Poison.PoisonEnemy(oponent, staminaScale * ability.specialDamageStrength, 18, false);
@@ -638,7 +637,7 @@ public class Person : BELNODORObject
             // Damage to the wizard is not scaled by Stamina. The base hit is also left out of the
             // returned total.
             Wizard.Atacked(damageType, ability.strength / ability.atackInSeconds, this);
-            if (ability.specialDamageType != 4)
+            if (ability.specialDamageType != POISON)
                 damage += Wizard.Atacked(ability.specialDamageType, ability.specialDamageStrength / ability.atackInSeconds, this);
             else
                 Poison.PoisonWizard(ability.specialDamageStrength, 18, false);
@@ -877,7 +876,7 @@ public class Person : BELNODORObject
             looseStar = true;
 
         if (Type == GOBLIN || Type == ORC)
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue( 0 , 1 );
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue( GameHistory.ACHI_BEAT_GIMLI , 1 );
 
         Stage.Tutorial(TutorialEvent.ENEMY_KILLED, ID);
 
@@ -904,7 +903,7 @@ public class Person : BELNODORObject
         // The skeleton is a friend, spawned at the dead person's pixel position. It drops no gold,
         // and a knight is used when the armour is above 0.1.
         StartNewPerson(ability.armor > 0.1f ? SKELETON_KNIGHT : SKELETON, false, GamePlace.LengthToPixel(position), pa);
-        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(SKELETON_KNIGHT, 1);
+        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_ITS_ALIVE, 1);
     }
 
     protected virtual Person FindEnemyInRange(bool longRange)

@@ -171,7 +171,7 @@ public class ScoreBoard : ButtonBar
 				else
 					textGold.text = gold.ToString("0 000");
 
-				_Save.saveData.CurrentGameHistory.SetAchivementValue(3, gold);
+				_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_COIN_COLLECTOR, gold);
 			}
 		}
 	}

@@ -223,14 +223,14 @@ public class Stage : MonoBehaviour
             if (second == 10)
                 IncreaseBattleCount();
             Normal(second);
-            _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second, true);
+            _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_VULCAN, second, true);
         }
         else if (GamePlace.Mode == GameMode.CHALLENGE)
         {
             if (second == 10)
                 IncreaseBattleCount();
             Challenge(second);
-            _Save.saveData.CurrentGameHistory.SetAchivementValue(4, second, true);
+            _Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_VULCAN, second, true);
         }
         else if (GamePlace.Mode == GameMode.TRAINING)
         {
@@ -302,29 +302,29 @@ public class Stage : MonoBehaviour
             // start over.
             switch (stageNum + 1)
             {
-                case 1: global::EnemyStarter.StartEnemy(second % 300); Stage1.Normal(second); break;
-                case 2: global::EnemyStarter.StartEnemy(second % 325); Stage2.Normal(second); break;
-                case 3: global::EnemyStarter.StartEnemy(second % 350); Stage3.Normal(second); break;
-                case 4: global::EnemyStarter.StartEnemy(second % 375); Stage4.Normal(second); break;
-                case 5: global::EnemyStarter.StartEnemy(second % 400); Stage5.Normal(second); break;
-                case 6: global::EnemyStarter.StartEnemy(second % 400); Stage6.Normal(second); break;
-                case 7: global::EnemyStarter.StartEnemy(second % 400); Stage7.Normal(second); break;
-                case 8: global::EnemyStarter.StartEnemy(second % 425); Stage8.Normal(second); break;
-                case 9: global::EnemyStarter.StartEnemy(second % 425); Stage9.Normal(second); break;
+                case 1: global::EnemyStarter.StartEnemy(second % Stage1.LOOP1); Stage1.Normal(second); break;
+                case 2: global::EnemyStarter.StartEnemy(second % Stage2.LOOP2); Stage2.Normal(second); break;
+                case 3: global::EnemyStarter.StartEnemy(second % Stage3.LOOP3); Stage3.Normal(second); break;
+                case 4: global::EnemyStarter.StartEnemy(second % Stage4.LOOP4); Stage4.Normal(second); break;
+                case 5: global::EnemyStarter.StartEnemy(second % Stage5.LOOP5); Stage5.Normal(second); break;
+                case 6: global::EnemyStarter.StartEnemy(second % Stage6.LOOP6); Stage6.Normal(second); break;
+                case 7: global::EnemyStarter.StartEnemy(second % Stage7.LOOP7); Stage7.Normal(second); break;
+                case 8: global::EnemyStarter.StartEnemy(second % Stage8.LOOP8); Stage8.Normal(second); break;
+                case 9: global::EnemyStarter.StartEnemy(second % Stage9.LOOP9); Stage9.Normal(second); break;
                 case 10: global::EnemyStarter.StartEnemy(second % 425); Stage10.Normal(second); break;
             }
 
             // From level 10, after 35 s, there is a random chance each second to spawn enemy type
-            // 22. The range 0 to 300-3*Level narrows as level rises, for example 1 in 270 at level
+            // FAUN. The range 0 to 300-3*Level narrows as level rises, for example 1 in 270 at level
             // 10. At level 100 the range would be empty.
             if (_Save.saveData.CurrentEvolution.Level >= 10 && second > 35)
             {
                 int chance2 = UnityEngine.Random.Range(0, 300 - 3 * _Save.saveData.CurrentEvolution.Level);
                 if (chance2 == 1)
                 {
-                    PersonAbility ab = PersonAbility.GetPersonAbility(22);
+                    PersonAbility ab = PersonAbility.GetPersonAbility(Person.FAUN);
                     ab.maxHP = Wizard.Abilities.maxHP / 15;
-                    Person.StartNewPerson(22, ab);
+                    Person.StartNewPerson(Person.FAUN, ab);
                 }
             }
         }

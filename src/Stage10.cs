@@ -10,15 +10,15 @@ class Stage10 {
     public static void Normal(int second) { }
     public static void Challenge(int second) {
         if (second == 5)
-            Person.StartNewChampion(3);
+            Person.StartNewChampion(Person.ELITE_MERCENARY);
     }
     public static void Tutorial(TutorialEvent e, object parameter) {
         if (e == TutorialEvent.STAGE_LOADED)
-            Person.StartNewChampion(0);
+            Person.StartNewChampion(Person.GOBLIN);
     }
 
     public static List<int> getEnemyList() {
-        return new List<int>() { 0, 1, 2, 3 };
+        return new List<int>() { Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY };
     }
 
     public static void Restart() { }

@@ -22,8 +22,8 @@ public class Water : Effect
 
     public static void NewSpell(float val)
 	{
-        star1 = _Save.saveData.CurrentEvolution.upgrades[6] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[6] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_DRAGON] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_DRAGON] == 2;
         summoned++;
 
         GameObject thisEffect = GamePlace.NewPrefabInstance(GameObject.Find("Water"));

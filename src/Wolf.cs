@@ -10,7 +10,7 @@ public class Wolf: Person
     /// <summary>
     /// Shared by all wolves: the five most recent distinct attackers, newest first.
     /// </summary>
-    private static Person[] lastAtackers = new Person[5];
+    private static Person[] lastAtackers = new Person[LAST_ATACKERS_SIZE];
 
     private const float guardPosMin = 0.6f;
     private const float guardPosMax = 1.0f;
@@ -40,9 +40,9 @@ public class Wolf: Person
 
     public bool IsFenrirUpgraded(FenrirUpgrades fu)
     {
-        // The stored level of upgrade slot 16 unlocks upgrades in enum order. A level of 2 enables
+        // The stored FENRIR upgrade level unlocks upgrades in enum order. A level of 2 enables
         // only AUTOHEAL and POWER_ATACK.
-        return (int)fu < _Save.saveData.CurrentEvolution.upgrades[16];
+        return (int)fu < _Save.saveData.CurrentEvolution.upgrades[Evolution.FENRIR];
     }
 
     const int LAST_ATACKERS_SIZE = 5;
@@ -51,7 +51,7 @@ public class Wolf: Person
 
     public static void StartWolf()
     {
-        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(10, 1);
+        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HUMAN_OR_WOLF, 1);
 
         GameObject wolf = null;
         // When no wolf exists it spawns at 75 pixels. Otherwise it respawns where the old instance
@@ -241,7 +241,7 @@ public class Wolf: Person
                 // With no enemy left of 3.30 the wolf returns to its 0.6 to 1.0 guard zone,
                 // running only when outside it.
                 if (enemyPositionMin == 10000f)
-                    State = ((Position > 1f || Position < 0.6f) ? Wolf.RUN : Person.GUARDING);
+                    State = ((Position > guardPosMax || Position < guardPosMin) ? Wolf.RUN : Person.GUARDING);
                 else
                     this.State = Wolf.RUN;
             }
@@ -303,9 +303,9 @@ public class Wolf: Person
                     else if (Position > (oponent.Position - 0.35))
                         Direction = true;
                 }
-                else if (Position < 0.6f)
+                else if (Position < guardPosMin)
                     Direction = false;
-                else if (Position > 1f)
+                else if (Position > guardPosMax)
                     Direction = true;
                 
                 float floatValue = ability.floating != 0 ? 1f : Mud.slower;
@@ -347,7 +347,7 @@ public class Wolf: Person
             float originalValue = oponent.Atacked(Person.NORMALATACK, Wizard.Stamina * multiplier * ability.strength/ability.atackInSeconds, this);
 
             if (oponent.actualHP <= 0)
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2, 1);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_GOOD_COMPANION, 1);
 
             return originalValue * extraMult;
         }
@@ -366,7 +366,7 @@ public class Wolf: Person
         {
             // Needs at least 20 s since the last jump and two or more living enemies within 1
             // ahead of the wolf.
-            if ((DateTime.Now - lastLongStrike).TotalSeconds >= 20)
+            if ((DateTime.Now - lastLongStrike).TotalSeconds >= longStrikeTime)
             {
                 int numOfEnemiesNear = 0;
                 foreach (Person person in GamePlace.enemies.GetComponentsInChildren<Person>())
@@ -414,7 +414,7 @@ public class Wolf: Person
                 {
                     person.Atacked(Person.NORMALATACK, Wizard.Stamina * 2 * ability.strength/ability.atackInSeconds, this);
                     if (person.actualHP <= 0)
-                        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(2, 1);
+                        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_GOOD_COMPANION, 1);
                 }
                 defending = true;
             }
