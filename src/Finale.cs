@@ -13,7 +13,7 @@ public class Finale : ButtonBar
         // Keeps the visible half-width at 18.099415 units on any aspect. For example, 1920x1080
         // gives size 10.18.
         const float centerToTop = 18.099415f;
-        float orthographicSize = centerToTop * ((float)Screen.height / (float)Screen.width);
+        float orthographicSize = centerToTop * ((float)Screen.height / Screen.width);
         GameObject.Find("Main Camera").GetComponent<Camera>().orthographicSize = orthographicSize;
         // Places Skip just inside the right edge. The y value never goes below -11, so on tall
         // screens it stays off the bottom edge.

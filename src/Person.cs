@@ -697,7 +697,7 @@ public class Person : BELNODORObject
                 {
                     for (int k = 0; k < shields.Length; k++)
                     {
-                        GameObject orbt = (GameObject)GameObject.Instantiate(GameObject.Find("ShieldFire"));
+                        GameObject orbt = GameObject.Instantiate(GameObject.Find("ShieldFire"));
                         orbt.transform.parent = this.transform;
                         orbt.GetComponent<SpriteRenderer>().enabled = true;
 

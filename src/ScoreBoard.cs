@@ -53,22 +53,22 @@ public class ScoreBoard : ButtonBar
 
 
         tEXP = GameObject.Find("TextEXP").GetComponent<BELNODORObject> ();
-        textEXP = (TextMesh)((BELNODORObject)tEXP).gameObject.GetComponent("TextMesh");
+        textEXP = (TextMesh)tEXP.gameObject.GetComponent("TextMesh");
         textEXP.text = "EXP";
         
         tAllEXP = GameObject.Find("TextAllEXP").GetComponent<BELNODORObject> ();
-        textAllEXP = (TextMesh)((BELNODORObject)tAllEXP).gameObject.GetComponent("TextMesh");
+        textAllEXP = (TextMesh)tAllEXP.gameObject.GetComponent("TextMesh");
         textAllEXP.text = "AllEXP";
 
-        textTime1 = ((BELNODORObject)GameObject.Find("TextTime1").GetComponent<BELNODORObject>()).GetComponent<TextMesh>();
-        textTime2 = ((BELNODORObject)GameObject.Find("TextTime2").GetComponent<BELNODORObject>()).GetComponent<TextMesh>();
+        textTime1 = GameObject.Find("TextTime1").GetComponent<BELNODORObject>().GetComponent<TextMesh>();
+        textTime2 = GameObject.Find("TextTime2").GetComponent<BELNODORObject>().GetComponent<TextMesh>();
 
 		tGold = GameObject.Find("TextGold").GetComponent<BELNODORObject> ();
-		textGold = (TextMesh)((BELNODORObject)tGold).gameObject.GetComponent("TextMesh");
+		textGold = (TextMesh)tGold.gameObject.GetComponent("TextMesh");
 		textGold.text = "0";
 
         levelBall = GameObject.Find("Ball").GetComponent<BELNODORObject> ();
-		levelBallSprite = (SpriteRenderer)((BELNODORObject)levelBall).gameObject.GetComponent("SpriteRenderer");
+		levelBallSprite = (SpriteRenderer)levelBall.gameObject.GetComponent("SpriteRenderer");
 
 		levelUpBar = GameObject.Find("LevelUp").GetComponent<BELNODORObject> ();
 		gamePlace = GameObject.Find("Gameplace").GetComponent<GamePlace>();

@@ -58,7 +58,7 @@ public class EnemyStarter
             bool isIn = sec >= firstTime && (lastTime == 0 || !(lastTime < sec));
             if (isIn)
             {
-                int waveBegin = loopTime == 0 ? firstTime : ((int)((float)(sec - firstTime) / (float)loopTime)) * loopTime + firstTime;
+                int waveBegin = loopTime == 0 ? firstTime : ((int)((float)(sec - firstTime) / loopTime)) * loopTime + firstTime;
                 int second = loopTime == 0 ? sec - waveBegin : (sec - waveBegin) % loopTime;
                 // inWaveEnemyDuration must not be 0, since it is used as a modulus and divisor.
                 bool inWave = (second % inWaveEnemyDuration == 0) && (second / inWaveEnemyDuration < inWaveEnemyCount);
