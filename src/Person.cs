@@ -247,19 +247,19 @@ public class Person : BELNODORObject
 
         // Only enemies outside the tutorial get the 1.1 boost when the veteran flag is set. Every
         // other spawn, friends included, gets 0.9. Example: strength 50 becomes 55 or 45.
-        bool wasp2a = _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] && enemy && GamePlace.Mode != GameMode.TUTORIAL;
-        person.ability.strength *= (wasp2a ? 1.1f : 0.9f);
-        person.ability.maxHP *= (wasp2a ? 1.1f : 0.9f);
-        person.ability.instanceHP *= (wasp2a ? 1.1f : 0.9f);
+        bool veteranEnemy = _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] && enemy && GamePlace.Mode != GameMode.TUTORIAL;
+        person.ability.strength *= (veteranEnemy ? 1.1f : 0.9f);
+        person.ability.maxHP *= (veteranEnemy ? 1.1f : 0.9f);
+        person.ability.instanceHP *= (veteranEnemy ? 1.1f : 0.9f);
 
         // The stage passed in is one-based. For example, 100 gold with a multiplier of 1.5 gives
         // 150, and the cast truncates any fraction.
-        float alz = PersonAbility.GetEnemyStageMultyplier(type, _Save.saveData.CurrentStages.currentStage+1);
+        float stageMultiplier = PersonAbility.GetEnemyStageMultyplier(type, _Save.saveData.CurrentStages.currentStage+1);
 
-        person.ability.maxHP *= alz;
-        person.ability.instanceHP *= alz;
-        person.ability.strength *= alz;
-        person.ability.gold = (int)(person.ability.gold * alz);
+        person.ability.maxHP *= stageMultiplier;
+        person.ability.instanceHP *= stageMultiplier;
+        person.ability.strength *= stageMultiplier;
+        person.ability.gold = (int)(person.ability.gold * stageMultiplier);
 
 
         person.lifeBar = person.GetComponentInChildren<LifeBar>();
@@ -283,8 +283,8 @@ public class Person : BELNODORObject
         person.resurrectPoint = 0;
         // Wolves sit at a fixed depth. Everyone else gets a random z in [-1, 0], shifted by nose
         // height, so sprites overlap in a varied order.
-        float posY = type == WOLF ? -3 : UnityEngine.Random.Range(0, -1f) - (1 - GamePlace.PixelToLength(person.ability.noseHeight / 7));
-        person.transform.localPosition = new Vector3(GamePlace.PixelToLength(pos), 0, posY);
+        float posZ = type == WOLF ? -3 : UnityEngine.Random.Range(0, -1f) - (1 - GamePlace.PixelToLength(person.ability.noseHeight / 7));
+        person.transform.localPosition = new Vector3(GamePlace.PixelToLength(pos), 0, posZ);
         // The walking speed is rolled once per spawn, between minSpeed and maxSpeed.
         person.ability.instanceSpeed = UnityEngine.Random.Range(person.ability.minSpeed, person.ability.maxSpeed);
         person.actualHP = person.ability.maxHP;
@@ -652,7 +652,7 @@ public class Person : BELNODORObject
 
 			// Elapsed real time since the last frame. It is measured even while paused, so
 			// resuming does not produce a large step.
-			double freaquper = (DateTime.Now - lastUpdate).TotalSeconds;
+			double elapsedSeconds = (DateTime.Now - lastUpdate).TotalSeconds;
 			lastUpdate = DateTime.Now;
 	
 			animator.speed = (GamePlace.Pause || stopped != 0) ? 0 : 1;
@@ -660,10 +660,10 @@ public class Person : BELNODORObject
 			if(lastPauseState != GamePlace.Pause){
 				OnPause(GamePlace.Pause);
 
-                Animator[] alls = this.gameObject.GetComponentsInChildren<Animator>();
+                Animator[] animators = this.gameObject.GetComponentsInChildren<Animator>();
                 // Starts at 1, skipping the first animator, whose speed is set every frame above.
-                for (int i = 1; i < alls.Length; i++)
-                    alls[i].speed = GamePlace.Pause ? 0 : 1;
+                for (int i = 1; i < animators.Length; i++)
+                    animators[i].speed = GamePlace.Pause ? 0 : 1;
 
                 ParticleSystem[] ps = this.gameObject.GetComponentsInChildren<ParticleSystem>();
                 for (int i = 0; i < ps.Length; i++)
@@ -697,21 +697,21 @@ public class Person : BELNODORObject
                 {
                     for (int k = 0; k < shields.Length; k++)
                     {
-                        GameObject orbt = GameObject.Instantiate(GameObject.Find("ShieldFire"));
-                        orbt.transform.parent = this.transform;
-                        orbt.GetComponent<SpriteRenderer>().enabled = true;
+                        GameObject orb = GameObject.Instantiate(GameObject.Find("ShieldFire"));
+                        orb.transform.parent = this.transform;
+                        orb.GetComponent<SpriteRenderer>().enabled = true;
 
                         switch(shieldType)
                         {
-                            case 1: orbt.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_mechanic", typeof(Sprite)).asset as Sprite; break;
-                            case 3: orbt.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_water", typeof(Sprite)).asset as Sprite; break;
-                            case 4: orbt.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_poison", typeof(Sprite)).asset as Sprite; break;
+                            case 1: orb.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_mechanic", typeof(Sprite)).asset as Sprite; break;
+                            case 3: orb.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_water", typeof(Sprite)).asset as Sprite; break;
+                            case 4: orb.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_poison", typeof(Sprite)).asset as Sprite; break;
                         }
 
-                        orbt.GetComponent<Animator>().enabled = true;
+                        orb.GetComponent<Animator>().enabled = true;
 
-                        orbt.GetComponent<Animator>().SetTrigger("in");
-                        shields[k] = orbt;
+                        orb.GetComponent<Animator>().SetTrigger("in");
+                        shields[k] = orb;
                     }
                 }
                 for (int k = 0; k < shields.Length; k++)
@@ -735,7 +735,7 @@ public class Person : BELNODORObject
 			
             if (!GamePlace.Pause && stopped == 0)
             {
-                TimeLast(freaquper);
+                TimeLast(elapsedSeconds);
             }
 		}
     }
@@ -813,10 +813,10 @@ public class Person : BELNODORObject
 
     virtual public void FriendChangeState()
     {
-		Person tempOpon = FindEnemyInRange(false);
+		Person candidate = FindEnemyInRange(false);
 	    
-		if (tempOpon != null && (tempOpon.State == ATACK || tempOpon.State == Person.LIVE))
-			oponent = tempOpon;
+		if (candidate != null && (candidate.State == ATACK || candidate.State == Person.LIVE))
+			oponent = candidate;
 		else
 			oponent = null;
         
@@ -850,26 +850,26 @@ public class Person : BELNODORObject
 
         // The number of coin sprites hidden grows as the gold value drops: below 10 hides 3, below
         // 25 hides 2, below 100 hides 1.
-        int al = ability.gold;
-        if (al > 0 && GamePlace.Mode != GameMode.TUTORIAL && Wizard.ActualHP > 0)
+        int gold = ability.gold;
+        if (gold > 0 && GamePlace.Mode != GameMode.TUTORIAL && Wizard.ActualHP > 0)
         {
             GameObject go = GameObject.Find("Coins");
-            GameObject laf = GamePlace.NewPrefabInstance(go);
-            laf.transform.parent = GamePlace.effects.transform;
+            GameObject coins = GamePlace.NewPrefabInstance(go);
+            coins.transform.parent = GamePlace.effects.transform;
 
             // A person with no life bar drops the coins from its own place.
             Transform bar = lifeBar != null ? lifeBar.transform : transform;
             Vector3 pos = new Vector3(bar.position.x - 1.6f, Mathf.Min(3.9f, bar.position.y), bar.position.z - 1);
-            laf.transform.position = pos;
-            laf.transform.localScale = new Vector3(1, 1, 1);
-            int am = al >= 10 ? (al >= 25 ? (al >= 100 ? 0 : 1) : 2) : 3;
-            SpriteRenderer[] srs = laf.GetComponentsInChildren<SpriteRenderer>();
-            for (int i = 0; i < am; i++)
+            coins.transform.position = pos;
+            coins.transform.localScale = new Vector3(1, 1, 1);
+            int hiddenCoins = gold >= 10 ? (gold >= 25 ? (gold >= 100 ? 0 : 1) : 2) : 3;
+            SpriteRenderer[] srs = coins.GetComponentsInChildren<SpriteRenderer>();
+            for (int i = 0; i < hiddenCoins; i++)
             {
                 srs[i].enabled = false;
             }
-            laf.GetComponent<Animator>().SetBool("started", true);
-            Wizard.AddGold(al,Type);
+            coins.GetComponent<Animator>().SetBool("started", true);
+            Wizard.AddGold(gold,Type);
         }
 
         if (Type != DOOM_DRAGON)
@@ -912,17 +912,17 @@ public class Person : BELNODORObject
         float pixelRange = longRange ? ability.longRange + (enemy?0:5) : ability.range;
 
         Person[] ens = GamePlace.enemies.transform.GetComponentsInChildren<Person>();
-        foreach (Person go in ens)
+        foreach (Person other in ens)
         {
             // Returns the first match in hierarchy order, not the nearest one.
-            float otherPerson = longRange ? go.BackPosition - GamePlace.PixelToLength(ability.range) : go.BackPosition;
+            float otherBack = longRange ? other.BackPosition - GamePlace.PixelToLength(ability.range) : other.BackPosition;
 
-            if (go.FacePosition < FacePosition + GamePlace.PixelToLength(pixelRange) &&
-                otherPerson > this.FacePosition &&
-                !go.ability.invisible &&
-                go.actualHP > 0)
+            if (other.FacePosition < FacePosition + GamePlace.PixelToLength(pixelRange) &&
+                otherBack > this.FacePosition &&
+                !other.ability.invisible &&
+                other.actualHP > 0)
             {
-                return go;
+                return other;
             }
         }
 
@@ -931,11 +931,11 @@ public class Person : BELNODORObject
 
     protected bool IsPersonInRange(Person p, bool longRange)
     {
-        float otherPerson = longRange ? p.BackPosition - GamePlace.PixelToLength(ability.range) : p.BackPosition;
+        float otherBack = longRange ? p.BackPosition - GamePlace.PixelToLength(ability.range) : p.BackPosition;
         float pixelRange = longRange ? ability.longRange + (enemy ? 0 : 5) : ability.range;
 
         return p.FacePosition < FacePosition + GamePlace.PixelToLength(pixelRange) &&
-                otherPerson > this.FacePosition &&
+                otherBack > this.FacePosition &&
                 !p.ability.invisible &&
                 p.actualHP > 0;
     }
@@ -943,20 +943,20 @@ public class Person : BELNODORObject
     protected virtual Person FindFriendInRange(bool longRange, bool JustOpponentOfMe)
     {
         float pixelRange = longRange ? ability.longRange : ability.range;
-        Person[] ens = GamePlace.friends.transform.GetComponentsInChildren<Person>();
-        foreach (Person go in ens)
+        Person[] friends = GamePlace.friends.transform.GetComponentsInChildren<Person>();
+        foreach (Person other in friends)
         {
-            float otherPerson = longRange ? go.BackPosition + GamePlace.PixelToLength(ability.range) : go.BackPosition;
+            float otherBack = longRange ? other.BackPosition + GamePlace.PixelToLength(ability.range) : other.BackPosition;
 
-            if (go.FacePosition > FacePosition - GamePlace.PixelToLength(pixelRange) &&
-                otherPerson < FacePosition &&
-                !go.ability.invisible && go.actualHP > 0)
+            if (other.FacePosition > FacePosition - GamePlace.PixelToLength(pixelRange) &&
+                otherBack < FacePosition &&
+                !other.ability.invisible && other.actualHP > 0)
             {
                 // If JustOpponentOfMe is set, only friends that are currently targeting this
                 // person qualify.
-                if (!JustOpponentOfMe || (go.oponent != null && go.oponent.ID == ID))
+                if (!JustOpponentOfMe || (other.oponent != null && other.oponent.ID == ID))
                 {
-                    return go;
+                    return other;
                 }
             }
         }
