@@ -17,14 +17,14 @@ public class Dementor : Person  {
     }
 
 	public override float Atacked(int type, float value, Person p) {
-		float ac = actualHP;
-        float v = base.Atacked(type, value, p);
+		float previousHP = actualHP;
+        float lostHP = base.Atacked(type, value, p);
 		// Counts the kill only on the hit that takes life from positive to zero or below.
-		if (actualHP <= 0 && ac > 0) {
+		if (actualHP <= 0 && previousHP > 0) {
 			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (GameHistory.ACHI_EXPECTO_PATRONUM, 1);
 		}
 
-		return v;
+		return lostHP;
 	}
 
 	protected override void TimeLast(double seconds) {

@@ -144,8 +144,8 @@ public class ScoreBoard : ButtonBar
 
 	void Update ()
 	{
-		float milliSeconds = GamePlace.endTime > 0 ? GamePlace.endTime : (float) (GamePlace.GetTime ()).TotalSeconds;
-		int m = (int) (milliSeconds * 1000);
+		float seconds = GamePlace.endTime > 0 ? GamePlace.endTime : (float) (GamePlace.GetTime ()).TotalSeconds;
+		int m = (int) (seconds * 1000);
 		// Redraws only when the time crosses a 40 ms step, about 25 times a second. For example, m
 		// = 12345 shows "12.    sec" and "3".
 		if(milliSec/40 != m/40) {

@@ -28,26 +28,26 @@ public class SnowFlake : Effect {
 			for (int i = 0 ; i < times ; i++) {
 				Reproduce();
 			}
-			float wind2 = 0;
-			foreach (Wind a in GamePlace.effects.GetComponentsInChildren<Wind>()) {
-				wind2 += a.volume;
+			float windVolume = 0;
+			foreach (Wind wind in GamePlace.effects.GetComponentsInChildren<Wind>()) {
+				windVolume += wind.volume;
 			}
-			wind2 *= 0.001f;
-			if (Wind > wind2 * 10000 && wind2 > 0) {
-				wind2 = 0.000001f;
+			windVolume *= 0.001f;
+			if (Wind > windVolume * 10000 && windVolume > 0) {
+				windVolume = 0.000001f;
 			}
 			float change = UnityEngine.Random.Range (-1f, 5f);
 			WindTemp +=  change * time * (float)lastFreshTimeSpan.TotalMilliseconds * 0.0001f;
 			WindTemp = Mathf.Max(-time/500, Mathf.Min(WindTemp, 0));
 			sum += change;
-			if (wind2 == 0) {
-				float tr = 1;
+			if (windVolume == 0) {
+				float decay = 1;
 				for(int i =0 ; i< (int)lastFreshTimeSpan.TotalMilliseconds/10; i++)
-					tr *= 0.99f;
-				Wind *= tr;
+					decay *= 0.99f;
+				Wind *= decay;
 				Wind += WindTemp; 
 			} else {
-				Wind += wind2 * time * 30;
+				Wind += windVolume * time * 30;
 			}
 			
 		} else {
@@ -70,8 +70,8 @@ public class SnowFlake : Effect {
     {
         if (Stage8.SnowFlakes != null)
         {
-            GameObject temp = GamePlace.NewPrefabInstance(this.gameObject);
-            SnowFlake s = temp.GetComponent<SnowFlake>();
+            GameObject flake = GamePlace.NewPrefabInstance(this.gameObject);
+            SnowFlake s = flake.GetComponent<SnowFlake>();
             s.prefab = false;
 
             s.transform.parent = Stage8.SnowFlakes.transform;
@@ -81,7 +81,7 @@ public class SnowFlake : Effect {
 
             s.speedX = UnityEngine.Random.Range(0.01f, 0.025f);
             s.speedY = UnityEngine.Random.Range(0.15f, 0.25f);
-            temp.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, UnityEngine.Random.Range(0.4f, 0.9f));
+            flake.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, UnityEngine.Random.Range(0.4f, 0.9f));
         }
 	}
 }

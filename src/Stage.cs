@@ -115,9 +115,9 @@ public class EnemyStarter
 
     internal static void Write()
     {
-        foreach(EStarter a in enemyStarters)
+        foreach(EStarter starter in enemyStarters)
         {
-            Debug.Log(a);
+            Debug.Log(starter);
         }
     }
 }
@@ -319,8 +319,8 @@ public class Stage : MonoBehaviour
             // 10. At level 100 the range would be empty.
             if (_Save.saveData.CurrentEvolution.Level >= 10 && second > 35)
             {
-                int chance2 = UnityEngine.Random.Range(0, 300 - 3 * _Save.saveData.CurrentEvolution.Level);
-                if (chance2 == 1)
+                int chance = UnityEngine.Random.Range(0, 300 - 3 * _Save.saveData.CurrentEvolution.Level);
+                if (chance == 1)
                 {
                     PersonAbility ab = PersonAbility.GetPersonAbility(Person.FAUN);
                     ab.maxHP = Wizard.Abilities.maxHP / 15;

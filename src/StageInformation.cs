@@ -31,8 +31,8 @@ public class StageInformation : ISerializable {
 		currentStage = 0;
 		selectedStage = 0;
 		// Creates 10 stage slots; god mode fills each one with 5 (CHALLENGE_DONE).
-		int a =(god)?5:0;
-		stageStar = new int[] { a, a, a, a, a, a, a, a, a, a };
+		int stars =(god)?CHALLENGE_DONE:0;
+		stageStar = new int[] { stars, stars, stars, stars, stars, stars, stars, stars, stars, stars };
 		stageHighScore = new float[10];
 	}
  

@@ -57,8 +57,8 @@ public class Water : Effect
         // shifts the phase, and a small fast wobble rides on top.
         float ratio = heightMaker - 1 + Mathf.Cos(-(0.1f) - (Mathf.Min(val,30) * 0.025f) + ((float)age.TotalSeconds * 0.1f) - 0.1f);
 		actualHeight = maxHeight + ratio;
-        bool isFightVikingKing = _Save.saveData.CurrentStages.currentStage == 8 && DragonBoss.boss != null;
-        float maxLength = isFightVikingKing ? GamePlace.LengthToPixel(DragonBoss.boss.Position) : VikingGuardian.FirstPosition;
+        bool isDragonFight = _Save.saveData.CurrentStages.currentStage == 8 && DragonBoss.boss != null;
+        float maxLength = isDragonFight ? GamePlace.LengthToPixel(DragonBoss.boss.Position) : VikingGuardian.FirstPosition;
         // The wave cannot pass the first guardian, or the dragon boss on stage 8. Instead it
         // pushes that blocker back in proportion to the wave height.
         if (newX > GamePlace.PixelToLength(maxLength)) 

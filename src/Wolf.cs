@@ -269,21 +269,21 @@ public class Wolf: Person
 
         if (this.State == Wolf.RUN || jumping)
         {
-            float timeAux = (float)seconds * ability.instanceSpeed / 15;
+            float speedStep = (float)seconds * ability.instanceSpeed / 15;
             int signOfchange = Direction ? -1 : 1;
 
             // Speed is a factor between -1 and 1 that builds up over 15/instanceSpeed seconds and
             // is clamped to ±1.
-            speed = Mathf.Abs(speed + timeAux * signOfchange) > 1f ? signOfchange : speed + timeAux * signOfchange;
+            speed = Mathf.Abs(speed + speedStep * signOfchange) > 1f ? signOfchange : speed + speedStep * signOfchange;
         }
         else if (speed != 0f)
         {
             // Braking is three times quicker than speeding up and stops exactly at 0 rather than
             // overshooting.
-            float timeAux = (float)seconds * ability.instanceSpeed / 5;
+            float speedStep = (float)seconds * ability.instanceSpeed / 5;
             int signOfchange = (speed > 0) ? -1 : 1;
 
-            speed = timeAux > Math.Abs(speed) ? 0 : speed + timeAux * signOfchange;
+            speed = speedStep > Math.Abs(speed) ? 0 : speed + speedStep * signOfchange;
         }
 
         if (speed != 0f || jumping)
@@ -308,16 +308,16 @@ public class Wolf: Person
                 else if (Position > guardPosMax)
                     Direction = true;
                 
-                float floatValue = ability.floating != 0 ? 1f : Mud.slower;
-                Position += speed * floatValue * ((float)seconds * GamePlace.PixelToLength(ability.instanceSpeed));
+                float floatingScale = ability.floating != 0 ? 1f : Mud.slower;
+                Position += speed * floatingScale * ((float)seconds * GamePlace.PixelToLength(ability.instanceSpeed));
             }
             else
             {
-                float oldPosition = Mathf.Abs(Position - jumpBase);
+                float jumpDistance = Mathf.Abs(Position - jumpBase);
                 // The jump speeds up for the first 0.5 from jumpBase, peaking at 4.5, then slows
                 // and never drops below 1.
-                float al = 1f + Mathf.Max(0, oldPosition < 0.5f ? 7f * oldPosition : 6f - 5f * oldPosition);
-                Position += ((Direction ? -1 : 1) * (float)seconds * al);
+                float jumpSpeed = 1f + Mathf.Max(0, jumpDistance < 0.5f ? 7f * jumpDistance : 6f - 5f * jumpDistance);
+                Position += ((Direction ? -1 : 1) * (float)seconds * jumpSpeed);
             }
     }
 
