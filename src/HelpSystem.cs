@@ -21,7 +21,7 @@ class HelpSystem
 	}
 
 	/// <summary>
-	/// Always false as written.
+	/// Always false.
 	/// </summary>
 	public static bool IsHelpingEnabled
 	{

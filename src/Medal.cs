@@ -3,7 +3,7 @@ using UnityEngine;
 public class Medal : MonoBehaviour {
 
 	/// <summary>
-	/// Refreshes the cube's indicators, then restarts the medal in-animation; likely an animation
+	/// Refreshes the cube's indicators, then restarts the medal in-animation; called by an animation
 	/// event.
 	/// </summary>
 	public void ChangeMedal () {
