@@ -98,7 +98,7 @@ class HelpSystem
 	static int n =0;
 	private static Move calculatePlan()
 	{
-		List<_3InRow> list3 = Get3InRows(currentOrder);
+		Get3InRows(currentOrder);
 		n++;
 		switch (n%6)
 		{

@@ -40,8 +40,7 @@ public class IceMagic : Person
 			o.transform.Rotate (new Vector3 (0, 0, 1), UnityEngine.Random.Range (-90f, 90f));
 			o.transform.localScale = new Vector3 (1f, 1f, 1f);
 
-			Animator animator = o.GetComponent<Animator> ();
-			animator.SetTrigger ("start");
+			o.GetComponent<Animator> ().SetTrigger ("start");
 		}
 		else {
 			GameObject.Destroy (this.gameObject);

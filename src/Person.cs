@@ -229,8 +229,7 @@ public class Person : BELNODORObject
         }
         else
         {
-            PersonAbility instanceAbility = PersonAbility.GetPersonAbility(type);
-            person.ability = instanceAbility;
+            person.ability = PersonAbility.GetPersonAbility(type);
         }
 
         // A negative maxHP or strength is flipped to positive before any scaling, so the
@@ -853,8 +852,7 @@ public class Person : BELNODORObject
         int gold = ability.gold;
         if (gold > 0 && GamePlace.Mode != GameMode.TUTORIAL && Wizard.ActualHP > 0)
         {
-            GameObject go = GameObject.Find("Coins");
-            GameObject coins = GamePlace.NewPrefabInstance(go);
+            GameObject coins = GamePlace.NewPrefabInstance(GameObject.Find("Coins"));
             coins.transform.parent = GamePlace.effects.transform;
 
             // A person with no life bar drops the coins from its own place.

@@ -61,8 +61,7 @@ public class EnemyStarter
                 int waveBegin = loopTime == 0 ? firstTime : ((int)((float)(sec - firstTime) / loopTime)) * loopTime + firstTime;
                 int second = loopTime == 0 ? sec - waveBegin : (sec - waveBegin) % loopTime;
                 // inWaveEnemyDuration must not be 0, since it is used as a modulus and divisor.
-                bool inWave = (second % inWaveEnemyDuration == 0) && (second / inWaveEnemyDuration < inWaveEnemyCount);
-                return inWave;
+                return (second % inWaveEnemyDuration == 0) && (second / inWaveEnemyDuration < inWaveEnemyCount);
             }
             else
                 return false;

@@ -53,7 +53,7 @@ public class Wolf: Person
     {
         _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HUMAN_OR_WOLF, 1);
 
-        GameObject wolf = null;
+        GameObject wolf;
         // When no wolf exists it spawns at 75 pixels. Otherwise it respawns where the old instance
         // stands.
         float position = 75;
