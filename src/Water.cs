@@ -34,7 +34,7 @@ public class Water : Effect
 		// 25*0.013 = 0.5.
 		thisEffect.GetComponent<Water>().maxHeight = Mathf.Min(0.6f, Mathf.Sqrt(val) * 0.035f + val * 0.013f);
 		// The sprite scale follows height, ranging from 0.6 up to 1.2 at the cap.
-		float scale = (thisEffect.GetComponent<Water>().maxHeight + 0.6f)*1;
+		float scale = thisEffect.GetComponent<Water>().maxHeight + 0.6f;
 		thisEffect.GetComponent<Water>().scale = scale;
 		thisEffect.transform.localScale = new Vector3(scale, scale, 1);
         thisEffect.transform.localPosition = new Vector3(-0.2f * scale, 0, 0);
