@@ -95,12 +95,12 @@ class HelpSystem
 		}
 	}
 
-	static int n =0;
+	static int planCount =0;
 	private static Move calculatePlan()
 	{
 		Get3InRows(currentOrder);
-		n++;
-		switch (n%6)
+		planCount++;
+		switch (planCount%6)
 		{
 			case 0:
 				return new Move(5, 1, 3, 3);
