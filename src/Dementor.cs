@@ -9,22 +9,22 @@ public class Dementor : Person  {
     public override float AtackOponent()
     {
 		float damage = base.AtackOponent ();
-		// Drains a third of the damage as life, capped at max, except from opponents of type 33.
-		if(oponent == null || oponent.Type != 33)
+		// Drains a third of the damage as life, capped at max, except from opponents of type DEMENTOR.
+		if(oponent == null || oponent.Type != DEMENTOR)
         	actualHP = Mathf.Min(ability.maxHP, actualHP + damage / 3);
 
         return damage;
     }
 
 	public override float Atacked(int type, float value, Person p) {
-		float ac = actualHP;
-        float v = base.Atacked(type, value, p);
+		float previousHP = actualHP;
+        float lostHP = base.Atacked(type, value, p);
 		// Counts the kill only on the hit that takes life from positive to zero or below.
-		if (actualHP <= 0 && ac > 0) {
-			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (16, 1);
+		if (actualHP <= 0 && previousHP > 0) {
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue (GameHistory.ACHI_EXPECTO_PATRONUM, 1);
 		}
 
-		return v;
+		return lostHP;
 	}
 
 	protected override void TimeLast(double seconds) {

@@ -21,7 +21,7 @@ class HelpSystem
 	}
 
 	/// <summary>
-	/// Always false as written.
+	/// Always false.
 	/// </summary>
 	public static bool IsHelpingEnabled
 	{
@@ -95,12 +95,12 @@ class HelpSystem
 		}
 	}
 
-	static int n =0;
+	static int planCount =0;
 	private static Move calculatePlan()
 	{
-		List<_3InRow> list3 = Get3InRows(currentOrder);
-		n++;
-		switch (n%6)
+		Get3InRows(currentOrder);
+		planCount++;
+		switch (planCount%6)
 		{
 			case 0:
 				return new Move(5, 1, 3, 3);

@@ -20,7 +20,6 @@ public class Person : BELNODORObject
 
     /// <summary>
     /// Type codes, used as the key for prefab lookup, abilities and the history's enemies table.
-    /// Some of them (JACK, SKELETON_KNIGHT) are also passed as achievement indices.
     /// </summary>
     public const int GOBLIN = 0;
     public const int ORC = 1;
@@ -230,8 +229,7 @@ public class Person : BELNODORObject
         }
         else
         {
-            PersonAbility instanceAbility = PersonAbility.GetPersonAbility(type);
-            person.ability = instanceAbility;
+            person.ability = PersonAbility.GetPersonAbility(type);
         }
 
         // A negative maxHP or strength is flipped to positive before any scaling, so the
@@ -246,21 +244,21 @@ public class Person : BELNODORObject
             person.ability.strength *= -1;
         }
 
-        // Only enemies outside the tutorial get the 1.1 boost when history flag 2 is set. Every
+        // Only enemies outside the tutorial get the 1.1 boost when the veteran flag is set. Every
         // other spawn, friends included, gets 0.9. Example: strength 50 becomes 55 or 45.
-        bool wasp2a = _Save.saveData.CurrentGameHistory.otherDatas[2] && enemy && GamePlace.Mode != GameMode.TUTORIAL;
-        person.ability.strength *= (wasp2a ? 1.1f : 0.9f);
-        person.ability.maxHP *= (wasp2a ? 1.1f : 0.9f);
-        person.ability.instanceHP *= (wasp2a ? 1.1f : 0.9f);
+        bool veteranEnemy = _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] && enemy && GamePlace.Mode != GameMode.TUTORIAL;
+        person.ability.strength *= (veteranEnemy ? 1.1f : 0.9f);
+        person.ability.maxHP *= (veteranEnemy ? 1.1f : 0.9f);
+        person.ability.instanceHP *= (veteranEnemy ? 1.1f : 0.9f);
 
         // The stage passed in is one-based. For example, 100 gold with a multiplier of 1.5 gives
         // 150, and the cast truncates any fraction.
-        float alz = PersonAbility.GetEnemyStageMultyplier(type, _Save.saveData.CurrentStages.currentStage+1);
+        float stageMultiplier = PersonAbility.GetEnemyStageMultyplier(type, _Save.saveData.CurrentStages.currentStage+1);
 
-        person.ability.maxHP *= alz;
-        person.ability.instanceHP *= alz;
-        person.ability.strength *= alz;
-        person.ability.gold = (int)(person.ability.gold * alz);
+        person.ability.maxHP *= stageMultiplier;
+        person.ability.instanceHP *= stageMultiplier;
+        person.ability.strength *= stageMultiplier;
+        person.ability.gold = (int)(person.ability.gold * stageMultiplier);
 
 
         person.lifeBar = person.GetComponentInChildren<LifeBar>();
@@ -284,8 +282,8 @@ public class Person : BELNODORObject
         person.resurrectPoint = 0;
         // Wolves sit at a fixed depth. Everyone else gets a random z in [-1, 0], shifted by nose
         // height, so sprites overlap in a varied order.
-        float posY = type == WOLF ? -3 : UnityEngine.Random.Range(0, -1f) - (1 - GamePlace.PixelToLength(person.ability.noseHeight / 7));
-        person.transform.localPosition = new Vector3(GamePlace.PixelToLength(pos), 0, posY);
+        float posZ = type == WOLF ? -3 : UnityEngine.Random.Range(0, -1f) - (1 - GamePlace.PixelToLength(person.ability.noseHeight / 7));
+        person.transform.localPosition = new Vector3(GamePlace.PixelToLength(pos), 0, posZ);
         // The walking speed is rolled once per spawn, between minSpeed and maxSpeed.
         person.ability.instanceSpeed = UnityEngine.Random.Range(person.ability.minSpeed, person.ability.maxSpeed);
         person.actualHP = person.ability.maxHP;
@@ -296,7 +294,7 @@ public class Person : BELNODORObject
 
         // State 1 (INSTANTINATED) sets Direction from enemy. Enemy must therefore already be
         // assigned above.
-        person.State = 1;
+        person.State = INSTANTINATED;
 
         person.bornTime = GamePlace.GetTime();
 
@@ -564,7 +562,7 @@ public class Person : BELNODORObject
                     {
                         actualHP -= value * counterStamina * (1 - ability.fireImmunity);
                         if ((Type == ICE_SPIDER_EGG || Type == WASP_SPIDER_EGG) && actualHP <= 0)
-                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(5, 1);
+                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_RIPLEY, 1);
                     }
                     break;
                 case 3:
@@ -580,7 +578,7 @@ public class Person : BELNODORObject
                     {
                         actualHP -= value * counterStamina * (1 - ability.poisonImmunity);
                         if (actualHP <= 0)
-                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(8, 1);
+                            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_GOOD_BORGIA, 1);
                     }
                     break;
                 default:
@@ -589,11 +587,11 @@ public class Person : BELNODORObject
                     break;
             }
 
-            // Killing blows from an attacker carrying Hypnosis count toward the achievement at
-            // index JACK.
+            // Killing blows from an attacker carrying Hypnosis count toward the achievement
+            // ACHI_PUPPPET_MASTER.
             if (atacker != null && atacker.GetComponentInChildren<Hypnosis>() != null && actualHP <= 0)
             {
-                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(JACK, 1);
+                _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_PUPPPET_MASTER, 1);
             }
         }
 
@@ -628,7 +626,7 @@ public class Person : BELNODORObject
         {
             float staminaScale = enemy ? 1 : Wizard.Stamina;
             damage += oponent.Atacked(damageType, staminaScale * ability.strength / ability.atackInSeconds, this);
-            if (ability.specialDamageType != 4)
+            if (ability.specialDamageType != POISON)
                 damage += oponent.Atacked(ability.specialDamageType, staminaScale * ability.specialDamageStrength / ability.atackInSeconds, this);
             else
                 Poison.PoisonEnemy(oponent, staminaScale * ability.specialDamageStrength, 18, false);
@@ -638,7 +636,7 @@ public class Person : BELNODORObject
             // Damage to the wizard is not scaled by Stamina. The base hit is also left out of the
             // returned total.
             Wizard.Atacked(damageType, ability.strength / ability.atackInSeconds, this);
-            if (ability.specialDamageType != 4)
+            if (ability.specialDamageType != POISON)
                 damage += Wizard.Atacked(ability.specialDamageType, ability.specialDamageStrength / ability.atackInSeconds, this);
             else
                 Poison.PoisonWizard(ability.specialDamageStrength, 18, false);
@@ -653,7 +651,7 @@ public class Person : BELNODORObject
 
 			// Elapsed real time since the last frame. It is measured even while paused, so
 			// resuming does not produce a large step.
-			double freaquper = (DateTime.Now - lastUpdate).TotalSeconds;
+			double elapsedSeconds = (DateTime.Now - lastUpdate).TotalSeconds;
 			lastUpdate = DateTime.Now;
 	
 			animator.speed = (GamePlace.Pause || stopped != 0) ? 0 : 1;
@@ -661,10 +659,10 @@ public class Person : BELNODORObject
 			if(lastPauseState != GamePlace.Pause){
 				OnPause(GamePlace.Pause);
 
-                Animator[] alls = this.gameObject.GetComponentsInChildren<Animator>();
+                Animator[] animators = this.gameObject.GetComponentsInChildren<Animator>();
                 // Starts at 1, skipping the first animator, whose speed is set every frame above.
-                for (int i = 1; i < alls.Length; i++)
-                    alls[i].speed = GamePlace.Pause ? 0 : 1;
+                for (int i = 1; i < animators.Length; i++)
+                    animators[i].speed = GamePlace.Pause ? 0 : 1;
 
                 ParticleSystem[] ps = this.gameObject.GetComponentsInChildren<ParticleSystem>();
                 for (int i = 0; i < ps.Length; i++)
@@ -698,21 +696,21 @@ public class Person : BELNODORObject
                 {
                     for (int k = 0; k < shields.Length; k++)
                     {
-                        GameObject orbt = (GameObject)GameObject.Instantiate(GameObject.Find("ShieldFire"));
-                        orbt.transform.parent = this.transform;
-                        orbt.GetComponent<SpriteRenderer>().enabled = true;
+                        GameObject orb = GameObject.Instantiate(GameObject.Find("ShieldFire"));
+                        orb.transform.parent = this.transform;
+                        orb.GetComponent<SpriteRenderer>().enabled = true;
 
                         switch(shieldType)
                         {
-                            case 1: orbt.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_mechanic", typeof(Sprite)).asset as Sprite; break;
-                            case 3: orbt.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_water", typeof(Sprite)).asset as Sprite; break;
-                            case 4: orbt.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_poison", typeof(Sprite)).asset as Sprite; break;
+                            case 1: orb.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_mechanic", typeof(Sprite)).asset as Sprite; break;
+                            case 3: orb.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_water", typeof(Sprite)).asset as Sprite; break;
+                            case 4: orb.GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("shield_poison", typeof(Sprite)).asset as Sprite; break;
                         }
 
-                        orbt.GetComponent<Animator>().enabled = true;
+                        orb.GetComponent<Animator>().enabled = true;
 
-                        orbt.GetComponent<Animator>().SetTrigger("in");
-                        shields[k] = orbt;
+                        orb.GetComponent<Animator>().SetTrigger("in");
+                        shields[k] = orb;
                     }
                 }
                 for (int k = 0; k < shields.Length; k++)
@@ -736,7 +734,7 @@ public class Person : BELNODORObject
 			
             if (!GamePlace.Pause && stopped == 0)
             {
-                TimeLast(freaquper);
+                TimeLast(elapsedSeconds);
             }
 		}
     }
@@ -814,10 +812,10 @@ public class Person : BELNODORObject
 
     virtual public void FriendChangeState()
     {
-		Person tempOpon = FindEnemyInRange(false);
+		Person candidate = FindEnemyInRange(false);
 	    
-		if (tempOpon != null && (tempOpon.State == ATACK || tempOpon.State == Person.LIVE))
-			oponent = tempOpon;
+		if (candidate != null && (candidate.State == ATACK || candidate.State == Person.LIVE))
+			oponent = candidate;
 		else
 			oponent = null;
         
@@ -851,33 +849,32 @@ public class Person : BELNODORObject
 
         // The number of coin sprites hidden grows as the gold value drops: below 10 hides 3, below
         // 25 hides 2, below 100 hides 1.
-        int al = ability.gold;
-        if (al > 0 && GamePlace.Mode != GameMode.TUTORIAL && Wizard.ActualHP > 0)
+        int gold = ability.gold;
+        if (gold > 0 && GamePlace.Mode != GameMode.TUTORIAL && Wizard.ActualHP > 0)
         {
-            GameObject go = GameObject.Find("Coins");
-            GameObject laf = GamePlace.NewPrefabInstance(go);
-            laf.transform.parent = GamePlace.effects.transform;
+            GameObject coins = GamePlace.NewPrefabInstance(GameObject.Find("Coins"));
+            coins.transform.parent = GamePlace.effects.transform;
 
             // A person with no life bar drops the coins from its own place.
             Transform bar = lifeBar != null ? lifeBar.transform : transform;
             Vector3 pos = new Vector3(bar.position.x - 1.6f, Mathf.Min(3.9f, bar.position.y), bar.position.z - 1);
-            laf.transform.position = pos;
-            laf.transform.localScale = new Vector3(1, 1, 1);
-            int am = al >= 10 ? (al >= 25 ? (al >= 100 ? 0 : 1) : 2) : 3;
-            SpriteRenderer[] srs = laf.GetComponentsInChildren<SpriteRenderer>();
-            for (int i = 0; i < am; i++)
+            coins.transform.position = pos;
+            coins.transform.localScale = new Vector3(1, 1, 1);
+            int hiddenCoins = gold >= 10 ? (gold >= 25 ? (gold >= 100 ? 0 : 1) : 2) : 3;
+            SpriteRenderer[] srs = coins.GetComponentsInChildren<SpriteRenderer>();
+            for (int i = 0; i < hiddenCoins; i++)
             {
                 srs[i].enabled = false;
             }
-            laf.GetComponent<Animator>().SetBool("started", true);
-            Wizard.AddGold(al,Type);
+            coins.GetComponent<Animator>().SetBool("started", true);
+            Wizard.AddGold(gold,Type);
         }
 
         if (Type != DOOM_DRAGON)
             looseStar = true;
 
         if (Type == GOBLIN || Type == ORC)
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue( 0 , 1 );
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue( GameHistory.ACHI_BEAT_GIMLI , 1 );
 
         Stage.Tutorial(TutorialEvent.ENEMY_KILLED, ID);
 
@@ -904,7 +901,7 @@ public class Person : BELNODORObject
         // The skeleton is a friend, spawned at the dead person's pixel position. It drops no gold,
         // and a knight is used when the armour is above 0.1.
         StartNewPerson(ability.armor > 0.1f ? SKELETON_KNIGHT : SKELETON, false, GamePlace.LengthToPixel(position), pa);
-        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(SKELETON_KNIGHT, 1);
+        _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_ITS_ALIVE, 1);
     }
 
     protected virtual Person FindEnemyInRange(bool longRange)
@@ -913,17 +910,17 @@ public class Person : BELNODORObject
         float pixelRange = longRange ? ability.longRange + (enemy?0:5) : ability.range;
 
         Person[] ens = GamePlace.enemies.transform.GetComponentsInChildren<Person>();
-        foreach (Person go in ens)
+        foreach (Person other in ens)
         {
             // Returns the first match in hierarchy order, not the nearest one.
-            float otherPerson = longRange ? go.BackPosition - GamePlace.PixelToLength(ability.range) : go.BackPosition;
+            float otherBack = longRange ? other.BackPosition - GamePlace.PixelToLength(ability.range) : other.BackPosition;
 
-            if (go.FacePosition < FacePosition + GamePlace.PixelToLength(pixelRange) &&
-                otherPerson > this.FacePosition &&
-                !go.ability.invisible &&
-                go.actualHP > 0)
+            if (other.FacePosition < FacePosition + GamePlace.PixelToLength(pixelRange) &&
+                otherBack > this.FacePosition &&
+                !other.ability.invisible &&
+                other.actualHP > 0)
             {
-                return go;
+                return other;
             }
         }
 
@@ -932,11 +929,11 @@ public class Person : BELNODORObject
 
     protected bool IsPersonInRange(Person p, bool longRange)
     {
-        float otherPerson = longRange ? p.BackPosition - GamePlace.PixelToLength(ability.range) : p.BackPosition;
+        float otherBack = longRange ? p.BackPosition - GamePlace.PixelToLength(ability.range) : p.BackPosition;
         float pixelRange = longRange ? ability.longRange + (enemy ? 0 : 5) : ability.range;
 
         return p.FacePosition < FacePosition + GamePlace.PixelToLength(pixelRange) &&
-                otherPerson > this.FacePosition &&
+                otherBack > this.FacePosition &&
                 !p.ability.invisible &&
                 p.actualHP > 0;
     }
@@ -944,20 +941,20 @@ public class Person : BELNODORObject
     protected virtual Person FindFriendInRange(bool longRange, bool JustOpponentOfMe)
     {
         float pixelRange = longRange ? ability.longRange : ability.range;
-        Person[] ens = GamePlace.friends.transform.GetComponentsInChildren<Person>();
-        foreach (Person go in ens)
+        Person[] friends = GamePlace.friends.transform.GetComponentsInChildren<Person>();
+        foreach (Person other in friends)
         {
-            float otherPerson = longRange ? go.BackPosition + GamePlace.PixelToLength(ability.range) : go.BackPosition;
+            float otherBack = longRange ? other.BackPosition + GamePlace.PixelToLength(ability.range) : other.BackPosition;
 
-            if (go.FacePosition > FacePosition - GamePlace.PixelToLength(pixelRange) &&
-                otherPerson < FacePosition &&
-                !go.ability.invisible && go.actualHP > 0)
+            if (other.FacePosition > FacePosition - GamePlace.PixelToLength(pixelRange) &&
+                otherBack < FacePosition &&
+                !other.ability.invisible && other.actualHP > 0)
             {
                 // If JustOpponentOfMe is set, only friends that are currently targeting this
                 // person qualify.
-                if (!JustOpponentOfMe || (go.oponent != null && go.oponent.ID == ID))
+                if (!JustOpponentOfMe || (other.oponent != null && other.oponent.ID == ID))
                 {
-                    return go;
+                    return other;
                 }
             }
         }

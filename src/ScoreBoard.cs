@@ -53,22 +53,22 @@ public class ScoreBoard : ButtonBar
 
 
         tEXP = GameObject.Find("TextEXP").GetComponent<BELNODORObject> ();
-        textEXP = (TextMesh)((BELNODORObject)tEXP).gameObject.GetComponent("TextMesh");
+        textEXP = (TextMesh)tEXP.gameObject.GetComponent("TextMesh");
         textEXP.text = "EXP";
         
         tAllEXP = GameObject.Find("TextAllEXP").GetComponent<BELNODORObject> ();
-        textAllEXP = (TextMesh)((BELNODORObject)tAllEXP).gameObject.GetComponent("TextMesh");
+        textAllEXP = (TextMesh)tAllEXP.gameObject.GetComponent("TextMesh");
         textAllEXP.text = "AllEXP";
 
-        textTime1 = ((BELNODORObject)GameObject.Find("TextTime1").GetComponent<BELNODORObject>()).GetComponent<TextMesh>();
-        textTime2 = ((BELNODORObject)GameObject.Find("TextTime2").GetComponent<BELNODORObject>()).GetComponent<TextMesh>();
+        textTime1 = GameObject.Find("TextTime1").GetComponent<BELNODORObject>().GetComponent<TextMesh>();
+        textTime2 = GameObject.Find("TextTime2").GetComponent<BELNODORObject>().GetComponent<TextMesh>();
 
 		tGold = GameObject.Find("TextGold").GetComponent<BELNODORObject> ();
-		textGold = (TextMesh)((BELNODORObject)tGold).gameObject.GetComponent("TextMesh");
+		textGold = (TextMesh)tGold.gameObject.GetComponent("TextMesh");
 		textGold.text = "0";
 
         levelBall = GameObject.Find("Ball").GetComponent<BELNODORObject> ();
-		levelBallSprite = (SpriteRenderer)((BELNODORObject)levelBall).gameObject.GetComponent("SpriteRenderer");
+		levelBallSprite = (SpriteRenderer)levelBall.gameObject.GetComponent("SpriteRenderer");
 
 		levelUpBar = GameObject.Find("LevelUp").GetComponent<BELNODORObject> ();
 		gamePlace = GameObject.Find("Gameplace").GetComponent<GamePlace>();
@@ -144,8 +144,8 @@ public class ScoreBoard : ButtonBar
 
 	void Update ()
 	{
-		float milliSeconds = GamePlace.endTime > 0 ? GamePlace.endTime : (float) (GamePlace.GetTime ()).TotalSeconds;
-		int m = (int) (milliSeconds * 1000);
+		float seconds = GamePlace.endTime > 0 ? GamePlace.endTime : (float) (GamePlace.GetTime ()).TotalSeconds;
+		int m = (int) (seconds * 1000);
 		// Redraws only when the time crosses a 40 ms step, about 25 times a second. For example, m
 		// = 12345 shows "12.    sec" and "3".
 		if(milliSec/40 != m/40) {
@@ -171,7 +171,7 @@ public class ScoreBoard : ButtonBar
 				else
 					textGold.text = gold.ToString("0 000");
 
-				_Save.saveData.CurrentGameHistory.SetAchivementValue(3, gold);
+				_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_COIN_COLLECTOR, gold);
 			}
 		}
 	}

@@ -22,8 +22,8 @@ public class Water : Effect
 
     public static void NewSpell(float val)
 	{
-        star1 = _Save.saveData.CurrentEvolution.upgrades[6] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[6] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_DRAGON] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_DRAGON] == 2;
         summoned++;
 
         GameObject thisEffect = GamePlace.NewPrefabInstance(GameObject.Find("Water"));
@@ -34,7 +34,7 @@ public class Water : Effect
 		// 25*0.013 = 0.5.
 		thisEffect.GetComponent<Water>().maxHeight = Mathf.Min(0.6f, Mathf.Sqrt(val) * 0.035f + val * 0.013f);
 		// The sprite scale follows height, ranging from 0.6 up to 1.2 at the cap.
-		float scale = (thisEffect.GetComponent<Water>().maxHeight + 0.6f)*1;
+		float scale = thisEffect.GetComponent<Water>().maxHeight + 0.6f;
 		thisEffect.GetComponent<Water>().scale = scale;
 		thisEffect.transform.localScale = new Vector3(scale, scale, 1);
         thisEffect.transform.localPosition = new Vector3(-0.2f * scale, 0, 0);
@@ -57,8 +57,8 @@ public class Water : Effect
         // shifts the phase, and a small fast wobble rides on top.
         float ratio = heightMaker - 1 + Mathf.Cos(-(0.1f) - (Mathf.Min(val,30) * 0.025f) + ((float)age.TotalSeconds * 0.1f) - 0.1f);
 		actualHeight = maxHeight + ratio;
-        bool isFightVikingKing = _Save.saveData.CurrentStages.currentStage == 8 && DragonBoss.boss != null;
-        float maxLength = isFightVikingKing ? GamePlace.LengthToPixel(DragonBoss.boss.Position) : VikingGuardian.FirstPosition;
+        bool isDragonFight = _Save.saveData.CurrentStages.currentStage == 8 && DragonBoss.boss != null;
+        float maxLength = isDragonFight ? GamePlace.LengthToPixel(DragonBoss.boss.Position) : VikingGuardian.FirstPosition;
         // The wave cannot pass the first guardian, or the dragon boss on stage 8. Instead it
         // pushes that blocker back in proportion to the wave height.
         if (newX > GamePlace.PixelToLength(maxLength)) 
