@@ -107,7 +107,7 @@ public class PersonAbility {
 		 // The order matters: each stats case replaces the whole object, so texts must be set
 		 // after this switch or they would be lost.
 		 switch (Type) {
-                   case 0:
+                   case Person.GOBLIN:
 		 ability = new PersonAbility(5, 3, 10,12);
 		 ability.atackInSeconds = 1.0f;
 		 ability.gold = 5;
@@ -116,7 +116,7 @@ public class PersonAbility {
 		 ability.weight = 20;
 		 ability.range = 18;
 		 break;
-                   case 1:
+                   case Person.ORC:
 		 ability = new PersonAbility(25, 10, 5,6);
 		 ability.atackInSeconds = 1.333f;
 		 ability.gold = 10;
@@ -125,7 +125,7 @@ public class PersonAbility {
 		 ability.weight = 30;
 		 ability.range = 19;
 		 break;
-                    case 2:
+                    case Person.MERCENARY:
 				 ability = new PersonAbility(15, 8, 9,11);
 		 ability.atackInSeconds = 3.0f;
 		 ability.armor = 0.4f;
@@ -136,7 +136,7 @@ public class PersonAbility {
 		 ability.range = 30;
 		
 		 break;
-                   case 3:
+                   case Person.ELITE_MERCENARY:
 		 ability = new PersonAbility(25, 15, 7,8);
 		 ability.atackInSeconds = 5.0f;
 		 ability.gold = 21;
@@ -146,7 +146,7 @@ public class PersonAbility {
 		 ability.range = 25;
 		 ability.armor = 0.75f;
 		 break;
-                       case 4:
+                       case Person.GIANT_WASP_SPIDER:
 	 ability = new PersonAbility(20, 10, 8,10);
 		 ability.atackInSeconds = 4.28f;
 		 ability.gold = 16;
@@ -156,13 +156,13 @@ public class PersonAbility {
 		 ability.range = 15;
 		 ability.armor = 0.33f;
 		 ability.specialDamageStrength = 10.0f;
-		 ability.specialDamageType = 4;
+		 ability.specialDamageType = Person.POISON;
 		 ability.resurrectable = false;
 		 break;
 		 
 		 // Negative types are stationary objects: moveable is false, and most of them get no
 		 // attack interval or gold of their own.
-		 case -1:
+		 case Person.WASP_SPIDER_EGG:
 	 ability = new PersonAbility(8, 0, 0,0);
 		 ability.noseHeight = 5;
 		 ability.width = 15;
@@ -177,7 +177,7 @@ public class PersonAbility {
 		 ability.hypnotisable = false;
 		 break;
 		 
-		  case 5:
+		  case Person.LITTLE_WASP_SPIDER:
 	 ability = new PersonAbility(3, 5, 25,35);
 		 ability.atackInSeconds = 1.43f;
 		 ability.gold = 3;
@@ -187,7 +187,7 @@ public class PersonAbility {
 		 ability.resurrectable = false;
 		 break;
 		 
-		 case 6:
+		 case Person.BLOOD_SHAMAN:
 		 ability = new PersonAbility(15, 5, 9,10);
 		 ability.atackInSeconds = 3.75f;
 		 ability.gold = 12;
@@ -200,7 +200,7 @@ public class PersonAbility {
 		 ability.weight = 45;
 		 break;
 		 
-		 case 7:
+		 case Person.EXECUTIONER:
 		 ability = new PersonAbility(45, 30, 6,8);
 		 ability.gold = 45;
 		 ability.range = 25;
@@ -210,7 +210,7 @@ public class PersonAbility {
 		 ability.atackInSeconds = 3.0f;
 		 break;
 		 
-		 case 8:
+		 case Person.BAT:
 		 ability = new PersonAbility(25, 10, 15,20);
 		 ability.atackInSeconds = 1.6f;
 		 ability.gold = 16;
@@ -225,7 +225,7 @@ public class PersonAbility {
 		 ability.resurrectable = false;
 		 break;
 		 
-		 case 9:
+		 case Person.ARCHER:
 		 ability = new PersonAbility(25, 8, 8,10);
 		 ability.atackInSeconds = 0.88235f;
 		 ability.gold = 22;
@@ -236,9 +236,9 @@ public class PersonAbility {
 		 ability.range = 35;
 		 break;
 		 
-		 // Type 38 is the only case that sets ability texts, and it has no entry in the text
+		 // CHICKEN is the only case that sets ability texts, and it has no entry in the text
 		 // switch, so its name and texts stay empty.
-		 case 38:
+		 case Person.CHICKEN:
 		 ability = new PersonAbility(20, 11, 10,12);
 		 
 		 ability.setAbilityTexts("???","???","-");
@@ -254,7 +254,7 @@ public class PersonAbility {
 		 
 		 break;
 		 
-		 case 22:
+		 case Person.FAUN:
 		 // Strength 0 with speed fixed at 50; gold is left at 0, so no reward is set for this
 		 // type.
 		 ability = new PersonAbility(15, 0, 50,50);
@@ -264,7 +264,7 @@ public class PersonAbility {
 		 ability.weight = 30;
 		 break;
 		 
-		 case 13:
+		 case Person.SKELETON:
 		 ability = new PersonAbility(30, 10, 9,11);
 		 ability.atackInSeconds = 1.714f;
 		 ability.gold = 17;
@@ -275,7 +275,7 @@ public class PersonAbility {
 		 ability.waterImmunity = 0.8f;
 		 break;
 		 
-		 case 14:
+		 case Person.SKELETON_KNIGHT:
 		 ability = new PersonAbility(30, 10, 8,10);
 		 ability.atackInSeconds = 1.714f;
 		 ability.gold = 23;
@@ -287,7 +287,7 @@ public class PersonAbility {
 		 ability.armor = 0.4f;
 		 break;
 		 
-		 case 12:
+		 case Person.EFREETI:
 		 ability = new PersonAbility(85, 0, 6,8);
 		 ability.gold = 75;
 		 ability.noseHeight = 40;
@@ -297,7 +297,7 @@ public class PersonAbility {
 		 
 		 ability.resurrectable = false;
 		 break;
-		 case 15:
+		 case Person.SANDWORM:
 		 ability = new PersonAbility(50, 20, 12,14);
 		 ability.atackInSeconds = 1.714f;
 		 ability.gold = 25;
@@ -324,7 +324,7 @@ public class PersonAbility {
 		 
 		 break;
 		 
-		 case 10:
+		 case Person.RAT:
 		 ability = new PersonAbility(10, 10, 25,35);
 		 ability.atackInSeconds = 3.3333f;
 		 ability.gold = 12;
@@ -333,12 +333,12 @@ public class PersonAbility {
 		 ability.weight = 12;
 		 ability.range = 1;
 		 ability.specialDamageStrength = 20.0f;
-		ability.specialDamageType = 4;
+		ability.specialDamageType = Person.POISON;
 		
 		ability.resurrectable = false;
 		break;
 		
-		 case 17:
+		 case Person.JACK:
 		 ability = new PersonAbility(52, 20, 11,13);
 		 ability.atackInSeconds = 2.8125f;
 		 ability.gold = 25;
@@ -349,7 +349,7 @@ public class PersonAbility {
 		 ability.waterImmunity = 0.5f;
 		 break;
 		 
-		  case 18:
+		  case Person.JIM:
 		 ability = new PersonAbility(50, 22, 11,13);
 		 ability.atackInSeconds = 2.8125f;
 		 ability.gold = 25;
@@ -360,7 +360,7 @@ public class PersonAbility {
 		 ability.waterImmunity = 0.5f;
 		 break;
 		 
-		  case 19:
+		  case Person.JOHN:
 		 ability = new PersonAbility(55, 18, 11,13);
 		 ability.atackInSeconds = 2.8125f;
 		 ability.gold = 25;
@@ -371,7 +371,7 @@ public class PersonAbility {
 		 ability.waterImmunity = 0.5f;
 		 break;
 		 
-		  case 20:
+		  case Person.CAPTAIN_BILL:
 		 ability = new PersonAbility(75, 25, 12,13);
 		 ability.atackInSeconds = 0.8696f;
 		 ability.gold = 45;
@@ -385,7 +385,7 @@ public class PersonAbility {
 		 ability.waterImmunity = 0.5f;
 		 break;
 		 
-		 case 21:
+		 case Person.BOMBER_MAN:
 	 ability = new PersonAbility(1000, 600, 30, 40);
 	 ability.atackInSeconds = 5.0f;
 	 ability.gold = 45;
@@ -397,7 +397,7 @@ public class PersonAbility {
 	 ability.range = -5;
 		 break;
 		 
-		 case 23:
+		 case Person.DARK_ELF:
 		 ability = new PersonAbility(90, 12, 6,7);
 		 ability.atackInSeconds = 1.0f;
 		 ability.gold = 55;
@@ -409,7 +409,7 @@ public class PersonAbility {
 		 ability.armor = 0.5f;
 		 break;
 		 
-		 case -3:
+		 case Person.ICE_MAGIC:
 	// 0.1 HP with speed fixed at 80; a single point of damage is enough.
 	ability = new PersonAbility(0.1f, 0, 80,80);
 	ability.waterImmunity = 1.0f;
@@ -424,7 +424,7 @@ public class PersonAbility {
 		 
 		 break;
 		 
-		 case 24:
+		 case Person.DRUID:
 		 ability = new PersonAbility(70, 15, 5,6);
 		 ability.atackInSeconds = 1.4444f;
 		 ability.gold = 60;
@@ -435,7 +435,7 @@ public class PersonAbility {
 		  
 		 break;
 		 
-		 case 26:
+		 case Person.WHITE_BAT:
 	ability = new PersonAbility(60, 20, 15,18);
 		 ability.atackInSeconds = 1.6f;
 		 ability.gold = 50;
@@ -451,7 +451,7 @@ public class PersonAbility {
 		 
 		 break;
 		 
-		 case 25:
+		 case Person.SHADOW_LION:
 		 ability = new PersonAbility(90, 30, 30,30);
 		 ability.atackInSeconds = 0.857f;
 		 ability.gold = 60;
@@ -465,7 +465,7 @@ public class PersonAbility {
 		 break;
 		 
 		 
-		 case 27:
+		 case Person.VIKING_WARIOR:
 		 ability = new PersonAbility(140, 55, 20,25);
 		 ability.gold = 70;
 		 ability.atackInSeconds = 4.444f;
@@ -475,8 +475,8 @@ public class PersonAbility {
 		 ability.range = 25;
 		 break;
 		 
-		 case 29:
-		 // minSpeed 8 is higher than maxSpeed 7, and the same holds for type 32; code that picks
+		 case Person.VIKING_GUARDIAN:
+		 // minSpeed 8 is higher than maxSpeed 7, and the same holds for WHITE_WALKER; code that picks
 		 // between them has to cope with that order.
 		 ability = new PersonAbility(180, 30, 8,7);
 		 ability.atackInSeconds = 1.0f;
@@ -490,7 +490,7 @@ public class PersonAbility {
 		 ability.armor = 0.75f;
 		 break;
 		 
-		 case 28:
+		 case Person.SOUL_SHAMAN:
 		 ability = new PersonAbility(120, 30, 10,12);
 		 ability.atackInSeconds = 1.6f;
 		 ability.gold = 100;
@@ -502,7 +502,7 @@ public class PersonAbility {
 		 break;
 		 
 		 
-		 case 30:
+		 case Person.ICE_SPIDER:
 	 ability = new PersonAbility(30, 25, 25, 30);
 	 ability.atackInSeconds = 1.43f;
 	 ability.gold = 15;
@@ -513,7 +513,7 @@ public class PersonAbility {
 		 break;
 		 
 		 
-		  case -2:
+		  case Person.ICE_SPIDER_EGG:
 	ability = new PersonAbility(70, 0, 0,0);
 		 ability.gold = 80;
 			 ability.noseHeight = 5;
@@ -528,7 +528,7 @@ public class PersonAbility {
 		 ability.hypnotisable = false;
 		 break;
 		 
-		 case 31:
+		 case Person.BLACK_WIDOW:
 	ability = new PersonAbility(400, 200, 5,6);
 		 ability.gold = 300;
 		 
@@ -544,7 +544,7 @@ public class PersonAbility {
 		 break;
 		 
 		 
-		  case 32:
+		  case Person.WHITE_WALKER:
 	ability = new PersonAbility(180, 200, 8,7);
 		 ability.gold = 135;
 		 ability.waterImmunity = 0.45f;
@@ -560,12 +560,12 @@ public class PersonAbility {
 		 
 		 // Only life, strength, speed and resurrectable are set; size, range, gold and attack
 		 // interval keep the defaults.
-		 case 16:
+		 case Person.FIRE_SPIDER:
 		 ability = new PersonAbility(30, 10, 9,11);
 		 ability.resurrectable = false;
 		 break;
 		 
-		 case 33:
+		 case Person.DEMENTOR:
 		 ability = new PersonAbility(500, 120, 12,14);
 		 ability.atackInSeconds = 6.0f;
 		 ability.gold = 100;
@@ -578,7 +578,7 @@ public class PersonAbility {
 		 ability.resurrectable = false;
 		 break;
 		 
-		 case 34:
+		 case Person.DOOM_DRAGON:
 		 ability = new PersonAbility(4000, 2000, 10,10);
 		 ability.atackInSeconds = 2.8125f;
 		 ability.gold = 2000;
@@ -598,7 +598,7 @@ public class PersonAbility {
 		 ability.fireImmunity = 0.2f;
 		 break;
 		 
-		 case 11:
+		 case Person.SHADOW_MONK:
 	ability = new PersonAbility(150, 100, 10,10);
 		 ability.atackInSeconds = 6.0f;
 		 ability.gold = 50;
@@ -612,7 +612,7 @@ public class PersonAbility {
 		 ability.specialDamageType = 0;
 		 break;
 		 
-		 case 35:
+		 case Person.BALROG:
 		 ability = new PersonAbility(1000, 100, 1.5f,1.5f);
 		 ability.gold = 1000;
 		 
@@ -623,7 +623,7 @@ public class PersonAbility {
 		 ability.hypnotisable = false;
 		 break;
 		 
-		 case 37:
+		 case Person.GOLEM_PERSON:
 		 // Negative life and strength; code that scales or compares these must accept values below
 		 // zero.
 		 ability = new PersonAbility(-50, -10, 0,0);
@@ -645,10 +645,10 @@ public class PersonAbility {
 		
 		 break;
 		 
-		 case 36:
+		 case Person.WOLF:
 		 // Stats for this type depend on saved progress: they come from the current evolution
 		 // level and the current stage in _Save.saveData, so that save data must be loaded before
-		 // type 36 is requested.
+		 // WOLF is requested.
 		 ability = Points.GetFenrirAbility(_Save.saveData.CurrentEvolution.Level, _Save.saveData.CurrentStages.currentStage);
 		 ability.noseHeight = 15;
 		 ability.width = 22;
@@ -666,7 +666,7 @@ public class PersonAbility {
 		 break;
 		 
 		 
-		 case -4:
+		 case Person.SCARECROW:
 	ability = new PersonAbility(10, 0, 0,0);
 		 ability.noseHeight = 25;
 		 ability.width = 22;
@@ -677,7 +677,7 @@ public class PersonAbility {
 		 break;
 		 
 		 
-		 case -5:
+		 case Person.FIREBALL_ENEMY:
 	ability = new PersonAbility(0.1f, 10, 80,80);
 	ability.range = 0;
 		 ability.poisonImmunity = 1.0f;
@@ -695,154 +695,154 @@ public class PersonAbility {
 		 
 		}
 		
-		// Types with no case here, such as the negative ones and 36, 37 and 38, keep empty name,
+		// Types with no case here, such as the negative ones and WOLF, GOLEM_PERSON and CHICKEN, keep empty name,
 		// picture and text strings.
 		switch (Type) {
-                   case 0:
+                   case Person.GOBLIN:
 		ability.setMenuParams("Goblin","DialogEnemy_Goblin","Small evil creatures.","Not the toughest of warriors,","but there are lots of them.");
 		 break;	
 		 
-		 case 1:
+		 case Person.ORC:
 		ability.setMenuParams("Orc","DialogEnemy_Ogre","Especially ugly humanoids","with weak armor","and even weaker mind.");
 		 break;
 		 
-		 case 2:
+		 case Person.MERCENARY:
 		ability.setMenuParams("Mercenary","DialogEnemy_Mercenary","These thugs are lowly","mercenaries that","enjoy pillaging.");
 		 break;
 		 
-		 case 3:
+		 case Person.ELITE_MERCENARY:
 		ability.setMenuParams("Elite Mercenary","DialogEnemy_Elite","Highly trained, evil knights,","with armor that is almost","impenetrable to swords.");
 		 break;
 		 
-		 case 4:
+		 case Person.GIANT_WASP_SPIDER:
 		ability.setMenuParams("Giant Wasp spider","DialogEnemy_Giant_Spider","Terrible infernal creatures with","venomous claws, they lay eggs on the","paths, spawning spider hatchlings.");
 		 break;
 		 
 		 	
-		 case 5:
+		 case Person.LITTLE_WASP_SPIDER:
 		ability.setMenuParams("Little Wasp Spider","DialogEnemy_WaspSpider","Very fast vicious creatures","that can kill you","faster than, you think.");
 		 break;
 		 
-		 case 6:
+		 case Person.BLOOD_SHAMAN:
 		ability.setMenuParams("Blood Shaman","DialogEnemy_Shaman","Vicious magician with ancient"," knowledge that can cast healing","spells for itself or nearby allies.");
 		 break;
 		 
-		 case 7:
+		 case Person.EXECUTIONER:
 		ability.setMenuParams("Executioner","DialogEnemy_Executioner","Almost unstoppable killing force,","a strike from its axe delivers","a swift death.");
 		 break;
 		 
-		 case 8:
+		 case Person.BAT:
 		ability.setMenuParams("Vampire Bat","DialogEnemy_Bat","Giant winged creatures made","out of shadows, stalking the","night in search of prey.");
 		 break;
 		 
-		 case 10:
+		 case Person.RAT:
 		ability.setMenuParams("Rat","DialogEnemy_Rat","Vicious rodents with razor","sharp teeth that can tear","through almost anything.");
 		 break;
 		 
-		 case 9:
+		 case Person.ARCHER:
 		ability.setMenuParams("Archer","DialogEnemy_Archer","Deadly accurate archers that","will shoot at nearby soldiers","in their path.");
 		 break;
 		 
-		 case 22:
+		 case Person.FAUN:
 		ability.setMenuParams("Faun","DialogEnemy_Faun","A very quick creature,","that loves the shimmering of gold more,","than the taste of blood.");
 		 break;
 		 
-		 case 13:
+		 case Person.SKELETON:
 		ability.setMenuParams("Skeleton","DialogEnemy_Skeleton","Mindless automatons that","obey orders given","by their evil masters.");
 		 break;
 		 
-		 case 14:
+		 case Person.SKELETON_KNIGHT:
 		ability.setMenuParams("Knight Skeleton","DialogEnemy_SkeletonKnight","Skeleton Knights are the","reanimated bones of","once great warriors.");
 		 break;
 		 
-		 case 12:
+		 case Person.EFREETI:
 		ability.setMenuParams("Efreeti","DialogEnemy_Efreeti","Efreetis do not grant any wishes,","but summons undead minions","to do their bidding.");
 		 break;
 		 
-		 case 15:
+		 case Person.SANDWORM:
 		ability.setMenuParams("Sandworm","DialogEnemy_Sandworm","Ravenous carnivores, always on","the prowl as they shift through","the sands, like a shark at sea.");
 		 break;
 		 
-		 case 17:
+		 case Person.JACK:
 		ability.setMenuParams("Jack","DialogEnemy_Jack","Everybody calls him Handsome Jack","cause he is the most beautiful","pirate of the seven seas.");
 		 break;
 		 
-		 case 18:
+		 case Person.JIM:
 		ability.setMenuParams("Jim","DialogEnemy_Jim","Not even the captain can look at the","horrible, hideous, deformed face of","Ugly Jim when he gives orders to him.");
 		 break;
 		 
-		 case 19:
+		 case Person.JOHN:
 		 
 		 // Empty first and third lines leave only the middle line of the description showing text.
 		 ability.setMenuParams("John","DialogEnemy_John",string.Empty,"John is OK.",string.Empty);
 		 
 		 break;
 		 
-		 case 20:
+		 case Person.CAPTAIN_BILL:
 		 ability.setMenuParams("Captain Bill","DialogEnemy_CaptainBill","Once was just sellswords with a sharp","blade, but now He is the commander","of the most feared pirate ship ever.");
 		 break;
 		 
-		 case 21:
+		 case Person.BOMBER_MAN:
 		ability.setMenuParams("Bomber","DialogEnemy_Bomber","Fast, strong and almost unstoppable.","Here's a tip:","He hates fire.");
 		 break;
 		 
-		 case 23:
+		 case Person.DARK_ELF:
 		ability.setMenuParams("Dark Elf","DialogEnemy_DarkElf","Claimed by darkness.","These tested archers can","regenerate their wounds quickly.");
 		 break;
 		 
-		 case 24:
+		 case Person.DRUID:
 		ability.setMenuParams("Druid","DialogEnemy_Druid","Highly skilled black mage,","master of the dark arts,","and lord of ice.");
 		 break;
 		 
-		 case 25:
+		 case Person.SHADOW_LION:
 		ability.setMenuParams("Shadow Lion","DialogEnemy_ShadowLion","Fast and gruesome predator","in the serve of dark elves.","Created only to seek and destroy.");
 		 break;
 		 
-		 case 26:
+		 case Person.WHITE_BAT:
 		ability.setMenuParams("Pale Bat","DialogEnemy_White","Vile winged creatures that can","fly over most spells and","also quickly regenerate themselves.");
 		 break;
 		 
-		 case 27:
+		 case Person.VIKING_WARIOR:
 		ability.setMenuParams("Viking Warrior","DialogEnemy_Viking","Swift & agile.","viking warriors are the bane of","anyone standing in their way.");
 		 break;
 		 
-		 case 29:
+		 case Person.VIKING_GUARDIAN:
 		ability.setMenuParams("Jarl Olaf","DialogEnemy_VikingGuardian","Chief of the tribe","uses his magic shield to protect","the village from danger.");
 		 break;
 		 
-		 case 28:
+		 case Person.SOUL_SHAMAN:
 		ability.setMenuParams("Soul Shaman","DialogEnemy_SoulShaman","Priestesses of Thor, god of thunder.","When at deaths door she summons","ancient and mystic power.");
 		 break;
 		 
-		 case 30:
+		 case Person.ICE_SPIDER:
 		ability.setMenuParams("Ice Spider","DialogEnemy_IceSpider","Little but much more dangerous creatures"," capable of freezing their","victims with even one bite.");
 		 break;
 		 
-		 case 31:
+		 case Person.BLACK_WIDOW:
 		ability.setMenuParams("Black Widow","DialogEnemy_BlackWidow",string.Empty,"You don't want to know. Believe me.",string.Empty);
 		 break;
 		 
-		 case 32:
+		 case Person.WHITE_WALKER:
 		ability.setMenuParams("White Jogger","DialogEnemy_WhiteWalker","Mystic, beautiful blue eyed beings.","On their command the dead come back","to serve them on the battlefield.");
 		 break;
 		 
-		 case 16:
+		 case Person.FIRE_SPIDER:
 		ability.setMenuParams("Fire Spider","DialogEnemy_FireSpider","text1","text2","text3");
 		 break;
 		 
-		 case 11:
+		 case Person.SHADOW_MONK:
 		ability.setMenuParams("Shadow Monk","DialogEnemy_ShadowMonk","Master of the dark arts,","He can summon magical defense to","himself and all the other invaders.");
 		 break;
 		 
-		 case 33:
+		 case Person.DEMENTOR:
 		ability.setMenuParams("Dementor","DialogEnemy_Dementor","Dementors are among the foulest","creatures on Earth. They drain peace, hope,","and happiness out of the air around them.");
 		 break;
 		 
-		 case 34:
+		 case Person.DOOM_DRAGON:
 		ability.setMenuParams("Dragon of Doom","DialogEnemy_Dragon","Teeth like swords, and claws like spears!","His dungeon is full of gold and bones","of the fools, who dared to challenge him.");
 		 break;
 		 
-		  case 35:
+		  case Person.BALROG:
 		ability.setMenuParams("Balrog of Dundarnia","DialogEnemy_Balrog","text1","text2","text3");
 		 break;
 		}
@@ -861,42 +861,42 @@ public class PersonAbility {
 	/// </summary>
 	public static float GetEnemyStageMultyplier(int type, int stage){
 		switch(type){
-			case 2:
+			case Person.MERCENARY:
 				if(stage == 2) return 1.5f;
 				if(stage == 3) return 2.0f;
 				if(stage == 8) return 10.0f;
 			return 1.0f;
-			case 3:
+			case Person.ELITE_MERCENARY:
 				if(stage == 2) return 1.5f;
 				if(stage == 3) return 2.0f;
 				if(stage == 4) return 3.0f;
 				if(stage == 5) return 4.0f;
 				if(stage == 8) return 8.0f;
-				// Example: type 3 on stage 9 gets 15 times its base value, while stages 6 and 7
+				// Example: ELITE_MERCENARY on stage 9 gets 15 times its base value, while stages 6 and 7
 				// fall through to 1.0.
 				if(stage == 9) return 15.0f;
 			return 1.0f;
-			case 7:
+			case Person.EXECUTIONER:
 				if(stage == 4) return 2.0f;
 				if(stage == 5) return 2.0f;
 			return 1.0f;
-			case 9:
+			case Person.ARCHER:
 				if(stage == 5) return 2.0f;
 				if(stage == 8) return 8.0f;
 			return 1.0f;
-			case 8:
+			case Person.BAT:
 				if(stage == 9) return 12.0f;
 			return 1.0f;
-			case 23:
+			case Person.DARK_ELF:
 				if(stage == 9) return 4.0f;
 			return 1.0f;
-			case 25:
+			case Person.SHADOW_LION:
 				if(stage == 9) return 4.0f;
 			return 1.0f;
-			case 13:
+			case Person.SKELETON:
 				if(stage == 9) return 7.0f;
 			return 1.0f;
-			case 14:
+			case Person.SKELETON_KNIGHT:
 				if(stage == 9) return 7.0f;
 			return 1.0f;
 			default:
