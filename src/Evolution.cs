@@ -45,7 +45,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 		private const int COAL = 10;
 		private const int NUGGET = 12;
 
-		public int[] upgrades = new int[18];
+		public int[] upgrades = new int[upgradesLength];
 
         public int[] clothes = new int[10];
         public int[] weapons = new int[10];
@@ -64,7 +64,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			{
 				upgrades[up] = 0;	
 			}
-			for (int i = 1; i < Evolution.SHIELD; i++)
+			for (int i = 1; i < 10; i++)
 			{
 				clothes[i] = 0;
 				weapons[i] = 0;
@@ -91,8 +91,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			{
 				upgrades[i] =  (int) info.GetValue ("upgrade_" + i, typeof(int));
 			}
-			// SHIELD (10) is used as the item count here, and it matches the array sizes of 10.
-			for (int i = 0; i < SHIELD; i ++) 
+			for (int i = 0; i < 10; i ++) 
 			{
 				clothes[i] =  (int) info.GetValue ("clothe_" + i, typeof(int));
 				weapons[i] =  (int) info.GetValue ("weapon_" + i, typeof(int));
@@ -323,32 +322,31 @@ using System.Runtime.Serialization.Formatters.Binary;
 		}
 
         /// <summary>
-        /// Case labels match the index constants, for example 8 is HYPNOSIS. An index with no case
-        /// returns a default Upgrade.
+        /// An index with no case returns a default Upgrade.
         /// </summary>
         public static Upgrade getUpgrade(int i)
         {
             Upgrade u = new Upgrade();
             switch (i)
             {
-                case 0 : u = new Upgrade("WATER CANNON" , "DialogUpgrade_0001"  , "Pushes back and hurts the nearest enemy" , "1 star: Increases attack range" , "2 stars: Increases power & effectiveness" , 1 ); break; 
-				case 1 : u = new Upgrade("FIREBALL" , "DialogUpgrade_0000"  , "Explodes upon contact with nearest enemy." , "1 star: bigger range of the explosion" , "2 stars: Increases damage" , 1 );	break;
-				case 2 : u = new Upgrade("EARTH SPIKES" , "DialogUpgrade_0002"  , "pointy spikes inflicts mechanical damage." , "1 star: Maximises range" , "2 stars: Increases effectiveness" , 1 );	break;
-				case 3 : u = new Upgrade("WIND" , "DialogUpgrade_0003"  , "Slows down or pushes enemies back." , "1 star: the spell begins with a big gust" , "2 stars: Spell has increased effect" , 1 );	break;
-				case 4 : u = new Upgrade("HEAL" , "DialogUpgrade_0004"  , " Restores HP and heals poisoning" , "1 star: Increases effect" , "2 stars: Heals all allies" , 2 );	break;
-				case 5 : u = new Upgrade("USE WEAPON" , "DialogUpgrade_0006"  , "Inflicts heavy damage near to wizard." , "1 star: long arm" , "2 stars:  blade dance" , 2 );	break;
-				case 6 : u = new Upgrade("MIZUCHI" , "DialogUpgrade_0013"  , "Powerful water spirit" , " can be summoned 2 times in 1 battle." , "1 star: stronger   2 stars: 3rd summoning" , 3 );	break;
-				case 7 : u = new Upgrade("LIGHTNING" , "DialogUpgrade_0005"  , "Shock the nearest enemy" , "1 star: Chance of spreading to other enemies" , "2 stars: Increases chance of spreading" , 3 );	break;
-				case 9 : u = new Upgrade("POISONOUS GAS" , "DialogUpgrade_0007"  , "Poisoned enemy loses their HP slowly." , "1 star: lower speed & lower armor" , "2 stars: Increases effect duration" , 4 );	break;
-				case 11 : u = new Upgrade("GOLEM" , "DialogUpgrade_0011"  , "Stone guardian, no more than 2" , "allowed on the field at once." , "1 star: 4 golems      2 stars: stronger" , 4 );	break;
-				case 10 : u = new Upgrade("FORCE SHIELD" , "DialogUpgrade_0010"  , "Offers protection from attacks," , "poisoning and freezing." , "1 star: Returns attack   2 stars: stronger" , 5 );	break;
-				case 13 : u = new Upgrade("MYSTIC MUD" , "DialogUpgrade_0014"  , "Makes non flying enemies move slower." , "1 star: Increases duration" , "2 stars: Increases effectiveness" , 6 );	break;
-				case 12 : u = new Upgrade("CURSE OF THE PHOENIX" , "DialogUpgrade_0015"  , "Encursed enemies that return after" , "death, to fight by your side." , "1s: Increases duration  2s: hotter fire" , 7 );	break;
-				case 14 : u = new Upgrade("FREESE" , "DialogUpgrade_0008"  , "Make enemies unfit to fight for a while." , "1 star: Frozen enemies are weaker" , "2 stars: Increases duration" , 8 );	break;
-				case 8 : u = new Upgrade("HYPNOSIS" , "DialogUpgrade_0012"  , "Forces the nearest enemy to fight for us." , "1 stars: Increases duration" , "2 stars: Chance of dying after the service" , 9 );	break;
-				case 15 : u = new Upgrade("SERENITY AURA" , "DialogUpgrade_0016"  , "1: Wizard is stronger after big spell" , " 2: Wounds nearby enemies  3: Tougher" , " 4: Increases duration  5: Autoheals"  , 6 , 5 );	break;
-				case 17 : u = new Upgrade("AMBER" , "DialogUpgrade_0017"  , "Can substitute stones of any colour" , "2 star: more gems   3 star: Ametyst" , "4 star: more gems   5 star: Diamond"  , 4 , 5 );	break;
-				case 16 : u = new Upgrade("FENRIR THE DIREWOLF" , "DialogUpgrade_0019"  , "loyal friend and powerful ally" , "1 star: Autoheals  2: +Damage  3: block" , " 4: range attack  5: +Strength"  , 3 , 5 );	break;
+                case WATER_CANNON : u = new Upgrade("WATER CANNON" , "DialogUpgrade_0001"  , "Pushes back and hurts the nearest enemy" , "1 star: Increases attack range" , "2 stars: Increases power & effectiveness" , 1 ); break; 
+				case FIRE_BALL : u = new Upgrade("FIREBALL" , "DialogUpgrade_0000"  , "Explodes upon contact with nearest enemy." , "1 star: bigger range of the explosion" , "2 stars: Increases damage" , 1 );	break;
+				case EARTH_SPIKES : u = new Upgrade("EARTH SPIKES" , "DialogUpgrade_0002"  , "pointy spikes inflicts mechanical damage." , "1 star: Maximises range" , "2 stars: Increases effectiveness" , 1 );	break;
+				case WIND : u = new Upgrade("WIND" , "DialogUpgrade_0003"  , "Slows down or pushes enemies back." , "1 star: the spell begins with a big gust" , "2 stars: Spell has increased effect" , 1 );	break;
+				case HEAL : u = new Upgrade("HEAL" , "DialogUpgrade_0004"  , " Restores HP and heals poisoning" , "1 star: Increases effect" , "2 stars: Heals all allies" , 2 );	break;
+				case WEAPON : u = new Upgrade("USE WEAPON" , "DialogUpgrade_0006"  , "Inflicts heavy damage near to wizard." , "1 star: long arm" , "2 stars:  blade dance" , 2 );	break;
+				case WATER_DRAGON : u = new Upgrade("MIZUCHI" , "DialogUpgrade_0013"  , "Powerful water spirit" , " can be summoned 2 times in 1 battle." , "1 star: stronger   2 stars: 3rd summoning" , 3 );	break;
+				case LIGHTNING : u = new Upgrade("LIGHTNING" , "DialogUpgrade_0005"  , "Shock the nearest enemy" , "1 star: Chance of spreading to other enemies" , "2 stars: Increases chance of spreading" , 3 );	break;
+				case POISON : u = new Upgrade("POISONOUS GAS" , "DialogUpgrade_0007"  , "Poisoned enemy loses their HP slowly." , "1 star: lower speed & lower armor" , "2 stars: Increases effect duration" , 4 );	break;
+				case GOLEM_SPELL : u = new Upgrade("GOLEM" , "DialogUpgrade_0011"  , "Stone guardian, no more than 2" , "allowed on the field at once." , "1 star: 4 golems      2 stars: stronger" , 4 );	break;
+				case SHIELD : u = new Upgrade("FORCE SHIELD" , "DialogUpgrade_0010"  , "Offers protection from attacks," , "poisoning and freezing." , "1 star: Returns attack   2 stars: stronger" , 5 );	break;
+				case MUD : u = new Upgrade("MYSTIC MUD" , "DialogUpgrade_0014"  , "Makes non flying enemies move slower." , "1 star: Increases duration" , "2 stars: Increases effectiveness" , 6 );	break;
+				case PHOENIX : u = new Upgrade("CURSE OF THE PHOENIX" , "DialogUpgrade_0015"  , "Encursed enemies that return after" , "death, to fight by your side." , "1s: Increases duration  2s: hotter fire" , 7 );	break;
+				case FREEZE : u = new Upgrade("FREESE" , "DialogUpgrade_0008"  , "Make enemies unfit to fight for a while." , "1 star: Frozen enemies are weaker" , "2 stars: Increases duration" , 8 );	break;
+				case HYPNOSIS : u = new Upgrade("HYPNOSIS" , "DialogUpgrade_0012"  , "Forces the nearest enemy to fight for us." , "1 stars: Increases duration" , "2 stars: Chance of dying after the service" , 9 );	break;
+				case SERENITY : u = new Upgrade("SERENITY AURA" , "DialogUpgrade_0016"  , "1: Wizard is stronger after big spell" , " 2: Wounds nearby enemies  3: Tougher" , " 4: Increases duration  5: Autoheals"  , 6 , 5 );	break;
+				case UNIVERSAL : u = new Upgrade("AMBER" , "DialogUpgrade_0017"  , "Can substitute stones of any colour" , "2 star: more gems   3 star: Ametyst" , "4 star: more gems   5 star: Diamond"  , 4 , 5 );	break;
+				case FENRIR : u = new Upgrade("FENRIR THE DIREWOLF" , "DialogUpgrade_0019"  , "loyal friend and powerful ally" , "1 star: Autoheals  2: +Damage  3: block" , " 4: range attack  5: +Strength"  , 3 , 5 );	break;
 			}
 			return u;
 		}	
@@ -365,7 +363,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 			{
 				info.AddValue ("upgrade_"+i, upgrades[i]);
 			}
-			for (int i = 0; i < SHIELD; i++) 
+			for (int i = 0; i < 10; i++) 
 			{
 				info.AddValue ("clothe_"+i, clothes[i]);
 				info.AddValue ("weapon_"+i, weapons[i]);
