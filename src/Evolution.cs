@@ -131,12 +131,12 @@ using System.Runtime.Serialization.Formatters.Binary;
         {
             get
             {
-                int i = 0;
+                int sum = 0;
                 foreach (int x in _Save.saveData.CurrentEvolution.upgrades)
                 {
-                    i += x;
+                    sum += x;
                 }
-                return i;
+                return sum;
             }
         }
 
@@ -147,8 +147,7 @@ using System.Runtime.Serialization.Formatters.Binary;
         {
             get
             {
-                int i = _Save.saveData.CurrentStages.AllStar;
-                return i - UsedStars;
+                return _Save.saveData.CurrentStages.AllStar - UsedStars;
             }
         }
 
@@ -164,27 +163,27 @@ using System.Runtime.Serialization.Formatters.Binary;
             bool tut = GamePlace.Mode == GameMode.TUTORIAL || GamePlace.Mode == GameMode.TUTORIAL;
             if (sg == STAR || sg == CRYSTAL || sg == HEART)
             {
-                int star = _Save.saveData.CurrentEvolution.upgrades[UNIVERSAL];
+                int universalLevel = _Save.saveData.CurrentEvolution.upgrades[UNIVERSAL];
 
-                float a = (star < 1) ? 0 : (star < 2) ? (2) : (star < 4) ? 3.5f : 5;
-                bool b = star >= 3;
-                bool c = star >= 5;
+                float totalWeight = (universalLevel < 1) ? 0 : (universalLevel < 2) ? (2) : (universalLevel < 4) ? 3.5f : 5;
+                bool crystalUnlocked = universalLevel >= 3;
+                bool heartUnlocked = universalLevel >= 5;
 
-                float value = 0.7f + (b ? 0.25f : 0) + (c ? 0.05f : 0);
+                float ratioSum = 0.7f + (crystalUnlocked ? 0.25f : 0) + (heartUnlocked ? 0.05f : 0);
                 switch (sg)
                 {
                     case STAR:
-                        if (star < 1) return 0;
+                        if (universalLevel < 1) return 0;
                         else
-                            return a * (0.7f / value);
+                            return totalWeight * (0.7f / ratioSum);
                     case CRYSTAL:
-                        if (!b) return 0;
+                        if (!crystalUnlocked) return 0;
                         else
-                            return a * (0.25f / value);
+                            return totalWeight * (0.25f / ratioSum);
                     case HEART:
-                        if (!c) return 0;
+                        if (!heartUnlocked) return 0;
                         else
-                            return a * (0.05f / value);
+                            return totalWeight * (0.05f / ratioSum);
                 }
             }
             else
@@ -314,10 +313,10 @@ using System.Runtime.Serialization.Formatters.Binary;
         /// </summary>
         public static bool IsAbilityUnlocked(int n)
 		{
-			int num = getUpgrade (n).minStage - 1;
-			bool unlocked = _Save.saveData.CurrentStages.GetStageStar(num) >= 1;
+			int stage = getUpgrade (n).minStage - 1;
+			bool unlocked = _Save.saveData.CurrentStages.GetStageStar(stage) >= 1;
 
-			bool unlockOnTutorial = GamePlace.Mode == GameMode.TUTORIAL && num == _Save.saveData.CurrentStages.currentStage;
+			bool unlockOnTutorial = GamePlace.Mode == GameMode.TUTORIAL && stage == _Save.saveData.CurrentStages.currentStage;
 			return unlocked || unlockOnTutorial;
 		}
 
