@@ -62,7 +62,7 @@ public class BladeDance : Effect {
                         // decides ties.
                         if (enemy == null || enemyList[i].actualHP > enemy.actualHP)
                         {
-                            if (enemyList[i].State != 4 && enemyList[i].Position < 3.45f)
+                            if (enemyList[i].State != Person.DEATH && enemyList[i].Position < 3.45f)
                             {
                                 enemy = enemyList[i];
                             }
@@ -74,7 +74,7 @@ public class BladeDance : Effect {
                         // target.
                         if (Mathf.Abs(enemy.Position - realPos)<0.1) //when In this Rengen Atack, alse axtack
                         {
-                            enemy.Atacked(1, value * Wizard.Strength * 0.005f);
+                            enemy.Atacked(Person.NORMALATACK, value * Wizard.Strength * 0.005f);
                             atackTime = System.DateTime.Now;
                             newCut();
                             atackNum++;

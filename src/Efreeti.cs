@@ -17,11 +17,11 @@ public class Efreeti : Person {
 	}
 
 	public void Rise(){
-		// Range(1,3) over ints returns 1 or 2, so each minion is type 14 or 13 with even odds.
+		// Range(1,3) over ints returns 1 or 2, so each minion is a SKELETON_KNIGHT or a SKELETON with even odds.
 		bool type1Skelet = UnityEngine.Random.Range(1, 3) == 1;
 		bool type2Skelet = UnityEngine.Random.Range(1, 3) == 1;
-		Person.StartNewPerson(type1Skelet?14:13, Enemy,GamePlace.LengthToPixel(Position-0.3f));
-		Person.StartNewPerson(type2Skelet?14:13, Enemy,GamePlace.LengthToPixel(Position+0.3f));
+		Person.StartNewPerson(type1Skelet?SKELETON_KNIGHT:SKELETON, Enemy,GamePlace.LengthToPixel(Position-0.3f));
+		Person.StartNewPerson(type2Skelet?SKELETON_KNIGHT:SKELETON, Enemy,GamePlace.LengthToPixel(Position+0.3f));
 		rised+=2;
 	}
 
@@ -41,7 +41,7 @@ public class Efreeti : Person {
 		}
 		// Summons once the change-state count exceeds six times the raised count, so the pace of
 		// summoning slows after each pair of minions.
-		State = changeStateNum > rised*6 ? SUMMON_SKELETONS :2;
+		State = changeStateNum > rised*6 ? SUMMON_SKELETONS :WALK;
 		Direction = enemy;
 		animator.SetBool ("enemy", enemy);
 		walk = enemy;
@@ -49,16 +49,16 @@ public class Efreeti : Person {
 
 	public override float Atacked (int type, float value, Person atacker){
 		var result = base.Atacked (type, value, atacker);
-		// Attackers that are in state 4 or of type 38 do not trigger the transform response.
-		if (atacker != null && atacker.State != 4 &&  atacker.Type != 38) {
-			State = 3;
+		// Attackers that are dead or chickens do not trigger the transform response.
+		if (atacker != null && atacker.State != DEATH &&  atacker.Type != CHICKEN) {
+			State = ATACK;
 			this.atacker = atacker;
 		}
 		return result;
 	}
 
 	public void Transform(){
-		if (atacker != null && atacker.State != 4 && atacker.Type != 38) {
+		if (atacker != null && atacker.State != DEATH && atacker.Type != CHICKEN) {
 			Transformation.TransformPerson (atacker, 0.3f);
 		}
 	}

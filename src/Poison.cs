@@ -17,7 +17,7 @@ public class Poison : Effect {
     /// </summary>
     /// <param name="val">Wartość</param>
 	public void NewPoison(float val){
-		star2 = _Save.saveData.CurrentEvolution.upgrades[9] == 2;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.POISON] == 2;
 		GameObject inst = GamePlace.NewPrefabInstance(this.gameObject);
 		inst.transform.position = this.transform.position;
 		inst.transform.parent = effects.transform;

@@ -26,8 +26,8 @@ public class Smoke : Effect {
     /// <param name="t">Czas.</param>
     /// <param name="v">Wartość.</param>
 	public void StartSmoke(Person p, float t, float v){
-		// Level 1 of upgrade 9 lowers armour and speed on poisoned enemies until they are healed.
-		star1 = _Save.saveData.CurrentEvolution.upgrades[9] >= 1;
+		// Level 1 of the poison upgrade lowers armour and speed on poisoned enemies until they are healed.
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.POISON] >= 1;
 		person = p;
 		lifeTime = t;
 		value = v;
@@ -105,7 +105,7 @@ public class Smoke : Effect {
 			} 
 		}
 		else {
-			// Kept alive 3 s after healing, presumably so the particles can fade, then removed.
+			// Kept alive 3 s after healing so the particles can fade, then removed.
 			if((age - healTime).TotalSeconds >= 3){
 				Determinate();
 			}

@@ -96,14 +96,14 @@ public class SoulShaman: Person
     public override void EnemyChangeState ()
     {
         var possibleFriend = this.FindFriendInRange(false, true);
-        oponent = possibleFriend != null && possibleFriend.State != 4 ? possibleFriend : null;
+        oponent = possibleFriend != null && possibleFriend.State != DEATH ? possibleFriend : null;
 
         if (oponent == null)
         {
             wizardIsOponent = IsWisardInRange(true);
         }
 
-        // Friend targets in state 4 are ignored. The shaman attacks only left of position 3.35 and
+        // Dead friend targets are ignored. The shaman attacks only left of position 3.35 and
         // guards otherwise.
         State = (wizardIsOponent || oponent != null) && Position < 3.35f ? Person.ATACKING : Person.GUARDING;
     }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Sword strike spell, run as a coroutine. Star level comes from upgrade slot 5: one star widens
+/// Sword strike spell, run as a coroutine. Star level comes from the WEAPON upgrade: one star widens
 /// the reach, two stars also start a blade dance.
 /// </summary>
 public class SwordCut : Effect
@@ -10,8 +10,8 @@ public class SwordCut : Effect
     private static bool star1, star2;
     public static IEnumerator Cut(float bigValue, int smallValue)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[5] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[5] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] == 2;
         if(star2)
             BladeDance.Dance(bigValue);
         yield return new WaitForSeconds(0.15f);
@@ -35,7 +35,7 @@ public class SwordCut : Effect
             }
         // This achievement only counts when an axe swing hit nothing.
         if (enemyMissed && _Save.saveData.CurrentEvolution.currentWeapon == (int) Armoury.Weapon.AXE)
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(13, 1);
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_THE_BAD_GUY, 1);
     }
 }
 
