@@ -156,8 +156,8 @@ public class ClothesTable : MenuColumn {
             _Save.saveData.CurrentEvolution.currentClothe = evoindex;
             _Save.Save();
         }
-		// Dialog type 1 means buy (level 0), 0 means maxed out (level 4), and 2 means upgrade.
-		int type = ((currentClothLevel == 0)?1:((currentClothLevel==4)?0:2));//Proceed Upgrade Isntead Of Buy
+		// The dialog type is GET_IT to buy (level 0), NO_BUTTON when maxed out (level 4), and UPGRADE otherwise.
+		int type = ((currentClothLevel == 0)?MenuDialog.GET_IT:((currentClothLevel==4)?MenuDialog.NO_BUTTON:MenuDialog.UPGRADE));//Proceed Upgrade Isntead Of Buy
 
 		MenuDialog.ShowEquipmentDialog (this, buttonName, type, 
 		                                "DialogEquipment "+talents.name,

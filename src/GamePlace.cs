@@ -285,7 +285,7 @@ public class GamePlace : BELNODORObject {
     static IEnumerator EndGameCoroutine()
     {
         yield return new WaitForSeconds(1.8f);
-        Dialog.DialogSlideIn(6);
+        Dialog.DialogSlideIn(Dialog.ENDBATTLE);
     }
 
     /// <summary>
@@ -322,7 +322,7 @@ public class GamePlace : BELNODORObject {
 	void OnMouseDown() {
 		if (Wizard.ActualHP > 0) {
 			PauseOn ();
-			Dialog.DialogSlideIn(5);
+			Dialog.DialogSlideIn(Dialog.PAUSE);
 			_Save.saveData.CurrentGameHistory.paused++;
 		}
 	}
@@ -332,7 +332,7 @@ public class GamePlace : BELNODORObject {
 		// alive.
 		if (pauseStatus && !pause && Wizard.ActualHP > 0) {
 			PauseOn ();
-			Dialog.DialogSlideIn(5);
+			Dialog.DialogSlideIn(Dialog.PAUSE);
 		}
 	}
 

@@ -46,9 +46,9 @@ public class MenuButtonBar : ButtonBar {
 	{
 		go.transform.localScale = new Vector3 (1f, 1f, 1f);
 
-		// Contains rather than Equals, so any button with "Settings" in its name opens dialog 1.
+		// Contains rather than Equals, so any button with "Settings" in its name opens the settings page.
 		if (buttonName.Contains ("Settings")) {
-			GameObject.Find ("Dialog").GetComponent<MenuBigDialog> ().DialogSlideIn (1);
+			GameObject.Find ("Dialog").GetComponent<MenuBigDialog> ().DialogSlideIn (MenuBigDialog.SETTINGS);
 		} else if (buttonName.Equals("SteamButton")){
 			Application.OpenURL ("http://store.steampowered.com/app/653780/Defend_Your_Kingdom/");
 		} else if (buttonName.Equals("ExitButton")){
@@ -65,9 +65,9 @@ public class MenuButtonBar : ButtonBar {
 	/// Frehs the buttons.
 	/// </summary>
 	public static void FreshButtons(){
-		// Only the stage selection menu (8) drives the start button; the other menus leave it
+		// Only the stage selection menu drives the start button; the other menus leave it
 		// unchanged.
-		if (Chamber.selectedMenu == 8) {
+		if (Chamber.selectedMenu == Chamber.LEVELS_MENU) {
 			//If you have unlocked the next stage or you are in demo mode and you are not in the demo game then the start
             //button will be visible and availble.
 			bool b = LevelSelectCube.Unlocked() || (_Save.saveData.isDemo && !LevelSelectCube.InDemoGame());

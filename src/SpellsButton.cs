@@ -31,7 +31,7 @@ public class SpellsButton : MonoBehaviour
     }
     
     /// <summary>
-    /// Help page 7 shows only while the button is held, and the game is paused meanwhile. The
+    /// The spells help page shows only while the button is held, and the game is paused meanwhile. The
     /// animators are switched off while the dialog is placed and shown by hand. OnMouseUp switches
     /// them back on.
     /// </summary>
@@ -41,7 +41,7 @@ public class SpellsButton : MonoBehaviour
         GameObject shadow = GameObject.Find("DialogShadow");
         dialog.GetComponent<Animator>().enabled = false;
         shadow.GetComponent<Animator>().enabled = false;
-        Dialog.setPageEnabled(7);
+        Dialog.setPageEnabled(Dialog.SPELLS);
 		shadow.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f);
 		dialog.GetComponent<Renderer>().enabled = true;
 		shadow.GetComponent<Renderer>().enabled = true;
