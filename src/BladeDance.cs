@@ -55,33 +55,33 @@ public class BladeDance : Effect {
                 
                 if (this.enemy == null)
                 {
-                    Person enemy = null;
+                    Person target = null;
                     for (int i = 0; i < enemyList.Length; i++)
                     {
                         // Picks the living enemy with the most HP within 3.45; the list order
                         // decides ties.
-                        if (enemy == null || enemyList[i].actualHP > enemy.actualHP)
+                        if (target == null || enemyList[i].actualHP > target.actualHP)
                         {
                             if (enemyList[i].State != Person.DEATH && enemyList[i].Position < 3.45f)
                             {
-                                enemy = enemyList[i];
+                                target = enemyList[i];
                             }
                         }
                     }
-                    if (enemy != null)
+                    if (target != null)
                     {
                         // Within 0.1 the cut lands at once; otherwise the enemy becomes the dash
                         // target.
-                        if (Mathf.Abs(enemy.Position - realPos)<0.1) //when In this Rengen Atack, alse axtack
+                        if (Mathf.Abs(target.Position - realPos)<0.1) //when In this Rengen Atack, alse axtack
                         {
-                            enemy.Atacked(Person.NORMALATACK, value * Wizard.Strength * 0.005f);
+                            target.Atacked(Person.NORMALATACK, value * Wizard.Strength * 0.005f);
                             atackTime = System.DateTime.Now;
                             newCut();
                             atackNum++;
                         }
                         else
                         {
-                            this.enemy = enemy;
+                            this.enemy = target;
                         }
                     }
                     else {atackNum = 100; }

@@ -34,7 +34,7 @@ public class ClothesTable : MenuColumn {
 
 			GameObject button = GameObject.Find (i + "_Clothe");
 			GameObject locked = GameObject.Find (i + "_Clothe_Locked");
-			GameObject not = GameObject.Find (i + "_Clothe_Disable");
+			GameObject disabled = GameObject.Find (i + "_Clothe_Disable");
 
 			GameObject Up1 = GameObject.Find (i + "_Clothe_Up1");
 			GameObject Up2 = GameObject.Find (i + "_Clothe_Up2");
@@ -42,21 +42,21 @@ public class ClothesTable : MenuColumn {
 
 			// Four or more stars on stage index 8 unlock clothe 9 regardless of the unlocked
 			// stage.
-			int allStarNum = _Save.saveData.CurrentStages.GetStageStar (8);
-			bool bestFor9Bought = ((i == 9) && !(allStarNum < 4));
+			int lastStageStars = _Save.saveData.CurrentStages.GetStageStar (8);
+			bool clothe9Unlocked = ((i == 9) && !(lastStageStars < 4));
 
 			//If the stage of this equipment is not unlocked, then the lock sign shoul be displayed.
-			if (_Save.saveData.CurrentStages.UnlockedStage < i && !bestFor9Bought) {
+			if (_Save.saveData.CurrentStages.UnlockedStage < i && !clothe9Unlocked) {
 				locked.GetComponent<Renderer> ().enabled = true;
-				not.GetComponent<Renderer> ().enabled = true;
-				not.GetComponent<Renderer> ().enabled = true;
+				disabled.GetComponent<Renderer> ().enabled = true;
+				disabled.GetComponent<Renderer> ().enabled = true;
 				//And the player could not select this button.
 				button.GetComponent<Button>().selectable = false;
 			} else {
 				button.GetComponent<Button>().selectable = true;
 				//If the current level of this clothes is 0 then this cloth should be not displayed.
 				if (_Save.saveData.CurrentEvolution.clothes [i] <= 0) {
-					not.GetComponent<Renderer> ().enabled = true;
+					disabled.GetComponent<Renderer> ().enabled = true;
 					//And the if there is a cloth that not unlocked then it is time to show the carenation on the button.
 					newOne = true;
 				} else {
@@ -64,7 +64,7 @@ public class ClothesTable : MenuColumn {
 					Up2.GetComponent<Renderer> ().enabled = false;
 					Up3.GetComponent<Renderer> ().enabled = false;
 
-					not.GetComponent<Renderer> ().enabled = false;
+					disabled.GetComponent<Renderer> ().enabled = false;
 					// Levels 2 to 4 show Up1 to Up3. Level 1 shows no upgrade mark.
 					if (_Save.saveData.CurrentEvolution.clothes [i] == 2) {
 						Up1.GetComponent<Renderer> ().enabled = true;
@@ -89,13 +89,12 @@ public class ClothesTable : MenuColumn {
 	public static bool CanYouBuyClothe(int i)
 	{
 		int price = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.clothes [i], Equipment.Clothe, Property.Price);
-		bool can__t = ((i > _Save.saveData.CurrentStages.UnlockedStage));
+		bool stageLocked = ((i > _Save.saveData.CurrentStages.UnlockedStage));
 		if (_Save.saveData.CurrentStages.GetStageStar (8) >= 4) {
-			can__t = false;
+			stageLocked = false;
 		}
-		bool can = _Save.saveData.CurrentEvolution.Gold >= price && _Save.saveData.CurrentEvolution.clothes[i]!=4
-			&& !can__t;
-		return can;
+		return _Save.saveData.CurrentEvolution.Gold >= price && _Save.saveData.CurrentEvolution.clothes[i]!=4
+			&& !stageLocked;
 	}
 
 	//If the button with the index of _Save.saveData.CurrentStages.UnlockedStage, can be bought.
@@ -146,9 +145,9 @@ public class ClothesTable : MenuColumn {
 		WizardAbility talents = Points.GetEquipmentAbilities(Equipment.Clothe, evoindex, currentClothLevel, false);
 
         // Opening the dialog of an owned clothe also equips it and saves the choice.
-        bool isCurrent = _Save.saveData.CurrentEvolution.clothes[evoindex] != 0;
+        bool owned = _Save.saveData.CurrentEvolution.clothes[evoindex] != 0;
 
-        if (isCurrent)
+        if (owned)
         {
             selected.transform.localPosition = button.transform.localPosition
                 + new Vector3(0f, 0f, -0.1f);

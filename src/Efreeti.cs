@@ -18,10 +18,10 @@ public class Efreeti : Person {
 
 	public void Rise(){
 		// Range(1,3) over ints returns 1 or 2, so each minion is a SKELETON_KNIGHT or a SKELETON with even odds.
-		bool type1Skelet = UnityEngine.Random.Range(1, 3) == 1;
-		bool type2Skelet = UnityEngine.Random.Range(1, 3) == 1;
-		Person.StartNewPerson(type1Skelet?SKELETON_KNIGHT:SKELETON, Enemy,GamePlace.LengthToPixel(Position-0.3f));
-		Person.StartNewPerson(type2Skelet?SKELETON_KNIGHT:SKELETON, Enemy,GamePlace.LengthToPixel(Position+0.3f));
+		bool firstIsKnight = UnityEngine.Random.Range(1, 3) == 1;
+		bool secondIsKnight = UnityEngine.Random.Range(1, 3) == 1;
+		Person.StartNewPerson(firstIsKnight?SKELETON_KNIGHT:SKELETON, Enemy,GamePlace.LengthToPixel(Position-0.3f));
+		Person.StartNewPerson(secondIsKnight?SKELETON_KNIGHT:SKELETON, Enemy,GamePlace.LengthToPixel(Position+0.3f));
 		rised+=2;
 	}
 

@@ -408,13 +408,13 @@ public class GamePlace : BELNODORObject {
 
 			// The cosine phase follows game time, so the sweep stops while paused.
 			float t = ((beginMarker - (float)GetTime ().TotalMilliseconds) * 0.0035f);
-			float rC = (Mathf.Cos (t) + 1) / 2;
+			float swing = (Mathf.Cos (t) + 1) / 2;
 			// The marker swings between 0.5+2.9*markerC and 0.5+2.9*markerD; example: C=0, D=1
 			// gives x from 0.5 to 3.4.
-			float rD = 0.5f + rC * (2.9f * (markerD - markerC)) + 2.9f * markerC;
+			float markerX = 0.5f + swing * (2.9f * (markerD - markerC)) + 2.9f * markerC;
 
             spellMarker.transform.localPosition =
-                new Vector3(rD,
+                new Vector3(markerX,
                 spellMarker.transform.localPosition.y, spellMarker.transform.localPosition.z);
         }
 		

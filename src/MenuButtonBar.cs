@@ -70,9 +70,9 @@ public class MenuButtonBar : ButtonBar {
 		if (Chamber.selectedMenu == Chamber.LEVELS_MENU) {
 			//If you have unlocked the next stage or you are in demo mode and you are not in the demo game then the start
             //button will be visible and availble.
-			bool b = LevelSelectCube.Unlocked() || (_Save.saveData.isDemo && !LevelSelectCube.InDemoGame());
+			bool startAvailable = LevelSelectCube.Unlocked() || (_Save.saveData.isDemo && !LevelSelectCube.InDemoGame());
 			// Animator state 2 shows the start button and state 3 hides it.
-			GameObject.Find ("MenuRight").GetComponent<Animator>().SetInteger ("state", (b) ? 2 : 3);
+			GameObject.Find ("MenuRight").GetComponent<Animator>().SetInteger ("state", (startAvailable) ? 2 : 3);
 		}
 	}
 

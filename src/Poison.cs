@@ -44,10 +44,10 @@ public class Poison : Effect {
 			if(dif < 0.65 && enemyList[i].State != Person.DEATH){
 				// Strength is full within 0.15 of the impact and falls as 0.15/distance out to
 				// 0.65, so 0.3 gives half.
-				float dif2 = Mathf.Min(1, 0.15f/dif);
+				float falloff = Mathf.Min(1, 0.15f/dif);
 				// The factor 200/(Magic+100)·0.15 shrinks as Magic grows; Magic 100 gives 0.15.
-				float time2 = 200/(Wizard.Magic+100)*0.15f;
-				PoisonEnemy(enemyList[i], dif2*val*Wizard.Magic*time2, time*(star2?1.25f:1), true);
+				float magicFactor = 200/(Wizard.Magic+100)*0.15f;
+				PoisonEnemy(enemyList[i], falloff*val*Wizard.Magic*magicFactor, time*(star2?1.25f:1), true);
 			}
 		}
 	}
@@ -104,14 +104,14 @@ public class Poison : Effect {
 	protected override void Fresh(){
 		if(exploded) return;
 		// Over one second the flask flies from 0.1 to spellPos along a half sine arc 0.6 high.
-		double size = age.TotalSeconds/1.0;
-		double sin = size*(spellPos-0.1)+0.1;
-		float curve = Mathf.Sin((float)(size*Mathf.PI))*0.6f;
+		double progress = age.TotalSeconds/1.0;
+		double flaskX = progress*(spellPos-0.1)+0.1;
+		float curve = Mathf.Sin((float)(progress*Mathf.PI))*0.6f;
 		// The sprite stays hidden until the flask has passed 0.25.
-		GetComponent<Renderer>().enabled = sin > 0.25;
-		transform.localPosition = new Vector3((float)sin, curve, 0);
+		GetComponent<Renderer>().enabled = flaskX > 0.25;
+		transform.localPosition = new Vector3((float)flaskX, curve, 0);
 		transform.Rotate(new Vector3(0,0,1), -3f);
-		if(sin >= spellPos) Explode();
+		if(flaskX >= spellPos) Explode();
 	}
 	
 	private void Explode(){

@@ -23,10 +23,10 @@ public class SwordCut : Effect
         yield return new WaitForSeconds(0.15f);
         // Reach is 55 px plus the wizard's range, with 30 px more at one star or above. Only
         // enemies at or inside this distance, past the 40 px back limit and still alive, are hit.
-        float enemyMinPosition = GamePlace.PixelToLength(55f + Wizard.Range);
-        enemyMinPosition += GamePlace.PixelToLength(star1 ? 30 : 0);
+        float reach = GamePlace.PixelToLength(55f + Wizard.Range);
+        reach += GamePlace.PixelToLength(star1 ? 30 : 0);
         for (int a = 0; a < enemyList.Length; a++)
-            if (enemyList[a].Position <= enemyMinPosition && enemyList[a].BackPosition > GamePlace.PixelToLength(40) && enemyList[a].actualHP > 0)
+            if (enemyList[a].Position <= reach && enemyList[a].BackPosition > GamePlace.PixelToLength(40) && enemyList[a].actualHP > 0)
             {
                 // Damage falls off as 1/Position, so closer enemies take more. For example, at
                 // Position 0.5 with bigValue 10 and Strength 50 the hit is 2*10*50*0.02 = 20.

@@ -42,12 +42,12 @@ public class WhiteWalker: Person {
     {
         var persons = new List<Person>();
 
-        GameObject oponents = this.enemy ? GamePlace.enemies : GamePlace.friends;
+        GameObject ownSide = this.enemy ? GamePlace.enemies : GamePlace.friends;
 
-        foreach (var person in oponents.GetComponentsInChildren<Person>())
+        foreach (var person in ownSide.GetComponentsInChildren<Person>())
         {
-            float position = Mathf.Abs(this.Position - person.Position);
-            if (position <= GamePlace.PixelToLength(range))
+            float distance = Mathf.Abs(this.Position - person.Position);
+            if (distance <= GamePlace.PixelToLength(range))
             {
                 Curse curse = person.GetComponentInChildren<Curse>();
 
