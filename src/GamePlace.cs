@@ -448,7 +448,7 @@ public class GamePlace : BELNODORObject {
 	public static GameObject NewPrefabInstance(GameObject go) {
 		GameObject gameObj = null;
 		try{
-			gameObj = Instantiate(go) as GameObject;
+			gameObj = Instantiate(go);
 			SetPerfabEnableWidthChildren (gameObj, true);
 		}catch(Exception e) {
 			// On failure null is returned and callers must handle it.

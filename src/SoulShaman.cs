@@ -183,7 +183,7 @@ public class SoulShaman: Person
     {
         // Each range unit covers 0.25 length. Damage falls with distance as strength*7/(d+0.5), so
         // a target at d=0 takes 14x strength.
-        float posSpread = (float)range * 0.25f;
+        float posSpread = range * 0.25f;
 
         foreach (var person in GamePlace.friends.GetComponentsInChildren<Person>()) {
 
