@@ -348,20 +348,20 @@ public class GamePlace : BELNODORObject {
         return p / 100;
     }
 
-	private static float markerA;
-	private static float markerB;
-	private static float markerC;
-	private static float markerD;
+	private static float markerTargetFrom;
+	private static float markerTargetTo;
+	private static float markerFrom;
+	private static float markerTo;
 	/// <summary>
-	/// a and b are the marker sweep targets; on the first call the eased values start at the
+	/// from and to are the marker sweep targets; on the first call the eased values start at the
 	/// targets so the marker doesn't slide in from a stale spot.
 	/// </summary>
-	public static void StartMarker(float a, float b) {
-		markerA = a;
-		markerB = b;
+	public static void StartMarker(float from, float to) {
+		markerTargetFrom = from;
+		markerTargetTo = to;
 		if (!moveMarker) {
-			markerC = a;
-			markerD = b;
+			markerFrom = from;
+			markerTo = to;
 			spellMarker.GetComponent<Renderer> ().enabled = true;
 			moveMarker = true;
 			beginMarker = (float)GetTime ().TotalMilliseconds;
@@ -403,15 +403,15 @@ public class GamePlace : BELNODORObject {
         if (moveMarker)
         {
 			// Each frame the eased values move a twentieth of the way toward the targets.
-			markerC += (markerA - markerC) / 20.0f;
-			markerD += (markerB - markerD) / 20.0f;
+			markerFrom += (markerTargetFrom - markerFrom) / 20.0f;
+			markerTo += (markerTargetTo - markerTo) / 20.0f;
 
 			// The cosine phase follows game time, so the sweep stops while paused.
 			float t = ((beginMarker - (float)GetTime ().TotalMilliseconds) * 0.0035f);
 			float swing = (Mathf.Cos (t) + 1) / 2;
-			// The marker swings between 0.5+2.9*markerC and 0.5+2.9*markerD; example: C=0, D=1
-			// gives x from 0.5 to 3.4.
-			float markerX = 0.5f + swing * (2.9f * (markerD - markerC)) + 2.9f * markerC;
+			// The marker swings between 0.5+2.9*markerFrom and 0.5+2.9*markerTo; example: markerFrom=0,
+			// markerTo=1 gives x from 0.5 to 3.4.
+			float markerX = 0.5f + swing * (2.9f * (markerTo - markerFrom)) + 2.9f * markerFrom;
 
             spellMarker.transform.localPosition =
                 new Vector3(markerX,
@@ -427,21 +427,21 @@ public class GamePlace : BELNODORObject {
 		}
 	}
 
-	public static void SetPerfabEnable(GameObject go, bool b) 
+	public static void SetPerfabEnable(GameObject go, bool enable) 
     {
         // Each component is optional; a missing one throws and is skipped.
-        try { go.GetComponent<SpriteRenderer>().enabled = b;    } catch (Exception) { };
-        try { go.GetComponent<EasySprite_HSV>().enabled = b;    } catch (Exception) { };
-        try { go.GetComponent<Animator>().enabled = b;          } catch (Exception) { };
-        try { go.GetComponent<Animation>().enabled = b;         } catch (Exception) { };
-        try { go.GetComponent<MonoBehaviour>().enabled = b;     } catch (Exception) { };
+        try { go.GetComponent<SpriteRenderer>().enabled = enable;    } catch (Exception) { };
+        try { go.GetComponent<EasySprite_HSV>().enabled = enable;    } catch (Exception) { };
+        try { go.GetComponent<Animator>().enabled = enable;          } catch (Exception) { };
+        try { go.GetComponent<Animation>().enabled = enable;         } catch (Exception) { };
+        try { go.GetComponent<MonoBehaviour>().enabled = enable;     } catch (Exception) { };
     }
 
-	public static void SetPerfabEnableWidthChildren(GameObject go, bool b) 
+	public static void SetPerfabEnableWidthChildren(GameObject go, bool enable) 
     {
-        SetPerfabEnable(go, b);
+        SetPerfabEnable(go, enable);
         foreach (Transform t in go.transform)
-            SetPerfabEnableWidthChildren(t.gameObject, b);
+            SetPerfabEnableWidthChildren(t.gameObject, enable);
         
     }
 
