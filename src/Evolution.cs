@@ -152,16 +152,16 @@ using System.Runtime.Serialization.Formatters.Binary;
         }
 
         /// <summary>
-        /// Weight for spawning special gem sg. The UNIVERSAL upgrade level sets a total (0, 2, 3.5
+        /// Weight for spawning the given special gem. The UNIVERSAL upgrade level sets a total (0, 2, 3.5
         /// or 5), which is split between STAR, CRYSTAL and HEART in the ratio 0.7 : 0.25 : 0.05
         /// over the unlocked ones. At level 3 that gives about 2.58 and 0.92, summing to 3.5. At
         /// level 5 it gives 3.5, 1.25 and 0.25.
         /// </summary>
-        public static float SpecilGemProbability(int sg)
+        public static float SpecilGemProbability(int gem)
         {
             int stage = _Save.saveData.CurrentStages.currentStage;
             bool tut = GamePlace.Mode == GameMode.TUTORIAL || GamePlace.Mode == GameMode.TUTORIAL;
-            if (sg == STAR || sg == CRYSTAL || sg == HEART)
+            if (gem == STAR || gem == CRYSTAL || gem == HEART)
             {
                 int universalLevel = _Save.saveData.CurrentEvolution.upgrades[UNIVERSAL];
 
@@ -170,7 +170,7 @@ using System.Runtime.Serialization.Formatters.Binary;
                 bool heartUnlocked = universalLevel >= 5;
 
                 float ratioSum = 0.7f + (crystalUnlocked ? 0.25f : 0) + (heartUnlocked ? 0.05f : 0);
-                switch (sg)
+                switch (gem)
                 {
                     case STAR:
                         if (universalLevel < 1) return 0;
@@ -188,7 +188,7 @@ using System.Runtime.Serialization.Formatters.Binary;
             }
             else
             {
-                switch (sg)
+                switch (gem)
                 {
                     case STONE:
                         {
@@ -236,12 +236,12 @@ using System.Runtime.Serialization.Formatters.Binary;
 		/// No EXP is gained in training or the tutorial. Otherwise the gain is scaled by the time
 		/// multiplier and the level and stage multiplier, and then saved.
 		/// </summary>
-		public void addEXP(float i)
+		public void addEXP(float amount)
 		{
             if (GamePlace.Mode != GameMode.TRAINING && GamePlace.Mode != GameMode.TUTORIAL)
             {
                 float levelmp = Points.LevelXP_Multiplier(Level, _Save.saveData.CurrentStages.currentStage);
-			    exp += i * GamePlace.timeMultiplier() * levelmp;
+			    exp += amount * GamePlace.timeMultiplier() * levelmp;
 
 				_Save.Save ();
             }
