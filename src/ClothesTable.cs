@@ -49,7 +49,6 @@ public class ClothesTable : MenuColumn {
 			if (_Save.saveData.CurrentStages.UnlockedStage < i && !clothe9Unlocked) {
 				locked.GetComponent<Renderer> ().enabled = true;
 				disabled.GetComponent<Renderer> ().enabled = true;
-				disabled.GetComponent<Renderer> ().enabled = true;
 				//And the player could not select this button.
 				button.GetComponent<Button>().selectable = false;
 			} else {

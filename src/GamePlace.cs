@@ -65,7 +65,6 @@ public class GamePlace : BELNODORObject {
 		// The game begins paused until StartGame is called from the opening flow.
 		pause = true;
 		personNum = 0;
-		pauseAll = DateTime.Now - DateTime.Now;
         beginTime = DateTime.Now;
         pauseAll = new TimeSpan(0);
 
