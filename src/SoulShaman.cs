@@ -96,14 +96,14 @@ public class SoulShaman: Person
     public override void EnemyChangeState ()
     {
         var possibleFriend = this.FindFriendInRange(false, true);
-        oponent = possibleFriend != null && possibleFriend.State != 4 ? possibleFriend : null;
+        oponent = possibleFriend != null && possibleFriend.State != DEATH ? possibleFriend : null;
 
         if (oponent == null)
         {
             wizardIsOponent = IsWisardInRange(true);
         }
 
-        // Friend targets in state 4 are ignored. The shaman attacks only left of position 3.35 and
+        // Dead friend targets are ignored. The shaman attacks only left of position 3.35 and
         // guards otherwise.
         State = (wizardIsOponent || oponent != null) && Position < 3.35f ? Person.ATACKING : Person.GUARDING;
     }
@@ -183,7 +183,7 @@ public class SoulShaman: Person
     {
         // Each range unit covers 0.25 length. Damage falls with distance as strength*7/(d+0.5), so
         // a target at d=0 takes 14x strength.
-        float posSpread = (float)range * 0.25f;
+        float posSpread = range * 0.25f;
 
         foreach (var person in GamePlace.friends.GetComponentsInChildren<Person>()) {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Sword strike spell, run as a coroutine. Star level comes from upgrade slot 5: one star widens
+/// Sword strike spell, run as a coroutine. Star level comes from the WEAPON upgrade: one star widens
 /// the reach, two stars also start a blade dance.
 /// </summary>
 public class SwordCut : Effect
@@ -10,8 +10,8 @@ public class SwordCut : Effect
     private static bool star1, star2;
     public static IEnumerator Cut(float bigValue, int smallValue)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[5] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[5] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WEAPON] == 2;
         if(star2)
             BladeDance.Dance(bigValue);
         yield return new WaitForSeconds(0.15f);
@@ -23,10 +23,10 @@ public class SwordCut : Effect
         yield return new WaitForSeconds(0.15f);
         // Reach is 55 px plus the wizard's range, with 30 px more at one star or above. Only
         // enemies at or inside this distance, past the 40 px back limit and still alive, are hit.
-        float enemyMinPosition = GamePlace.PixelToLength(55f + Wizard.Range);
-        enemyMinPosition += GamePlace.PixelToLength(star1 ? 30 : 0);
+        float reach = GamePlace.PixelToLength(55f + Wizard.Range);
+        reach += GamePlace.PixelToLength(star1 ? 30 : 0);
         for (int a = 0; a < enemyList.Length; a++)
-            if (enemyList[a].Position <= enemyMinPosition && enemyList[a].BackPosition > GamePlace.PixelToLength(40) && enemyList[a].actualHP > 0)
+            if (enemyList[a].Position <= reach && enemyList[a].BackPosition > GamePlace.PixelToLength(40) && enemyList[a].actualHP > 0)
             {
                 // Damage falls off as 1/Position, so closer enemies take more. For example, at
                 // Position 0.5 with bigValue 10 and Strength 50 the hit is 2*10*50*0.02 = 20.
@@ -35,7 +35,7 @@ public class SwordCut : Effect
             }
         // This achievement only counts when an axe swing hit nothing.
         if (enemyMissed && _Save.saveData.CurrentEvolution.currentWeapon == (int) Armoury.Weapon.AXE)
-            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(13, 1);
+            _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_THE_BAD_GUY, 1);
     }
 }
 
