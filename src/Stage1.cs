@@ -27,7 +27,7 @@ class Stage1 { //TUTORIAL
             Stage.Normal(second + 20);
             Stage.Normal(second + 40);
         } else if (second == 160) {
-            Person.StartNewChampion(3);
+            Person.StartNewChampion(Person.ELITE_MERCENARY);
         }
     }
 
@@ -78,7 +78,7 @@ class Stage1 { //TUTORIAL
             case TutorialEvent.JOIN_DONE: //parameter = GemPosition (join)
                 joinCounter++;
                 if (joinCounter == 1) {
-                    Person.StartNewPerson(-4, 250);
+                    Person.StartNewPerson(Person.SCARECROW, 250);
                     GemFrame.setTutorialHand(new GemPosition(4, 2));
                 } else if (joinCounter == 2) {
                     GemFrame.setTutorialHand(new GemPosition(6, 1));
@@ -102,9 +102,9 @@ class Stage1 { //TUTORIAL
                     // The tenth phase 2 join ends the countdown: it spawns the last enemies, hides
                     // the counter and turns off the scripted join rule.
                     if (p2Join == 10) {
-                        Person.StartNewPerson(-4, 100);
-                        Person.StartNewPerson(-4, 175);
-                        Person.StartNewChampion(-4, 250);
+                        Person.StartNewPerson(Person.SCARECROW, 100);
+                        Person.StartNewPerson(Person.SCARECROW, 175);
+                        Person.StartNewChampion(Person.SCARECROW, 250);
                         GameObject.Find("Stage1TutorialText").GetComponent<Renderer>().enabled = false;
                         GameObject.Find("Stage1TutorialNum").GetComponent<Renderer>().enabled = false;
                         GemFrame.tutorialJoin = false;
@@ -124,11 +124,11 @@ class Stage1 { //TUTORIAL
                 switch ((int)parameter) {
                     case 1:
                         GemFrame.setTutorialArrow(new GemPosition(6, 2), new GemPosition(7, 1));
-                        PersonAbility pa = PersonAbility.GetPersonAbility(-4);
-                        // A weakened copy of ability -4 so the second lesson enemy dies quickly.
+                        PersonAbility pa = PersonAbility.GetPersonAbility(Person.SCARECROW);
+                        // A weakened copy of the scarecrow ability so the second lesson enemy dies quickly.
                         pa.maxHP = 10;
                         pa.weight = 50;
-                        Person.StartNewPerson(-4, true, 75, pa);
+                        Person.StartNewPerson(Person.SCARECROW, true, 75, pa);
                         break;
                     case 2:
                         GemFrame.setTutorialArrow(new GemPosition(7, 1), new GemPosition(3, 1));
@@ -213,35 +213,35 @@ class Stage1 { //TUTORIAL
     private static IEnumerator ManyEnemyCourutine1() {
         PersonAbility[] pa2 = new PersonAbility[5];
         for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
+            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
             pa2[i].maxHP = (i == 4) ? 1 : 3;
             pa2[i].weight = 100;
         }
         yield return new WaitForSeconds(2.5f);
-        Person.StartNewPerson(-4, true, 70, pa2[0]);
+        Person.StartNewPerson(Person.SCARECROW, true, 70, pa2[0]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 110, pa2[1]);
+        Person.StartNewPerson(Person.SCARECROW, true, 110, pa2[1]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 150, pa2[2]);
+        Person.StartNewPerson(Person.SCARECROW, true, 150, pa2[2]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 190, pa2[3]);
+        Person.StartNewPerson(Person.SCARECROW, true, 190, pa2[3]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 230, pa2[4]);
+        Person.StartNewPerson(Person.SCARECROW, true, 230, pa2[4]);
     }
 
     private static IEnumerator ManyEnemyCourutine2() {
         PersonAbility[] pa2 = new PersonAbility[3];
         for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
+            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
             // pa2 has only 3 entries, so i never reaches 4 and every enemy gets 3 HP.
             pa2[i].maxHP = (i == 4) ? 1 : 3;
             pa2[i].weight = 5;
         }
-        Person.StartNewPerson(-4, true, 120, pa2[0]);
+        Person.StartNewPerson(Person.SCARECROW, true, 120, pa2[0]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 160, pa2[1]);
+        Person.StartNewPerson(Person.SCARECROW, true, 160, pa2[1]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 200, pa2[2]);
+        Person.StartNewPerson(Person.SCARECROW, true, 200, pa2[2]);
     }
 
     /// <summary>
@@ -276,7 +276,7 @@ class Stage1 { //TUTORIAL
     }
 
     public static List<int> getEnemyList() {
-        return new List<int>() { 0, 1, 2, 3 };
+        return new List<int>() { Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY };
     }
 
     public static void Restart() {

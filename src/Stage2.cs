@@ -19,7 +19,7 @@ class Stage2 { //TUTORIAL
         // Unlike Stage1, the normal spawns run on every second, and a champion is added at 150.
         Stage.Normal(second);
         if (second == 150) {
-            Person.StartNewChampion(7);
+            Person.StartNewChampion(Person.EXECUTIONER);
         }
     }
 
@@ -57,10 +57,10 @@ class Stage2 { //TUTORIAL
                 GamePlace.StartGame();
                 PersonAbility[] pa2 = new PersonAbility[3];
                 for (int i = 0; i < pa2.Length; i++) {
-                    pa2[i] = PersonAbility.GetPersonAbility(-4);
+                    pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
                     pa2[i].maxHP = 70;
                     // Three 70 HP enemies 10 apart, at positions 190, 200 and 210.
-                    Person.StartNewPerson(-4, true, 190 + i * 10, pa2[i]);
+                    Person.StartNewPerson(Person.SCARECROW, true, 190 + i * 10, pa2[i]);
                 }
                 break;
             case TutorialEvent.JOIN_DETECTED: //parameter = GemPosition[]
@@ -153,7 +153,7 @@ class Stage2 { //TUTORIAL
                 break;
             case TutorialEvent.FIREBALL_EXP: //parameter = pos
                 // Keyed on the spell count, not the fireball: the first fireball shows an arrow,
-                // and the second kills everything and spawns one type-4 enemy.
+                // and the second kills everything and spawns one giant wasp spider.
                 switch (spells) {
                     case 1:
                         GameObject.Find("NewGemPace").GetComponent<Renderer>().enabled = true;
@@ -164,7 +164,7 @@ class Stage2 { //TUTORIAL
                         foreach(Person enemy in GamePlace.enemies.GetComponentsInChildren<Person>()) {
                             enemy.actualHP = 0;
                         }
-                        Person.StartNewPerson(4, 60);
+                        Person.StartNewPerson(Person.GIANT_WASP_SPIDER, 60);
                         break;
                 }
                 break;
@@ -255,17 +255,17 @@ class Stage2 { //TUTORIAL
     private static IEnumerator ManyEnemyCourutine() {
         PersonAbility[] pa2 = new PersonAbility[6];
         for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
+            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
             pa2[i].maxHP = 25;
             pa2[i].weight = 25;
             yield return new WaitForSeconds(0.15f);
-            Person.StartNewPerson(-4, true, 60 + i * 40, pa2[i]);
+            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, pa2[i]);
         }
         yield return new WaitForSeconds(0.15f);
-        PersonAbility pa1 = PersonAbility.GetPersonAbility(-4);
+        PersonAbility pa1 = PersonAbility.GetPersonAbility(Person.SCARECROW);
         pa1.maxHP = 25;
         pa1.weight = 25;
-        Person.StartNewChampion(-4, 300, pa1);
+        Person.StartNewChampion(Person.SCARECROW, 300, pa1);
     }
 
     /// <summary>
@@ -295,6 +295,6 @@ class Stage2 { //TUTORIAL
     }
 
     public static List<int> getEnemyList() {
-        return new List<int>() { 4, 6, 7 };
+        return new List<int>() { Person.GIANT_WASP_SPIDER, Person.BLOOD_SHAMAN, Person.EXECUTIONER };
     }
 }

@@ -28,7 +28,7 @@ class Stage3 { //TUTORIAL
         }
         Stage.Normal(second);
         if (second == 310) {
-            Person.StartNewChampion(9);
+            Person.StartNewChampion(Person.ARCHER);
         }
     }
     public static void Tutorial(TutorialEvent e, object parameter) {
@@ -79,8 +79,8 @@ class Stage3 { //TUTORIAL
                         GameObject.Find("NewSpell3").GetComponent<Renderer>().enabled = true;
                         break;
                     case 15:
-                        PersonAbility pa = PersonAbility.GetPersonAbility(-4);
-                        Person.StartNewChampion(-4, 300, pa);
+                        PersonAbility pa = PersonAbility.GetPersonAbility(Person.SCARECROW);
+                        Person.StartNewChampion(Person.SCARECROW, 300, pa);
                         break;
                 }
                 break;
@@ -209,27 +209,27 @@ class Stage3 { //TUTORIAL
     private static IEnumerator ManyEnemyCourutine1() {
         PersonAbility[] pa2 = new PersonAbility[3];
         for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
+            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
             pa2[i].maxHP = 100;
             pa2[i].weight = 45;
             yield return new WaitForSeconds(0.15f);
-            Person.StartNewPerson(-4, true, 60 + i * 40, pa2[i]);
+            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, pa2[i]);
         }
     }
 
     private static IEnumerator ManyEnemyCourutine2() {
         PersonAbility[] pa2 = new PersonAbility[4];
         for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
+            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
             // The last of four enemies has 1000 HP and the others 100. Both branches below spawn
             // the same way.
             pa2[i].maxHP = (pa2.Length - 1 == i) ? 1000 : 100;
             pa2[i].weight = 45;
             yield return new WaitForSeconds(0.15f);
             if (pa2.Length - 1 == i) {
-                Person.StartNewPerson(-4, true, 180 + i * 40, pa2[i]);
+                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, pa2[i]);
             } else {
-                Person.StartNewPerson(-4, true, 180 + i * 40, pa2[i]);
+                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, pa2[i]);
             }
         }
     }
@@ -251,8 +251,8 @@ class Stage3 { //TUTORIAL
     }
 
     public static List<int> getEnemyList() {
-        // Stage3 spawns enemy types 8, 9 and 10.
-        return new List<int>() {8, 9, 10 };
+        // Stage3 spawns bats, archers and rats.
+        return new List<int>() {Person.BAT, Person.ARCHER, Person.RAT };
     }
 
     public static void Restart() {
