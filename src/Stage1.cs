@@ -32,7 +32,7 @@ class Stage1 { //TUTORIAL
     }
 
     public static void Tutorial(TutorialEvent e, object parameter) {
-        GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
+        GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
         switch (e) {
             case TutorialEvent.STAGE_LOADED:
                 fillFrame = 0;
@@ -54,8 +54,8 @@ class Stage1 { //TUTORIAL
                         table[line, unit] = new GemInfo(fire ? GemInfo.Types.Fire : (line + unit) % 2 == 1 ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
                     }
                 }
-                tableGF.FillGemFrame(table);
-                tableGF.StartCoroutine(tableGF.ShowGemsFirst());
+                gemFrame.FillGemFrame(table);
+                gemFrame.StartCoroutine(gemFrame.ShowGemsFirst());
                 // From here every new gem comes from NewGem1 until phase 2 clears newGemDelegate, so the
                 // board stays scripted.
                 GemFrame.newGemDelegate = NewGem1;
@@ -211,37 +211,37 @@ class Stage1 { //TUTORIAL
     /// has 1 HP, the rest 3.
     /// </summary>
     private static IEnumerator ManyEnemyCourutine1() {
-        PersonAbility[] pa2 = new PersonAbility[5];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
-            pa2[i].maxHP = (i == 4) ? 1 : 3;
-            pa2[i].weight = 100;
+        PersonAbility[] abilities = new PersonAbility[5];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            abilities[i].maxHP = (i == 4) ? 1 : 3;
+            abilities[i].weight = 100;
         }
         yield return new WaitForSeconds(2.5f);
-        Person.StartNewPerson(Person.SCARECROW, true, 70, pa2[0]);
+        Person.StartNewPerson(Person.SCARECROW, true, 70, abilities[0]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(Person.SCARECROW, true, 110, pa2[1]);
+        Person.StartNewPerson(Person.SCARECROW, true, 110, abilities[1]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(Person.SCARECROW, true, 150, pa2[2]);
+        Person.StartNewPerson(Person.SCARECROW, true, 150, abilities[2]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(Person.SCARECROW, true, 190, pa2[3]);
+        Person.StartNewPerson(Person.SCARECROW, true, 190, abilities[3]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(Person.SCARECROW, true, 230, pa2[4]);
+        Person.StartNewPerson(Person.SCARECROW, true, 230, abilities[4]);
     }
 
     private static IEnumerator ManyEnemyCourutine2() {
-        PersonAbility[] pa2 = new PersonAbility[3];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
-            // pa2 has only 3 entries, so i never reaches 4 and every enemy gets 3 HP.
-            pa2[i].maxHP = (i == 4) ? 1 : 3;
-            pa2[i].weight = 5;
+        PersonAbility[] abilities = new PersonAbility[3];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            // abilities has only 3 entries, so i never reaches 4 and every enemy gets 3 HP.
+            abilities[i].maxHP = (i == 4) ? 1 : 3;
+            abilities[i].weight = 5;
         }
-        Person.StartNewPerson(Person.SCARECROW, true, 120, pa2[0]);
+        Person.StartNewPerson(Person.SCARECROW, true, 120, abilities[0]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(Person.SCARECROW, true, 160, pa2[1]);
+        Person.StartNewPerson(Person.SCARECROW, true, 160, abilities[1]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(Person.SCARECROW, true, 200, pa2[2]);
+        Person.StartNewPerson(Person.SCARECROW, true, 200, abilities[2]);
     }
 
     /// <summary>
@@ -261,13 +261,13 @@ class Stage1 { //TUTORIAL
                 }
                 // A failing SetGem skips only that cell's delay, so the refill still reaches the
                 // end and raises GEMS_LOADED.
-                bool stop = true;
+                bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
                 } catch (Exception e) {
-                    stop = false;
+                    gemSet = false;
                 }
-                if (stop) yield return new WaitForSeconds(0.015f);
+                if (gemSet) yield return new WaitForSeconds(0.015f);
             }
         }
         GemFrame.checkJoin(true);

@@ -43,24 +43,24 @@ class Stage2 { //TUTORIAL
                         table[line, unit] = new GemInfo(fire ? GemInfo.Types.Fire : air ? GemInfo.Types.Air : (line + unit) % 2 == 1 ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
                     }
                 }
-                GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
-                tableGF.FillGemFrame(table);
+                GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
+                gemFrame.FillGemFrame(table);
                 GemFrame.newGemDelegate = NewGem1;
                 GemFrame.tutorialLock = true;
                 // Table and undo start locked and are opened one at a time as each lesson step
                 // asks for them.
                 GemTable.Lock();
                 CancelButton.Lock();
-                tableGF.StartCoroutine(tableGF.ShowGemsFirst());
+                gemFrame.StartCoroutine(gemFrame.ShowGemsFirst());
                 break;
             case TutorialEvent.GEMS_LOADED:
                 GamePlace.StartGame();
-                PersonAbility[] pa2 = new PersonAbility[3];
-                for (int i = 0; i < pa2.Length; i++) {
-                    pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
-                    pa2[i].maxHP = 70;
+                PersonAbility[] abilities = new PersonAbility[3];
+                for (int i = 0; i < abilities.Length; i++) {
+                    abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+                    abilities[i].maxHP = 70;
                     // Three 70 HP enemies 10 apart, at positions 190, 200 and 210.
-                    Person.StartNewPerson(Person.SCARECROW, true, 190 + i * 10, pa2[i]);
+                    Person.StartNewPerson(Person.SCARECROW, true, 190 + i * 10, abilities[i]);
                 }
                 break;
             case TutorialEvent.JOIN_DETECTED: //parameter = GemPosition[]
@@ -253,19 +253,19 @@ class Stage2 { //TUTORIAL
     /// same 25 HP and weight.
     /// </summary>
     private static IEnumerator ManyEnemyCourutine() {
-        PersonAbility[] pa2 = new PersonAbility[6];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
-            pa2[i].maxHP = 25;
-            pa2[i].weight = 25;
+        PersonAbility[] abilities = new PersonAbility[6];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            abilities[i].maxHP = 25;
+            abilities[i].weight = 25;
             yield return new WaitForSeconds(0.15f);
-            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, pa2[i]);
+            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, abilities[i]);
         }
         yield return new WaitForSeconds(0.15f);
-        PersonAbility pa1 = PersonAbility.GetPersonAbility(Person.SCARECROW);
-        pa1.maxHP = 25;
-        pa1.weight = 25;
-        Person.StartNewChampion(Person.SCARECROW, 300, pa1);
+        PersonAbility ability = PersonAbility.GetPersonAbility(Person.SCARECROW);
+        ability.maxHP = 25;
+        ability.weight = 25;
+        Person.StartNewChampion(Person.SCARECROW, 300, ability);
     }
 
     /// <summary>
@@ -275,13 +275,13 @@ class Stage2 { //TUTORIAL
         for (int line = 0; line < 4; line++) {
             for (int unit = 0; unit < 13; unit++) {
                 GemInfo gi = new GemInfo(GemFrame.SimpleGem, 1);//only randomColor
-                bool stop = true;
+                bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
                 } catch (Exception e) {
-                    stop = false;
+                    gemSet = false;
                 }
-                if (stop) yield return new WaitForSeconds(0.015f);
+                if (gemSet) yield return new WaitForSeconds(0.015f);
             }
         }
         GemFrame.checkJoin(true);

@@ -51,13 +51,13 @@ class Stage3 { //TUTORIAL
                         table[line, unit] = new GemInfo(lightning ? GemInfo.Types.Lightning : earth ? GemInfo.Types.Earth : fire ? GemInfo.Types.Fire : (line + unit) % 2 == 1 ? GemInfo.Types.Fire : GemInfo.Types.Water, 1);
                     }
                 }
-                GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
-                tableGF.FillGemFrame(table);
+                GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
+                gemFrame.FillGemFrame(table);
                 GemFrame.newGemDelegate = NewGem1;
                 GemFrame.tutorialLock = true;
                 GemTable.Lock();
                 CancelButton.Lock();
-                tableGF.StartCoroutine(tableGF.ShowGemsFirst());
+                gemFrame.StartCoroutine(gemFrame.ShowGemsFirst());
                 break;
             case TutorialEvent.GEMS_LOADED:
                 if (!gemsLoaded) {
@@ -207,29 +207,29 @@ class Stage3 { //TUTORIAL
     static int jsg = 0;
 
     private static IEnumerator ManyEnemyCourutine1() {
-        PersonAbility[] pa2 = new PersonAbility[3];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
-            pa2[i].maxHP = 100;
-            pa2[i].weight = 45;
+        PersonAbility[] abilities = new PersonAbility[3];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            abilities[i].maxHP = 100;
+            abilities[i].weight = 45;
             yield return new WaitForSeconds(0.15f);
-            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, pa2[i]);
+            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, abilities[i]);
         }
     }
 
     private static IEnumerator ManyEnemyCourutine2() {
-        PersonAbility[] pa2 = new PersonAbility[4];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+        PersonAbility[] abilities = new PersonAbility[4];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
             // The last of four enemies has 1000 HP and the others 100. Both branches below spawn
             // the same way.
-            pa2[i].maxHP = (pa2.Length - 1 == i) ? 1000 : 100;
-            pa2[i].weight = 45;
+            abilities[i].maxHP = (abilities.Length - 1 == i) ? 1000 : 100;
+            abilities[i].weight = 45;
             yield return new WaitForSeconds(0.15f);
-            if (pa2.Length - 1 == i) {
-                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, pa2[i]);
+            if (abilities.Length - 1 == i) {
+                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, abilities[i]);
             } else {
-                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, pa2[i]);
+                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, abilities[i]);
             }
         }
     }
@@ -238,13 +238,13 @@ class Stage3 { //TUTORIAL
         for (int line = 0; line < 4; line++) {
             for (int unit = 0; unit < 13; unit++) {
                 GemInfo gi = new GemInfo(GemFrame.SimpleGem, 1);//only randomColor
-                bool stop = true;
+                bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
                 } catch (Exception e) {
-                    stop = false;
+                    gemSet = false;
                 }
-                if (stop) yield return new WaitForSeconds(0.015f);
+                if (gemSet) yield return new WaitForSeconds(0.015f);
             }
         }
         GemFrame.checkJoin(true);
