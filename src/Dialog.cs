@@ -474,7 +474,7 @@ public class Dialog : ButtonBar
 						GamePlace.Mode == GameMode.NORMAL ? "normal mode" :
 						"challenge mode";
 					pauseDifficultyText.text =
-						(_Save.saveData.CurrentGameHistory.otherDatas[2] ? "Veteran" : "Standard") + " Difficulty";
+						(_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] ? "Veteran" : "Standard") + " Difficulty";
                     break;
 
                 case ENDBATTLE:

@@ -11,13 +11,13 @@ public class DifficultySelection : ButtonBar
     // Use this for initialization
     void Start()
     {
-        // Index 1 of otherDatas marks that a difficulty was chosen; index 2 holds the veteran flag
-        // written on confirm.
-        if (_Save.saveData.CurrentGameHistory.otherDatas[1] || _Save.saveData.CurrentStages.AllStar > 0)
+        // DATA_DIFFICULTY_SETTED in otherDatas marks that a difficulty was chosen; DATA_DIFFICULTY_VETERAN
+        // holds the veteran flag written on confirm.
+        if (_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED] || _Save.saveData.CurrentStages.AllStar > 0)
         {
             // Sets the flag so a save with stars but no recorded choice also skips this screen
             // later.
-            _Save.saveData.CurrentGameHistory.otherDatas[1] = true;
+            _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED] = true;
             GameObject.Find("Chamber").GetComponent<Chamber>().StartCoroutine(Chamber.BeginCoroutine());
             // The object is destroyed, so no button handler here can run after this branch.
             Destroy(gameObject);
@@ -57,8 +57,8 @@ public class DifficultySelection : ButtonBar
         {
             // Flag, choice and save happen before the slide-out so a quit mid-animation keeps the
             // choice.
-            _Save.saveData.CurrentGameHistory.otherDatas[1] = true;
-            _Save.saveData.CurrentGameHistory.otherDatas[2] = veteran;
+            _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED] = true;
+            _Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] = veteran;
             _Save.Save();
             GameObject.Find("SelectDifficultyButton").transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
             Chamber.TableIn();

@@ -9,7 +9,7 @@ public class Faun : Person {
 	}
 
 	protected override void TimeLast (double seconds){
-		if (State == 2) {
+		if (State == WALK) {
 			Move (seconds);
 		}
 	}
@@ -23,7 +23,7 @@ public class Faun : Person {
 				// Takes a third of the wizard's gold, rounded down, once on the first arrival.
 				int g=Wizard.GetGold()/3;
 				ability.gold=g;
-				Wizard.AddGold(-g,22);
+				Wizard.AddGold(-g,FAUN);
 			}
 			haveGold = true;
 			Direction = false;

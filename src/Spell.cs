@@ -36,12 +36,12 @@ public abstract class Spell : MonoBehaviour {
 	public static void NewSpell(int type, int sum, float val, float value){
 		// Serenity runs before every spell type when its star is active.
 		if(Wizard.SerennityStar1) Wizard.StartSerenity(val, value);
-		// Achievement 7 records the spell count for this move for every spell.
-		_Save.saveData.CurrentGameHistory.SetAchivementValue(7, sum);
+		// The Oppenheimer achievement records the spell count for this move for every spell.
+		_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OPPENHEIMER, sum);
 		switch(type){
 		case Wizard.FIREBALL:
 			FireBall.NewFireBall(val, value, 0.5f, false, 0.31f);
-			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(1,1);
+			_Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_TIM,1);
 			break;
 		case Wizard.WATERCANON:
 			GamePlace.dummy.StartCoroutine(WaterCannon.StartWaterCannon(val, value));
@@ -63,8 +63,8 @@ public abstract class Spell : MonoBehaviour {
 			break;
 		case Wizard.LIGHTNINGSTRIKE:
 			GameObject.Find("Lightning").GetComponent<Lightning>().NewLightningSpell(val, value);
-			// Lightning also records the count under achievement 6.
-			_Save.saveData.CurrentGameHistory.SetAchivementValue(6,sum);
+			// Lightning also records the count under The Doc achievement.
+			_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_THE_DOC,sum);
 			break;
 		case Wizard.FREEZE:
 			GameObject.Find ("Freeze").GetComponent<Freeze>().NewFreese(val);

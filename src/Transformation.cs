@@ -24,7 +24,7 @@ public class Transformation : Effect
             if (selected != null)
             {
                 if (selected.Enemy)
-                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(18, 1);
+                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_CIRCE, 1);
                 TransformPerson(selected, rate);
             }
             else
@@ -40,14 +40,14 @@ public class Transformation : Effect
         // Side is read before FastDie so the replacement spawns on the same side.
         bool a = selected.Enemy;
         selected.FastDie();
-        PersonAbility personAbility = PersonAbility.GetPersonAbility(38);
+        PersonAbility personAbility = PersonAbility.GetPersonAbility(Person.CHICKEN);
         // The new person's HP and strength scale by `rate` from the old one's current HP and
         // strength. Gold is carried over unchanged.
         personAbility.maxHP = selected.actualHP * rate;
         personAbility.instanceHP = selected.actualHP * rate;
         personAbility.strength = selected.ability.strength * rate;
         personAbility.gold = selected.ability.gold;
-        Person.StartNewPerson(38, a, GamePlace.LengthToPixel(selected.Position), personAbility);
+        Person.StartNewPerson(Person.CHICKEN, a, GamePlace.LengthToPixel(selected.Position), personAbility);
         AudioSource auds = GameObject.Find("SpellChickenSound").GetComponent<AudioSource>();
         // The sound is only started when it is not already playing, so a burst of transforms plays
         // one overlapping sound.

@@ -19,7 +19,7 @@ public class UpdadeTable : MenuColumn
         HighlightWiz.GetComponent<Renderer>().enabled = Evolution.IsSomethingUpgradable();
         Ball2.GetComponent<Renderer>().enabled = Evolution.FreeStars >= 2;
         Ball1.GetComponent<Renderer>().enabled = Evolution.FreeStars >= 1;
-        Fenrir.GetComponent<Renderer>().enabled = Evolution.IsAbilityUnlocked(16);
+        Fenrir.GetComponent<Renderer>().enabled = Evolution.IsAbilityUnlocked(Evolution.FENRIR);
         
         // Refreshes lock state and star sprites, and runs again after each purchase.
         foreach (Transform pair in transform)
@@ -128,9 +128,9 @@ public class UpdadeTable : MenuColumn
         int idNumber = int.Parse(button2number);
         Upgrade upgrade = Evolution.getUpgrade(idNumber);
         bool haveToUnLockDetail = _Save.saveData.CurrentEvolution.upgrades[idNumber] < Evolution.getUpgrade(idNumber).maxValue;
-        int tempState = haveToUnLockDetail ? 2 : 0;
+        int dialogType = haveToUnLockDetail ? MenuDialog.UPGRADE : MenuDialog.NO_BUTTON;
         // Ids up to 23 get a 1.7 picture scale; higher ids use 1.0.
         float scale = idNumber <= 23 ? 1.7f : 1.0f;
-        MenuDialog.ShowUpgradeDialog(this, buttonName, tempState, upgrade.Picture, upgrade.Name, upgrade.Txt1, upgrade.Txt2, upgrade.Txt3, 1, scale);
+        MenuDialog.ShowUpgradeDialog(this, buttonName, dialogType, upgrade.Picture, upgrade.Name, upgrade.Txt1, upgrade.Txt2, upgrade.Txt3, 1, scale);
     }
 }
