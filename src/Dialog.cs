@@ -677,10 +677,10 @@ public class Dialog : ButtonBar
                 if (_Save.saveData.CurrentStages.currentStage == 8) {      // dragon stage
                     // Records battleCountAtEnd once, the first time the dragon stage is won,
                     // unless the history has no battles while more than one star is already held.
-                    bool prevFinaleHistoryGoodEnoughForFinale = !(_Save.saveData.CurrentGameHistory.battleCount == 0 && _Save.saveData.CurrentStages.AllStar > 1);
+                    bool historyGoodEnoughForFinale = !(_Save.saveData.CurrentGameHistory.battleCount == 0 && _Save.saveData.CurrentStages.AllStar > 1);
                     bool alreadyTracked = _Save.saveData.CurrentGameHistory.battleCountAtEnd > 0;
                     // Once battleCountAtEnd is above zero it is never overwritten here.
-                    if (prevFinaleHistoryGoodEnoughForFinale && !alreadyTracked) {
+                    if (historyGoodEnoughForFinale && !alreadyTracked) {
                         _Save.saveData.CurrentGameHistory.battleCountAtEnd = _Save.saveData.CurrentGameHistory.battleCount;
                         _Save.saveData.Save();
                     }

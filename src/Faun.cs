@@ -21,9 +21,9 @@ public class Faun : Person {
 		if (Position< - 0.25) {
 			if (!haveGold) {
 				// Takes a third of the wizard's gold, rounded down, once on the first arrival.
-				int g=Wizard.GetGold()/3;
-				ability.gold=g;
-				Wizard.AddGold(-g,FAUN);
+				int stolenGold=Wizard.GetGold()/3;
+				ability.gold=stolenGold;
+				Wizard.AddGold(-stolenGold,FAUN);
 			}
 			haveGold = true;
 			Direction = false;

@@ -65,15 +65,15 @@ public class LeaderBoardUpdater
 
         state_GetOldScore = true;
         Steamworks.LeaderboardEntry_t pLeaderboardEntry;
-        bool isGreater = false;
+        bool isBetter = false;
 
         if (pCallback.m_cEntryCount >= 1)
         {
             SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, 0, out pLeaderboardEntry, null, 0);
             oldScore = pLeaderboardEntry.m_nScore;
 
-            isGreater = (leaderboardScore > oldScore && biggerIsBetter) || (leaderboardScore < oldScore && !biggerIsBetter);
-            if (isGreater)
+            isBetter = (leaderboardScore > oldScore && biggerIsBetter) || (leaderboardScore < oldScore && !biggerIsBetter);
+            if (isBetter)
             {
                 state_BetterThanOldScore = true;
             }
@@ -81,10 +81,10 @@ public class LeaderBoardUpdater
         else
         {
             state_NoOldScore = true;
-            isGreater = true;
+            isBetter = true;
         }
 
-        if (isGreater)
+        if (isBetter)
         {
             RealUpdateScore();
         }

@@ -65,7 +65,7 @@ public class MenuBigDialog : ButtonBar
         GameObject.Find("DialogBackButton").GetComponent<BoxCollider2D>().enabled = true;
 	    GetComponent<Animator> ().SetBool ("in", true);
 		shadow.GetComponent<Animator> ().SetBool("in", true);
-		((BoxCollider2D)shadow.GetComponent<BoxCollider2D>()).enabled = true;
+		shadow.GetComponent<BoxCollider2D>().enabled = true;
 		shadow.GetComponent<Renderer> ().enabled = true;
 		StartCoroutine(MenuDialog.DialogSound ());
         setPageEnabled(state);
@@ -125,13 +125,13 @@ public class MenuBigDialog : ButtonBar
     }
 				
 	/// <summary>
-	/// Likely an animation end callback; resets state so the next DialogSlideIn always changes
+	/// Called by an animation event at the end of the slide-out clip; resets state so the next DialogSlideIn always changes
 	/// page.
 	/// </summary>
 	public void DialogOut(){
  	    BELNODORObject.SetEnableWithChildren(gameObject, false);
 	    state = NO_STATE;
-		((BoxCollider2D)shadow.GetComponent<BoxCollider2D>()).enabled = false;
+		shadow.GetComponent<BoxCollider2D>().enabled = false;
     }
 	
 	public void DialogSlideOut(){
@@ -146,7 +146,7 @@ public class MenuBigDialog : ButtonBar
     void Update()
     {
         // Escape closes the dialog only while the shadow collider is on, i.e. while it is open.
-        if (Input.GetKeyDown(KeyCode.Escape) && ((BoxCollider2D)shadow.GetComponent<BoxCollider2D>()).enabled)
+        if (Input.GetKeyDown(KeyCode.Escape) && shadow.GetComponent<BoxCollider2D>().enabled)
             DialogSlideOut();
     }
 

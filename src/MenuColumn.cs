@@ -82,18 +82,18 @@ public class MenuColumn : ButtonBar
         switch (state)
         {
             case ACTIVE:
-                float temp = 0f;
+                float pullBack = 0f;
                 float newY = transform.localPosition.y + ((speed * deltaTime));
                 // Past the top limit the overshoot is pulled back at 0.005 of the gap per
                 // millisecond; once the gap exceeds 1 unit the column is clamped to 1 unit past
                 // the limit and stops.
                 if (newY < topPoint.y)
                 {
-                    temp = ((topPoint.y - newY) * 0.005f * deltaTime);
+                    pullBack = ((topPoint.y - newY) * 0.005f * deltaTime);
                     if (topPoint.y - newY > 1)
                     {
                         speed = 0;
-                        temp = topPoint.y - newY - 1;
+                        pullBack = topPoint.y - newY - 1;
                     }
                     else
 						speed *= Mathf.Pow(0.98f, 2f);
@@ -102,17 +102,17 @@ public class MenuColumn : ButtonBar
 				// Mirrors the top case for running past bottomPoint, pulling the column back down.
 				if (newY > bottomPoint.y)
                 {
-                    temp = ((bottomPoint.y - newY) * 0.005f * deltaTime);
+                    pullBack = ((bottomPoint.y - newY) * 0.005f * deltaTime);
                     if (bottomPoint.y - newY < -1)
                     {
                         speed = 0;
-                        temp = bottomPoint.y - newY + 1;
+                        pullBack = bottomPoint.y - newY + 1;
                     }
                     else
 						speed *= Mathf.Pow(0.98f, 2f);
 
 				}
-				transform.localPosition = new Vector3(transform.localPosition.x, newY + temp, 5.0f);
+				transform.localPosition = new Vector3(transform.localPosition.x, newY + pullBack, 5.0f);
 				// This decay depends on frame time. For example, 100 ms of time scales the speed
 				// by 0.996^100, about 0.67.
 				speed *= Mathf.Pow(0.996f, deltaTime); // együtthatóval lelassítjuk az oszlop * a kontrolera lebegést 
@@ -123,10 +123,10 @@ public class MenuColumn : ButtonBar
                     // The step shrinks as the column nears topPoint: 0.007 plus 1/200 of the
                     // remaining distance, capped at 0.06 per millisecond. 10 units away gives
                     // 0.057.
-                    float x = 0.007f + ((transform.localPosition.y - topPoint.y) / 200);
-                    if (x > 0.06f)
-                        x = 0.06f;
-                    transform.localPosition -= new Vector3(0, x * deltaTime, 0);
+                    float step = 0.007f + ((transform.localPosition.y - topPoint.y) / 200);
+                    if (step > 0.06f)
+                        step = 0.06f;
+                    transform.localPosition -= new Vector3(0, step * deltaTime, 0);
                 }
                 else
                 {
@@ -139,9 +139,9 @@ public class MenuColumn : ButtonBar
             case SLIDING_OUT:
                 if (transform.localPosition.y < outPoint.y)
                 {
-                    float x = 0.001f + ((outPoint.y - transform.localPosition.y) / 200);
+                    float step = 0.001f + ((outPoint.y - transform.localPosition.y) / 200);
 
-                    transform.localPosition -= new Vector3(0, -x * deltaTime, 0);
+                    transform.localPosition -= new Vector3(0, -step * deltaTime, 0);
                 }
                 else
                 {
@@ -233,8 +233,8 @@ public class MenuColumn : ButtonBar
         for (int i = 0; i < 10; i++)
         {
 
-            GameObject goldDisColore = GameObject.Find(i + "_Clothe_Gold");
-            goldDisColore.GetComponent<Renderer>().enabled = ClothesTable.CanYouBuyClothe(i);
+            GameObject goldDisClothe = GameObject.Find(i + "_Clothe_Gold");
+            goldDisClothe.GetComponent<Renderer>().enabled = ClothesTable.CanYouBuyClothe(i);
 
             GameObject goldDisWeapon = GameObject.Find(i + "_WeaponButon_Gold");
             goldDisWeapon.GetComponent<Renderer>().enabled = WeaponTable.CanYouBuyWeapon(i);
@@ -293,11 +293,11 @@ public class MenuColumn : ButtonBar
     {
         if (State == ACTIVE)
         {
-			float tempY = Input.mousePosition.y / BELNODORObject.screenHeight;
+			float mouseY = Input.mousePosition.y / BELNODORObject.screenHeight;
             
             // The first move ends inertia. After that, speed stays at 0 and the column follows the
             // finger directly.
-            if (firstMouseY != tempY)
+            if (firstMouseY != mouseY)
             {
                 speed = 0;
             }
@@ -308,7 +308,7 @@ public class MenuColumn : ButtonBar
             {
                 // A full screen-height drag moves the column by two orthographic sizes, which is
                 // the visible world height, so the content tracks the finger.
-                float newY = firstY + ((tempY - firstMouseY) * Camera.main.orthographicSize * 2);
+                float newY = firstY + ((mouseY - firstMouseY) * Camera.main.orthographicSize * 2);
                 transform.localPosition = new Vector3(transform.localPosition.x, newY, transform.localPosition.z);
                 
             }
@@ -375,10 +375,10 @@ public class MenuColumn : ButtonBar
         OnMouseDrag();
         if (buttonDown)
         {
-            float tempY = Input.mousePosition.y / BELNODORObject.screenHeight;
+            float mouseY = Input.mousePosition.y / BELNODORObject.screenHeight;
             // Moving more than 2.5% of the screen height turns the press into a scroll: the
             // enlargement is undone and no selection happens on release.
-            if (Math.Abs(tempY - firstMouseY) > 0.025f)
+            if (Math.Abs(mouseY - firstMouseY) > 0.025f)
             {
                 if (selectedButton != buttonName)
                 {

@@ -116,7 +116,7 @@ public class MenuDialog : ButtonBar {
     /// <param name="s">Strength.</param>
     /// <param name="mp">Magic.</param>
     /// <param name="a">Armor.</param>
-    /// /// <param name="clothe">Is clothe.</param>
+    /// <param name="clothe">Is clothe.</param>
     public static void ShowEquipmentDialog(
         MenuColumn sender, string ItemName, int DialogType, string picture,
         string name , string text1 , string text2, string text3,

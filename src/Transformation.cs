@@ -38,7 +38,7 @@ public class Transformation : Effect
     public static void TransformPerson(Person selected, float rate)
     {
         // Side is read before FastDie so the replacement spawns on the same side.
-        bool a = selected.Enemy;
+        bool wasEnemy = selected.Enemy;
         selected.FastDie();
         PersonAbility personAbility = PersonAbility.GetPersonAbility(Person.CHICKEN);
         // The new person's HP and strength scale by `rate` from the old one's current HP and
@@ -47,7 +47,7 @@ public class Transformation : Effect
         personAbility.instanceHP = selected.actualHP * rate;
         personAbility.strength = selected.ability.strength * rate;
         personAbility.gold = selected.ability.gold;
-        Person.StartNewPerson(Person.CHICKEN, a, GamePlace.LengthToPixel(selected.Position), personAbility);
+        Person.StartNewPerson(Person.CHICKEN, wasEnemy, GamePlace.LengthToPixel(selected.Position), personAbility);
         AudioSource auds = GameObject.Find("SpellChickenSound").GetComponent<AudioSource>();
         // The sound is only started when it is not already playing, so a burst of transforms plays
         // one overlapping sound.

@@ -22,9 +22,9 @@ public class UpdadeTable : MenuColumn
         Fenrir.GetComponent<Renderer>().enabled = Evolution.IsAbilityUnlocked(Evolution.FENRIR);
         
         // Refreshes lock state and star sprites, and runs again after each purchase.
-        foreach (Transform pair in transform)
+        foreach (Transform upgradeButton in transform)
         {
-            GameObject go = pair.gameObject;
+            GameObject go = upgradeButton.gameObject;
             int number = beginNumber(go);
             if (number >= 0)
             {
@@ -40,12 +40,12 @@ public class UpdadeTable : MenuColumn
 
                     foreach (Transform child in go.transform)
                     {
-                        int number2 = beginNumber(child.gameObject);
-                        if (number2 >= 0)
+                        int starNumber = beginNumber(child.gameObject);
+                        if (starNumber >= 0)
                         {
                             // Star n is lit when 1 <= n <= upgradeValue. For example, with an
                             // upgrade value of 2, stars 1 and 2 are lit and star 3 is dark.
-                            child.GetComponent<SpriteRenderer>().sprite = (number2 > 0 && number2 <= upgradeValue) ? (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar1", typeof(Sprite)).asset : (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar0", typeof(Sprite)).asset;
+                            child.GetComponent<SpriteRenderer>().sprite = (starNumber > 0 && starNumber <= upgradeValue) ? (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar1", typeof(Sprite)).asset : (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar0", typeof(Sprite)).asset;
                         }
                     }
                 }
@@ -124,8 +124,8 @@ public class UpdadeTable : MenuColumn
 
     protected override void ShowDialog(String buttonName, GameObject button)
     {
-        String button2number = buttonName.IndexOf('_') == 1 ? buttonName.Remove(1) : buttonName.Remove(2);
-        int idNumber = int.Parse(button2number);
+        String idText = buttonName.IndexOf('_') == 1 ? buttonName.Remove(1) : buttonName.Remove(2);
+        int idNumber = int.Parse(idText);
         Upgrade upgrade = Evolution.getUpgrade(idNumber);
         bool haveToUnLockDetail = _Save.saveData.CurrentEvolution.upgrades[idNumber] < Evolution.getUpgrade(idNumber).maxValue;
         int dialogType = haveToUnLockDetail ? MenuDialog.UPGRADE : MenuDialog.NO_BUTTON;
