@@ -726,8 +726,7 @@ public class Dialog : ButtonBar
         yield return new WaitForSeconds(0.5f);
 
         if (!tutorial) {
-            CountDown script = GameObject.Find("Countdown").GetComponent<CountDown>();
-            script.StartCountDown();
+            GameObject.Find("Countdown").GetComponent<CountDown>().StartCountDown();
         }
     }
 

@@ -360,8 +360,7 @@ public class MenuColumn : ButtonBar
         if (!locked)
         {
             buttonDown = true;
-            GameObject PushSoundDown = GameObject.Find("ButtonSoundDown");
-            PushSoundDown.GetComponent<AudioSource>().Play();
+            GameObject.Find("ButtonSoundDown").GetComponent<AudioSource>().Play();
             if (selectedButton != buttonName)
             {
                 button = GameObject.Find(buttonName);
@@ -402,8 +401,7 @@ public class MenuColumn : ButtonBar
         {
             if (!locked)
             {
-                GameObject PushSoundUp = GameObject.Find("ButtonSoundUp");
-                PushSoundUp.GetComponent<AudioSource>().Play();
+                GameObject.Find("ButtonSoundUp").GetComponent<AudioSource>().Play();
                 
                 
             }

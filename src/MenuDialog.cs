@@ -96,8 +96,7 @@ public class MenuDialog : ButtonBar {
         yield return new WaitForSeconds(0);
         // The "PaperSound" object is looked up on every call instead of cached. It must exist and
         // carry an AudioSource.
-        GameObject music = GameObject.Find ("PaperSound");
-        music.GetComponent<AudioSource> ().Play ();
+        GameObject.Find ("PaperSound").GetComponent<AudioSource> ().Play ();
     }
 
     /// <summary>

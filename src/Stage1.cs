@@ -264,7 +264,7 @@ class Stage1 { //TUTORIAL
                 bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
-                } catch (Exception e) {
+                } catch (Exception) {
                     gemSet = false;
                 }
                 if (gemSet) yield return new WaitForSeconds(0.015f);

@@ -241,7 +241,7 @@ class Stage3 { //TUTORIAL
                 bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
-                } catch (Exception e) {
+                } catch (Exception) {
                     gemSet = false;
                 }
                 if (gemSet) yield return new WaitForSeconds(0.015f);

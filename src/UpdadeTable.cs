@@ -62,8 +62,7 @@ public class UpdadeTable : MenuColumn
         int number = -1;
         try
         {
-            int index;
-            index = s.IndexOf('-');
+            int index = s.IndexOf('-');
             if (index != 0)
             {
                 if (s.IndexOf('_') == 1)
@@ -107,9 +106,7 @@ public class UpdadeTable : MenuColumn
             _Save.Save();
             MenuDialog.DialogOut();
             
-            GameObject pushedBtn = GameObject.Find( Item);
-		     Button btn = pushedBtn.GetComponent<Button>();
-		     btn.PlayEffect();
+            GameObject.Find( Item).GetComponent<Button>().PlayEffect();
 
 
             Chamber.UpdateMaterials();
@@ -117,8 +114,7 @@ public class UpdadeTable : MenuColumn
         }
         else
         {
-            GameObject gold = GameObject.Find("LevelPointsContainer");
-            gold.GetComponent<Animation>().Play();
+            GameObject.Find("LevelPointsContainer").GetComponent<Animation>().Play();
         }
     }
 
