@@ -65,7 +65,7 @@ public class LeaderBoardUpdater
 
         state_GetOldScore = true;
         Steamworks.LeaderboardEntry_t pLeaderboardEntry;
-        bool isBetter = false;
+        bool isBetter;
 
         if (pCallback.m_cEntryCount >= 1)
         {
