@@ -79,8 +79,7 @@ class Stage3 { //TUTORIAL
                         GameObject.Find("NewSpell3").GetComponent<Renderer>().enabled = true;
                         break;
                     case 15:
-                        PersonAbility pa = PersonAbility.GetPersonAbility(Person.SCARECROW);
-                        Person.StartNewChampion(Person.SCARECROW, 300, pa);
+                        Person.StartNewChampion(Person.SCARECROW, 300, PersonAbility.GetPersonAbility(Person.SCARECROW));
                         break;
                 }
                 break;
