@@ -14,14 +14,14 @@ public class Ice : Effect {
     /// <summary>
     /// Rozpocznij zaklęcie lodu
     /// </summary>
-    /// <param name="p">Osoba, która dostaje go.</param>
-    /// <param name="t">Czas trwania.</param>
+    /// <param name="target">Osoba, która dostaje go.</param>
+    /// <param name="duration">Czas trwania.</param>
     /// <param name="makeWeaker">Czy <c>true</c> postać, która dostaje zaklęcie, jest słabsza.</param>
-	public void StartIce(Person p, float t, bool makeWeaker){
+	public void StartIce(Person target, float duration, bool makeWeaker){
 		GameObject.Find("SpellIceSound").GetComponent<AudioSource>().Play();
-		weaker = makeWeaker && p != null && p.Enemy;
-		person = p;
-		lifeTime = t;
+		weaker = makeWeaker && target != null && target.Enemy;
+		person = target;
+		lifeTime = duration;
 		melted = false;
 		anim = GetComponent<Animator>();
 		anim.SetTrigger("start");

@@ -34,7 +34,7 @@ public class MenuColumn : ButtonBar
     /// Velocity sampled while dragging; OnMouseUp copies it into speed, which gives the fling its
     /// inertia.
     /// </summary>
-    float speedTemp; //srájhoz
+    float dragSpeed; //srájhoz
     float lastY;
     DateTime lastDrag;
     //meliyk gomb van kimandalva
@@ -62,7 +62,7 @@ public class MenuColumn : ButtonBar
         // all test against String.Empty.
         selectedButton = String.Empty; //selectedbutton-ban tároljuk hogy melyik gombot nyomtuk meg utoljara ha elcsusztunk rola akkor resetelodik
         buttonDown = false;
-        speedTemp = 0;
+        dragSpeed = 0;
         lastDrag = DateTime.Now;
         StartUp();
     }
@@ -281,9 +281,9 @@ public class MenuColumn : ButtonBar
             firstMouseY = Input.mousePosition.y / BELNODORObject.screenHeight;
             firstY = transform.localPosition.y;
 			lastY = transform.localPosition.y;
-			// lastY was just set to the current y, so this always resets speedTemp to 0. A plain
+			// lastY was just set to the current y, so this always resets dragSpeed to 0. A plain
 			// tap therefore leaves no fling speed behind.
-			speedTemp = (transform.localPosition.y - lastY) / 50;
+			dragSpeed = (transform.localPosition.y - lastY) / 50;
 			lastY = transform.localPosition.y;
             lastDrag = DateTime.Now;
         }
@@ -320,7 +320,7 @@ public class MenuColumn : ButtonBar
             // not inflate it.
             if ((timeNow - lastDrag).TotalMilliseconds > 25)
             {
-				speedTemp = (transform.localPosition.y - lastY) / (float)(timeNow - lastDrag).TotalMilliseconds;
+				dragSpeed = (transform.localPosition.y - lastY) / (float)(timeNow - lastDrag).TotalMilliseconds;
 				lastY = transform.localPosition.y;
                 lastDrag = DateTime.Now;
             }
@@ -328,7 +328,7 @@ public class MenuColumn : ButtonBar
 	}
     void OnMouseUp()
     {
-                    speed = speedTemp;
+                    speed = dragSpeed;
 	}
     protected virtual bool isLocked(GameObject go)
     {

@@ -112,14 +112,14 @@ public class MenuDialog : ButtonBar {
     /// <param name="text3">Text 3.</param>
     /// <param name="price">Price.</param>
     /// <param name="hp">Hp.</param>
-    /// <param name="s">Strength.</param>
+    /// <param name="strength">Strength.</param>
     /// <param name="mp">Magic.</param>
-    /// <param name="a">Armor.</param>
+    /// <param name="armor">Armor.</param>
     /// <param name="clothe">Is clothe.</param>
     public static void ShowEquipmentDialog(
         MenuColumn sender, string ItemName, int DialogType, string picture,
         string name , string text1 , string text2, string text3,
-        float price, float hp, float s , float mp, float a, bool clothe) {
+        float price, float hp, float strength , float mp, float armor, bool clothe) {
 
         // Sound
         if (!dialog.GetComponent<Animator>().GetBool("menuDialogIn")) {
@@ -209,10 +209,10 @@ public class MenuDialog : ButtonBar {
         equipmentPrice.text = ((int)price).ToString();
         // Zero is shown as a bare "0". Any other value gets a plus sign, for example armor 5
         // becomes "+5 %" and hp 20 becomes "+20".
-        equipmentArmor.text = a == 0 ? "0": "+" + a + " %";
+        equipmentArmor.text = armor == 0 ? "0": "+" + armor + " %";
         equipmenHP.text = hp == 0 ? "0" : "+" + hp;
         equipmnetMagic.text = mp == 0 ? "0":"+" + mp;
-        equipmentStrentg.text = s == 0 ? "0":"+" + s;
+        equipmentStrentg.text = strength == 0 ? "0":"+" + strength;
 
 
 

@@ -37,9 +37,9 @@ class Stage1 { //TUTORIAL
             case TutorialEvent.STAGE_LOADED:
                 fillFrame = 0;
                 joinCounter = 0;
-                // jsg is declared further down but counts gems handed out by NewGem1. It must
+                // joinOrSelectCount is declared further down but counts gems handed out by NewGem1. It must
                 // restart at zero or the scripted gem order shifts.
-                jsg = 0;
+                joinOrSelectCount = 0;
                 gemsMooved = 0;
                 wind = 0;
                 phase2 = false;
@@ -182,13 +182,13 @@ class Stage1 { //TUTORIAL
     }
 
     /// <summary>
-    /// Scripted gem feed. Only joins or selections advance jsg; the listed counts give Water or
+    /// Scripted gem feed. Only joins or selections advance joinOrSelectCount; the listed counts give Water or
     /// Lightning. All other calls give Air when up is true, otherwise Lightning.
     /// </summary>
     private static GemInfo NewGem1(bool up, bool firstFill, bool joinOrSelect) {
         if (joinOrSelect) {
-            jsg++;
-            switch(jsg) {
+            joinOrSelectCount++;
+            switch(joinOrSelectCount) {
             case 1:
                 return new GemInfo(GemInfo.Types.Water, 1);
             case 2:
@@ -204,7 +204,7 @@ class Stage1 { //TUTORIAL
         }
         return new GemInfo(up ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
     }
-    static int jsg = 0;
+    static int joinOrSelectCount = 0;
 
     /// <summary>
     /// Five enemies 0.3 s apart, after a 2.5 s pause that lets the arrow be seen first. The last

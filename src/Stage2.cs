@@ -27,7 +27,7 @@ class Stage2 { //TUTORIAL
         switch (e) {
             case TutorialEvent.STAGE_LOADED:
                 joinCounter = 0;
-                jsg = 0;
+                joinOrSelectCount = 0;
                 gemsAdded = 0;
                 spells = 0;
                 phase2 = false;
@@ -203,8 +203,8 @@ class Stage2 { //TUTORIAL
     /// </summary>
     private static GemInfo NewGem1(bool up, bool firstFill, bool joinOrSelect) {
         if (joinOrSelect) {
-            jsg++;
-            switch (jsg) {
+            joinOrSelectCount++;
+            switch (joinOrSelectCount) {
                 case 4:
                 case 5:
                     return new GemInfo(GemInfo.Types.Air, 1);
@@ -246,7 +246,7 @@ class Stage2 { //TUTORIAL
         }
         return new GemInfo(up ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
     }
-    static int jsg = 0;
+    static int joinOrSelectCount = 0;
 
     /// <summary>
     /// Six enemies 40 apart from position 60, 0.15 s between them, then a champion at 300 with the

@@ -35,7 +35,7 @@ class Stage3 { //TUTORIAL
         switch (e) {
             case TutorialEvent.STAGE_LOADED:
                 joinCounter = 0;
-                jsg = 0;
+                joinOrSelectCount = 0;
                 gemsAdded = 0;
                 spells = 0;
                 phase2 = false;
@@ -168,8 +168,8 @@ class Stage3 { //TUTORIAL
     /// </summary>
     private static GemInfo NewGem1(bool up, bool firstFill, bool joinOrSelect) {
         if (joinOrSelect) {
-            jsg++;
-            switch (jsg) {
+            joinOrSelectCount++;
+            switch (joinOrSelectCount) {
                 case 4:
                 case 5:
                 case 6:
@@ -203,7 +203,7 @@ class Stage3 { //TUTORIAL
         }
         return new GemInfo(up ? GemInfo.Types.Fire : GemInfo.Types.Water, 1);
     }
-    static int jsg = 0;
+    static int joinOrSelectCount = 0;
 
     private static IEnumerator ManyEnemyCourutine1() {
         PersonAbility[] abilities = new PersonAbility[3];
