@@ -474,7 +474,7 @@ public class Dialog : ButtonBar
 						GamePlace.Mode == GameMode.NORMAL ? "normal mode" :
 						"challenge mode";
 					pauseDifficultyText.text =
-						(_Save.saveData.CurrentGameHistory.otherDatas[2] ? "Veteran" : "Standard") + " Difficulty";
+						(_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_VETERAN] ? "Veteran" : "Standard") + " Difficulty";
                     break;
 
                 case ENDBATTLE:
@@ -677,10 +677,10 @@ public class Dialog : ButtonBar
                 if (_Save.saveData.CurrentStages.currentStage == 8) {      // dragon stage
                     // Records battleCountAtEnd once, the first time the dragon stage is won,
                     // unless the history has no battles while more than one star is already held.
-                    bool prevFinaleHistoryGoodEnoughForFinale = !(_Save.saveData.CurrentGameHistory.battleCount == 0 && _Save.saveData.CurrentStages.AllStar > 1);
+                    bool historyGoodEnoughForFinale = !(_Save.saveData.CurrentGameHistory.battleCount == 0 && _Save.saveData.CurrentStages.AllStar > 1);
                     bool alreadyTracked = _Save.saveData.CurrentGameHistory.battleCountAtEnd > 0;
                     // Once battleCountAtEnd is above zero it is never overwritten here.
-                    if (prevFinaleHistoryGoodEnoughForFinale && !alreadyTracked) {
+                    if (historyGoodEnoughForFinale && !alreadyTracked) {
                         _Save.saveData.CurrentGameHistory.battleCountAtEnd = _Save.saveData.CurrentGameHistory.battleCount;
                         _Save.saveData.Save();
                     }
@@ -726,8 +726,7 @@ public class Dialog : ButtonBar
         yield return new WaitForSeconds(0.5f);
 
         if (!tutorial) {
-            CountDown script = GameObject.Find("Countdown").GetComponent<CountDown>();
-            script.StartCountDown();
+            GameObject.Find("Countdown").GetComponent<CountDown>().StartCountDown();
         }
     }
 

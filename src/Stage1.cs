@@ -27,19 +27,19 @@ class Stage1 { //TUTORIAL
             Stage.Normal(second + 20);
             Stage.Normal(second + 40);
         } else if (second == 160) {
-            Person.StartNewChampion(3);
+            Person.StartNewChampion(Person.ELITE_MERCENARY);
         }
     }
 
     public static void Tutorial(TutorialEvent e, object parameter) {
-        GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
+        GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
         switch (e) {
             case TutorialEvent.STAGE_LOADED:
                 fillFrame = 0;
                 joinCounter = 0;
-                // jsg is declared further down but counts gems handed out by NewGem1. It must
+                // joinOrSelectCount is declared further down but counts gems handed out by NewGem1. It must
                 // restart at zero or the scripted gem order shifts.
-                jsg = 0;
+                joinOrSelectCount = 0;
                 gemsMooved = 0;
                 wind = 0;
                 phase2 = false;
@@ -54,8 +54,8 @@ class Stage1 { //TUTORIAL
                         table[line, unit] = new GemInfo(fire ? GemInfo.Types.Fire : (line + unit) % 2 == 1 ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
                     }
                 }
-                tableGF.FillGemFrame(table);
-                tableGF.StartCoroutine(tableGF.ShowGemsFirst());
+                gemFrame.FillGemFrame(table);
+                gemFrame.StartCoroutine(gemFrame.ShowGemsFirst());
                 // From here every new gem comes from NewGem1 until phase 2 clears newGemDelegate, so the
                 // board stays scripted.
                 GemFrame.newGemDelegate = NewGem1;
@@ -78,7 +78,7 @@ class Stage1 { //TUTORIAL
             case TutorialEvent.JOIN_DONE: //parameter = GemPosition (join)
                 joinCounter++;
                 if (joinCounter == 1) {
-                    Person.StartNewPerson(-4, 250);
+                    Person.StartNewPerson(Person.SCARECROW, 250);
                     GemFrame.setTutorialHand(new GemPosition(4, 2));
                 } else if (joinCounter == 2) {
                     GemFrame.setTutorialHand(new GemPosition(6, 1));
@@ -102,9 +102,9 @@ class Stage1 { //TUTORIAL
                     // The tenth phase 2 join ends the countdown: it spawns the last enemies, hides
                     // the counter and turns off the scripted join rule.
                     if (p2Join == 10) {
-                        Person.StartNewPerson(-4, 100);
-                        Person.StartNewPerson(-4, 175);
-                        Person.StartNewChampion(-4, 250);
+                        Person.StartNewPerson(Person.SCARECROW, 100);
+                        Person.StartNewPerson(Person.SCARECROW, 175);
+                        Person.StartNewChampion(Person.SCARECROW, 250);
                         GameObject.Find("Stage1TutorialText").GetComponent<Renderer>().enabled = false;
                         GameObject.Find("Stage1TutorialNum").GetComponent<Renderer>().enabled = false;
                         GemFrame.tutorialJoin = false;
@@ -124,11 +124,11 @@ class Stage1 { //TUTORIAL
                 switch ((int)parameter) {
                     case 1:
                         GemFrame.setTutorialArrow(new GemPosition(6, 2), new GemPosition(7, 1));
-                        PersonAbility pa = PersonAbility.GetPersonAbility(-4);
-                        // A weakened copy of ability -4 so the second lesson enemy dies quickly.
+                        PersonAbility pa = PersonAbility.GetPersonAbility(Person.SCARECROW);
+                        // A weakened copy of the scarecrow ability so the second lesson enemy dies quickly.
                         pa.maxHP = 10;
                         pa.weight = 50;
-                        Person.StartNewPerson(-4, true, 75, pa);
+                        Person.StartNewPerson(Person.SCARECROW, true, 75, pa);
                         break;
                     case 2:
                         GemFrame.setTutorialArrow(new GemPosition(7, 1), new GemPosition(3, 1));
@@ -182,13 +182,13 @@ class Stage1 { //TUTORIAL
     }
 
     /// <summary>
-    /// Scripted gem feed. Only joins or selections advance jsg; the listed counts give Water or
+    /// Scripted gem feed. Only joins or selections advance joinOrSelectCount; the listed counts give Water or
     /// Lightning. All other calls give Air when up is true, otherwise Lightning.
     /// </summary>
     private static GemInfo NewGem1(bool up, bool firstFill, bool joinOrSelect) {
         if (joinOrSelect) {
-            jsg++;
-            switch(jsg) {
+            joinOrSelectCount++;
+            switch(joinOrSelectCount) {
             case 1:
                 return new GemInfo(GemInfo.Types.Water, 1);
             case 2:
@@ -204,44 +204,44 @@ class Stage1 { //TUTORIAL
         }
         return new GemInfo(up ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
     }
-    static int jsg = 0;
+    static int joinOrSelectCount = 0;
 
     /// <summary>
     /// Five enemies 0.3 s apart, after a 2.5 s pause that lets the arrow be seen first. The last
     /// has 1 HP, the rest 3.
     /// </summary>
     private static IEnumerator ManyEnemyCourutine1() {
-        PersonAbility[] pa2 = new PersonAbility[5];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
-            pa2[i].maxHP = (i == 4) ? 1 : 3;
-            pa2[i].weight = 100;
+        PersonAbility[] abilities = new PersonAbility[5];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            abilities[i].maxHP = (i == 4) ? 1 : 3;
+            abilities[i].weight = 100;
         }
         yield return new WaitForSeconds(2.5f);
-        Person.StartNewPerson(-4, true, 70, pa2[0]);
+        Person.StartNewPerson(Person.SCARECROW, true, 70, abilities[0]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 110, pa2[1]);
+        Person.StartNewPerson(Person.SCARECROW, true, 110, abilities[1]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 150, pa2[2]);
+        Person.StartNewPerson(Person.SCARECROW, true, 150, abilities[2]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 190, pa2[3]);
+        Person.StartNewPerson(Person.SCARECROW, true, 190, abilities[3]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 230, pa2[4]);
+        Person.StartNewPerson(Person.SCARECROW, true, 230, abilities[4]);
     }
 
     private static IEnumerator ManyEnemyCourutine2() {
-        PersonAbility[] pa2 = new PersonAbility[3];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
-            // pa2 has only 3 entries, so i never reaches 4 and every enemy gets 3 HP.
-            pa2[i].maxHP = (i == 4) ? 1 : 3;
-            pa2[i].weight = 5;
+        PersonAbility[] abilities = new PersonAbility[3];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            // abilities has only 3 entries, so i never reaches 4 and every enemy gets 3 HP.
+            abilities[i].maxHP = (i == 4) ? 1 : 3;
+            abilities[i].weight = 5;
         }
-        Person.StartNewPerson(-4, true, 120, pa2[0]);
+        Person.StartNewPerson(Person.SCARECROW, true, 120, abilities[0]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 160, pa2[1]);
+        Person.StartNewPerson(Person.SCARECROW, true, 160, abilities[1]);
         yield return new WaitForSeconds(0.3f);
-        Person.StartNewPerson(-4, true, 200, pa2[2]);
+        Person.StartNewPerson(Person.SCARECROW, true, 200, abilities[2]);
     }
 
     /// <summary>
@@ -261,13 +261,13 @@ class Stage1 { //TUTORIAL
                 }
                 // A failing SetGem skips only that cell's delay, so the refill still reaches the
                 // end and raises GEMS_LOADED.
-                bool stop = true;
+                bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
-                } catch (Exception e) {
-                    stop = false;
+                } catch (Exception) {
+                    gemSet = false;
                 }
-                if (stop) yield return new WaitForSeconds(0.015f);
+                if (gemSet) yield return new WaitForSeconds(0.015f);
             }
         }
         GemFrame.checkJoin(true);
@@ -276,7 +276,7 @@ class Stage1 { //TUTORIAL
     }
 
     public static List<int> getEnemyList() {
-        return new List<int>() { 0, 1, 2, 3 };
+        return new List<int>() { Person.GOBLIN, Person.ORC, Person.MERCENARY, Person.ELITE_MERCENARY };
     }
 
     public static void Restart() {

@@ -19,7 +19,7 @@ class Stage2 { //TUTORIAL
         // Unlike Stage1, the normal spawns run on every second, and a champion is added at 150.
         Stage.Normal(second);
         if (second == 150) {
-            Person.StartNewChampion(7);
+            Person.StartNewChampion(Person.EXECUTIONER);
         }
     }
 
@@ -27,7 +27,7 @@ class Stage2 { //TUTORIAL
         switch (e) {
             case TutorialEvent.STAGE_LOADED:
                 joinCounter = 0;
-                jsg = 0;
+                joinOrSelectCount = 0;
                 gemsAdded = 0;
                 spells = 0;
                 phase2 = false;
@@ -43,24 +43,24 @@ class Stage2 { //TUTORIAL
                         table[line, unit] = new GemInfo(fire ? GemInfo.Types.Fire : air ? GemInfo.Types.Air : (line + unit) % 2 == 1 ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
                     }
                 }
-                GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
-                tableGF.FillGemFrame(table);
+                GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
+                gemFrame.FillGemFrame(table);
                 GemFrame.newGemDelegate = NewGem1;
                 GemFrame.tutorialLock = true;
                 // Table and undo start locked and are opened one at a time as each lesson step
                 // asks for them.
                 GemTable.Lock();
                 CancelButton.Lock();
-                tableGF.StartCoroutine(tableGF.ShowGemsFirst());
+                gemFrame.StartCoroutine(gemFrame.ShowGemsFirst());
                 break;
             case TutorialEvent.GEMS_LOADED:
                 GamePlace.StartGame();
-                PersonAbility[] pa2 = new PersonAbility[3];
-                for (int i = 0; i < pa2.Length; i++) {
-                    pa2[i] = PersonAbility.GetPersonAbility(-4);
-                    pa2[i].maxHP = 70;
+                PersonAbility[] abilities = new PersonAbility[3];
+                for (int i = 0; i < abilities.Length; i++) {
+                    abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+                    abilities[i].maxHP = 70;
                     // Three 70 HP enemies 10 apart, at positions 190, 200 and 210.
-                    Person.StartNewPerson(-4, true, 190 + i * 10, pa2[i]);
+                    Person.StartNewPerson(Person.SCARECROW, true, 190 + i * 10, abilities[i]);
                 }
                 break;
             case TutorialEvent.JOIN_DETECTED: //parameter = GemPosition[]
@@ -153,7 +153,7 @@ class Stage2 { //TUTORIAL
                 break;
             case TutorialEvent.FIREBALL_EXP: //parameter = pos
                 // Keyed on the spell count, not the fireball: the first fireball shows an arrow,
-                // and the second kills everything and spawns one type-4 enemy.
+                // and the second kills everything and spawns one giant wasp spider.
                 switch (spells) {
                     case 1:
                         GameObject.Find("NewGemPace").GetComponent<Renderer>().enabled = true;
@@ -164,7 +164,7 @@ class Stage2 { //TUTORIAL
                         foreach(Person enemy in GamePlace.enemies.GetComponentsInChildren<Person>()) {
                             enemy.actualHP = 0;
                         }
-                        Person.StartNewPerson(4, 60);
+                        Person.StartNewPerson(Person.GIANT_WASP_SPIDER, 60);
                         break;
                 }
                 break;
@@ -203,8 +203,8 @@ class Stage2 { //TUTORIAL
     /// </summary>
     private static GemInfo NewGem1(bool up, bool firstFill, bool joinOrSelect) {
         if (joinOrSelect) {
-            jsg++;
-            switch (jsg) {
+            joinOrSelectCount++;
+            switch (joinOrSelectCount) {
                 case 4:
                 case 5:
                     return new GemInfo(GemInfo.Types.Air, 1);
@@ -246,26 +246,26 @@ class Stage2 { //TUTORIAL
         }
         return new GemInfo(up ? GemInfo.Types.Air : GemInfo.Types.Lightning, 1);
     }
-    static int jsg = 0;
+    static int joinOrSelectCount = 0;
 
     /// <summary>
     /// Six enemies 40 apart from position 60, 0.15 s between them, then a champion at 300 with the
     /// same 25 HP and weight.
     /// </summary>
     private static IEnumerator ManyEnemyCourutine() {
-        PersonAbility[] pa2 = new PersonAbility[6];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
-            pa2[i].maxHP = 25;
-            pa2[i].weight = 25;
+        PersonAbility[] abilities = new PersonAbility[6];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            abilities[i].maxHP = 25;
+            abilities[i].weight = 25;
             yield return new WaitForSeconds(0.15f);
-            Person.StartNewPerson(-4, true, 60 + i * 40, pa2[i]);
+            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, abilities[i]);
         }
         yield return new WaitForSeconds(0.15f);
-        PersonAbility pa1 = PersonAbility.GetPersonAbility(-4);
-        pa1.maxHP = 25;
-        pa1.weight = 25;
-        Person.StartNewChampion(-4, 300, pa1);
+        PersonAbility ability = PersonAbility.GetPersonAbility(Person.SCARECROW);
+        ability.maxHP = 25;
+        ability.weight = 25;
+        Person.StartNewChampion(Person.SCARECROW, 300, ability);
     }
 
     /// <summary>
@@ -275,13 +275,13 @@ class Stage2 { //TUTORIAL
         for (int line = 0; line < 4; line++) {
             for (int unit = 0; unit < 13; unit++) {
                 GemInfo gi = new GemInfo(GemFrame.SimpleGem, 1);//only randomColor
-                bool stop = true;
+                bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
-                } catch (Exception e) {
-                    stop = false;
+                } catch (Exception) {
+                    gemSet = false;
                 }
-                if (stop) yield return new WaitForSeconds(0.015f);
+                if (gemSet) yield return new WaitForSeconds(0.015f);
             }
         }
         GemFrame.checkJoin(true);
@@ -295,6 +295,6 @@ class Stage2 { //TUTORIAL
     }
 
     public static List<int> getEnemyList() {
-        return new List<int>() { 4, 6, 7 };
+        return new List<int>() { Person.GIANT_WASP_SPIDER, Person.BLOOD_SHAMAN, Person.EXECUTIONER };
     }
 }

@@ -28,14 +28,14 @@ class Stage3 { //TUTORIAL
         }
         Stage.Normal(second);
         if (second == 310) {
-            Person.StartNewChampion(9);
+            Person.StartNewChampion(Person.ARCHER);
         }
     }
     public static void Tutorial(TutorialEvent e, object parameter) {
         switch (e) {
             case TutorialEvent.STAGE_LOADED:
                 joinCounter = 0;
-                jsg = 0;
+                joinOrSelectCount = 0;
                 gemsAdded = 0;
                 spells = 0;
                 phase2 = false;
@@ -51,13 +51,13 @@ class Stage3 { //TUTORIAL
                         table[line, unit] = new GemInfo(lightning ? GemInfo.Types.Lightning : earth ? GemInfo.Types.Earth : fire ? GemInfo.Types.Fire : (line + unit) % 2 == 1 ? GemInfo.Types.Fire : GemInfo.Types.Water, 1);
                     }
                 }
-                GemFrame tableGF = GameObject.Find("GemFrame").GetComponent<GemFrame>();
-                tableGF.FillGemFrame(table);
+                GemFrame gemFrame = GameObject.Find("GemFrame").GetComponent<GemFrame>();
+                gemFrame.FillGemFrame(table);
                 GemFrame.newGemDelegate = NewGem1;
                 GemFrame.tutorialLock = true;
                 GemTable.Lock();
                 CancelButton.Lock();
-                tableGF.StartCoroutine(tableGF.ShowGemsFirst());
+                gemFrame.StartCoroutine(gemFrame.ShowGemsFirst());
                 break;
             case TutorialEvent.GEMS_LOADED:
                 if (!gemsLoaded) {
@@ -79,8 +79,7 @@ class Stage3 { //TUTORIAL
                         GameObject.Find("NewSpell3").GetComponent<Renderer>().enabled = true;
                         break;
                     case 15:
-                        PersonAbility pa = PersonAbility.GetPersonAbility(-4);
-                        Person.StartNewChampion(-4, 300, pa);
+                        Person.StartNewChampion(Person.SCARECROW, 300, PersonAbility.GetPersonAbility(Person.SCARECROW));
                         break;
                 }
                 break;
@@ -169,8 +168,8 @@ class Stage3 { //TUTORIAL
     /// </summary>
     private static GemInfo NewGem1(bool up, bool firstFill, bool joinOrSelect) {
         if (joinOrSelect) {
-            jsg++;
-            switch (jsg) {
+            joinOrSelectCount++;
+            switch (joinOrSelectCount) {
                 case 4:
                 case 5:
                 case 6:
@@ -204,32 +203,32 @@ class Stage3 { //TUTORIAL
         }
         return new GemInfo(up ? GemInfo.Types.Fire : GemInfo.Types.Water, 1);
     }
-    static int jsg = 0;
+    static int joinOrSelectCount = 0;
 
     private static IEnumerator ManyEnemyCourutine1() {
-        PersonAbility[] pa2 = new PersonAbility[3];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
-            pa2[i].maxHP = 100;
-            pa2[i].weight = 45;
+        PersonAbility[] abilities = new PersonAbility[3];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
+            abilities[i].maxHP = 100;
+            abilities[i].weight = 45;
             yield return new WaitForSeconds(0.15f);
-            Person.StartNewPerson(-4, true, 60 + i * 40, pa2[i]);
+            Person.StartNewPerson(Person.SCARECROW, true, 60 + i * 40, abilities[i]);
         }
     }
 
     private static IEnumerator ManyEnemyCourutine2() {
-        PersonAbility[] pa2 = new PersonAbility[4];
-        for (int i = 0; i < pa2.Length; i++) {
-            pa2[i] = PersonAbility.GetPersonAbility(-4);
+        PersonAbility[] abilities = new PersonAbility[4];
+        for (int i = 0; i < abilities.Length; i++) {
+            abilities[i] = PersonAbility.GetPersonAbility(Person.SCARECROW);
             // The last of four enemies has 1000 HP and the others 100. Both branches below spawn
             // the same way.
-            pa2[i].maxHP = (pa2.Length - 1 == i) ? 1000 : 100;
-            pa2[i].weight = 45;
+            abilities[i].maxHP = (abilities.Length - 1 == i) ? 1000 : 100;
+            abilities[i].weight = 45;
             yield return new WaitForSeconds(0.15f);
-            if (pa2.Length - 1 == i) {
-                Person.StartNewPerson(-4, true, 180 + i * 40, pa2[i]);
+            if (abilities.Length - 1 == i) {
+                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, abilities[i]);
             } else {
-                Person.StartNewPerson(-4, true, 180 + i * 40, pa2[i]);
+                Person.StartNewPerson(Person.SCARECROW, true, 180 + i * 40, abilities[i]);
             }
         }
     }
@@ -238,21 +237,21 @@ class Stage3 { //TUTORIAL
         for (int line = 0; line < 4; line++) {
             for (int unit = 0; unit < 13; unit++) {
                 GemInfo gi = new GemInfo(GemFrame.SimpleGem, 1);//only randomColor
-                bool stop = true;
+                bool gemSet = true;
                 try {
                     GemFrame.SetGem(unit, line, gi);
-                } catch (Exception e) {
-                    stop = false;
+                } catch (Exception) {
+                    gemSet = false;
                 }
-                if (stop) yield return new WaitForSeconds(0.015f);
+                if (gemSet) yield return new WaitForSeconds(0.015f);
             }
         }
         GemFrame.checkJoin(true);
     }
 
     public static List<int> getEnemyList() {
-        // Stage3 spawns enemy types 8, 9 and 10.
-        return new List<int>() {8, 9, 10 };
+        // Stage3 spawns bats, archers and rats.
+        return new List<int>() {Person.BAT, Person.ARCHER, Person.RAT };
     }
 
     public static void Restart() {

@@ -19,12 +19,12 @@ public class UpdadeTable : MenuColumn
         HighlightWiz.GetComponent<Renderer>().enabled = Evolution.IsSomethingUpgradable();
         Ball2.GetComponent<Renderer>().enabled = Evolution.FreeStars >= 2;
         Ball1.GetComponent<Renderer>().enabled = Evolution.FreeStars >= 1;
-        Fenrir.GetComponent<Renderer>().enabled = Evolution.IsAbilityUnlocked(16);
+        Fenrir.GetComponent<Renderer>().enabled = Evolution.IsAbilityUnlocked(Evolution.FENRIR);
         
         // Refreshes lock state and star sprites, and runs again after each purchase.
-        foreach (Transform pair in transform)
+        foreach (Transform upgradeButton in transform)
         {
-            GameObject go = pair.gameObject;
+            GameObject go = upgradeButton.gameObject;
             int number = beginNumber(go);
             if (number >= 0)
             {
@@ -40,12 +40,12 @@ public class UpdadeTable : MenuColumn
 
                     foreach (Transform child in go.transform)
                     {
-                        int number2 = beginNumber(child.gameObject);
-                        if (number2 >= 0)
+                        int starNumber = beginNumber(child.gameObject);
+                        if (starNumber >= 0)
                         {
                             // Star n is lit when 1 <= n <= upgradeValue. For example, with an
                             // upgrade value of 2, stars 1 and 2 are lit and star 3 is dark.
-                            child.GetComponent<SpriteRenderer>().sprite = (number2 > 0 && number2 <= upgradeValue) ? (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar1", typeof(Sprite)).asset : (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar0", typeof(Sprite)).asset;
+                            child.GetComponent<SpriteRenderer>().sprite = (starNumber > 0 && starNumber <= upgradeValue) ? (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar1", typeof(Sprite)).asset : (UnityEngine.Sprite)Resources.LoadAsync("UpgradeStar0", typeof(Sprite)).asset;
                         }
                     }
                 }
@@ -62,8 +62,7 @@ public class UpdadeTable : MenuColumn
         int number = -1;
         try
         {
-            int index;
-            index = s.IndexOf('-');
+            int index = s.IndexOf('-');
             if (index != 0)
             {
                 if (s.IndexOf('_') == 1)
@@ -107,9 +106,7 @@ public class UpdadeTable : MenuColumn
             _Save.Save();
             MenuDialog.DialogOut();
             
-            GameObject pushedBtn = GameObject.Find( Item);
-		     Button btn = pushedBtn.GetComponent<Button>();
-		     btn.PlayEffect();
+            GameObject.Find( Item).GetComponent<Button>().PlayEffect();
 
 
             Chamber.UpdateMaterials();
@@ -117,20 +114,19 @@ public class UpdadeTable : MenuColumn
         }
         else
         {
-            GameObject gold = GameObject.Find("LevelPointsContainer");
-            gold.GetComponent<Animation>().Play();
+            GameObject.Find("LevelPointsContainer").GetComponent<Animation>().Play();
         }
     }
 
     protected override void ShowDialog(String buttonName, GameObject button)
     {
-        String button2number = buttonName.IndexOf('_') == 1 ? buttonName.Remove(1) : buttonName.Remove(2);
-        int idNumber = int.Parse(button2number);
+        String idText = buttonName.IndexOf('_') == 1 ? buttonName.Remove(1) : buttonName.Remove(2);
+        int idNumber = int.Parse(idText);
         Upgrade upgrade = Evolution.getUpgrade(idNumber);
         bool haveToUnLockDetail = _Save.saveData.CurrentEvolution.upgrades[idNumber] < Evolution.getUpgrade(idNumber).maxValue;
-        int tempState = haveToUnLockDetail ? 2 : 0;
+        int dialogType = haveToUnLockDetail ? MenuDialog.UPGRADE : MenuDialog.NO_BUTTON;
         // Ids up to 23 get a 1.7 picture scale; higher ids use 1.0.
         float scale = idNumber <= 23 ? 1.7f : 1.0f;
-        MenuDialog.ShowUpgradeDialog(this, buttonName, tempState, upgrade.Picture, upgrade.Name, upgrade.Txt1, upgrade.Txt2, upgrade.Txt3, 1, scale);
+        MenuDialog.ShowUpgradeDialog(this, buttonName, dialogType, upgrade.Picture, upgrade.Name, upgrade.Txt1, upgrade.Txt2, upgrade.Txt3, 1, scale);
     }
 }
