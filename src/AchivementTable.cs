@@ -377,12 +377,12 @@ public class AchivementTable : MenuColumn {
 		Debug.Log(achiveNumber);
 		Achivement a = _Save.saveData.CurrentGameHistory.GetAchivement (achiveNumber);
 
-		// Achievement 9 is shown divided by 100, and current progress is capped at 999 for
+		// Hear Me Roar is shown divided by 100, and current progress is capped at 999 for
 		// display.
 		MenuDialog.ShowAchivementDialog (this, buttonName, a.name,
 				a.picture,
-				Mathf.Min(999,(achiveNumber == 9)? a.currentPoint/100 : a.currentPoint),
-				(achiveNumber == 9)? a.minimumPoint/100 : a.minimumPoint, 
+				Mathf.Min(999,(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? a.currentPoint/100 : a.currentPoint),
+				(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? a.minimumPoint/100 : a.minimumPoint, 
 		                                 a.shortText1, a.shortText2, a.text1, a.text2, a.text3);
 	}
 
@@ -501,33 +501,32 @@ public class AchivementTable : MenuColumn {
 
 	void SetGamePlayAchivements()
 	{
-		// otherDatas[2] is the veteran mode flag.
-		bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [2];
+		// The veteran mode flag.
+		bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [GameHistory.DATA_DIFFICULTY_VETERAN];
 		int battleCount = _Save.saveData.CurrentGameHistory.battleCountAtEnd;
 		float totalScore = _Save.saveData.CurrentStages.GetTotalScore ();
 
-		// Score thresholds are 3000, 7000 and 10000. Passing false is used the same way for every
-		// call in this method.
-		_Save.saveData.CurrentGameHistory.SetAchivementValue (20, (totalScore>=3000)?1:0, false);
-		_Save.saveData.CurrentGameHistory.SetAchivementValue (21, (totalScore>=7000)?1:0, false);
-		_Save.saveData.CurrentGameHistory.SetAchivementValue (22, (totalScore>=10000)?1:0, false);
+		// Score thresholds are 3000, 7000 and 10000. false: no on-screen notice.
+		_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_3000, (totalScore>=3000)?1:0, false);
+		_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_7000, (totalScore>=7000)?1:0, false);
+		_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_10000, (totalScore>=10000)?1:0, false);
 		// A battleCountAtEnd of zero means the ending has not been reached, so these achievements
 		// are left unchanged.
 		if (battleCount > 0) {
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (23, 1, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED, 1, false);
 			// Only exactly 12 battles earns this achievement.
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (24, (battleCount == 12) ? 1 : 0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED_FAST, (battleCount == 12) ? 1 : 0, false);
 		}
 
 
 		//In veteran mode
 		if (veteran) {
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (25, (totalScore>=3000)?1:0, false);
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (26, (totalScore>=7000)?1:0, false);
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (27, (totalScore>=10000)?1:0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_3000_VETERAN, (totalScore>=3000)?1:0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_7000_VETERAN, (totalScore>=7000)?1:0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_10000_VETERAN, (totalScore>=10000)?1:0, false);
 			if (battleCount > 0) {
-				_Save.saveData.CurrentGameHistory.SetAchivementValue (28, 1, false);
-				_Save.saveData.CurrentGameHistory.SetAchivementValue (29, (battleCount == 12) ? 1 : 0, false);
+				_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED_VETERAN, 1, false);
+				_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED_FAST_VETERAN, (battleCount == 12) ? 1 : 0, false);
 			}
 		}
 	}
@@ -586,7 +585,7 @@ public class AchivementTable : MenuColumn {
 	void UploadLeaderBoards(Platform p)
 	{
 		if (!cacelled) {
-			bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [2];
+			bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [GameHistory.DATA_DIFFICULTY_VETERAN];
 			//Stage highscores: 9
 			for (int i = 0; i < 9; i++) {
 				// Scores are sent as integers, scaled by 100 and then by 10, with the fraction

@@ -196,9 +196,9 @@ public class DragonBoss : Person {
 				if (range < 1 && range > -1 && f.actualHP>0) {
 					// Cosine falloff: full push at the centre, none at range ±1.
 					float windEffect = Mathf.Cos (Mathf.PI * 0.5f * range);
-					// Type 36 is pushed five times harder; others are pushed fully beyond 1, not
+					// Fenrir (WOLF) is pushed five times harder; others are pushed fully beyond 1, not
 					// at all below 0.6, and linearly between, e.g. 0.8 gives 0.5.
-					float factor = f.Type==36?5:f.Position > 1 ? 1 : f.Position < 0.6f ? 0 : (f.Position - 0.6f) / 0.4f;
+					float factor = f.Type==WOLF?5:f.Position > 1 ? 1 : f.Position < 0.6f ? 0 : (f.Position - 0.6f) / 0.4f;
 					f.Position += windEffect * windPower * (float)seconds * factor * -2f;
 				}
 			}
@@ -247,7 +247,7 @@ public class DragonBoss : Person {
 
 		animator.SetBool ("move_forvard", moveForvard);
 
-		State = toMove ? 2 : 3;
+		State = toMove ? WALK : ATACK;
 
 		if (!toMove && !toNearestFriend) {
 			if (startedAction == null && !wizInRange) {
@@ -284,9 +284,9 @@ public class DragonBoss : Person {
 
 	Person GetAtacker(){
 		foreach (var f in GamePlace.friends.transform.GetComponentsInChildren<Person>()) {
-			// State 4 heroes are skipped; the first hero whose opponent has the boss's ID counts
+			// Dead heroes are skipped; the first hero whose opponent has the boss's ID counts
 			// as the attacker.
-			if (f != null && f.State != 4) {
+			if (f != null && f.State != DEATH) {
 				var o = f.Oponent;
 				if (o != null && o.ID == ID)
 					return f;
@@ -316,10 +316,10 @@ public class DragonBoss : Person {
 		startedAction = null;
 		if (WizardInRange ()) {
 			// The wizard takes priority over the stored opponent.
-			Wizard.Atacked (1, ability.strength*0.5f,this);
+			Wizard.Atacked (NORMALATACK, ability.strength*0.5f,this);
 		}
 		else if (oponent != null && !oponent.Enemy && IsInRange (oponent)) {
-			oponent.Atacked (1, ability.strength*0.5f,this);
+			oponent.Atacked (NORMALATACK, ability.strength*0.5f,this);
 		}
 	}
 
@@ -338,10 +338,10 @@ public class DragonBoss : Person {
 	}
 
 	IEnumerator SummonSceletons(){
-		// Minions per phase: 2, 3, 3, then 4; phase 1 uses only type 13 and phase 4 only type 14.
+		// Minions per phase: 2, 3, 3, then 4; phase 1 uses only SKELETON and phase 4 only SKELETON_KNIGHT.
 		int count = phase == 1 ? 2 : phase == 2 ? 3 : phase == 3 ? 3 : 4;
 		for (int i = 0; i < count; i++) {
-			int type = phase == 1 ? 13 : phase == 4 ? 14 : UnityEngine.Random.Range(0,2) == 0 ? 13 : 14;
+			int type = phase == 1 ? SKELETON : phase == 4 ? SKELETON_KNIGHT : UnityEngine.Random.Range(0,2) == 0 ? SKELETON : SKELETON_KNIGHT;
 			// Spreads them over 150 pixels starting 50 pixels before the boss; integer division,
 			// so with 3 minions the step is 75; count is always at least 2, so this never divides
 			// by zero.
@@ -355,7 +355,7 @@ public class DragonBoss : Person {
 
 	public void BrethFireBall(){
 		startedAction = null;
-		Person.StartNewPerson (-5, true, GamePlace.LengthToPixel(Position - 0.1f));
+		Person.StartNewPerson (FIREBALL_ENEMY, true, GamePlace.LengthToPixel(Position - 0.1f));
 	}
 
 	public override float Atacked (int type, float value, Person atacker){

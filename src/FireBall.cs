@@ -38,8 +38,8 @@ public class FireBall : Effect {
 
     void SetFireBall(float val, float bigValue, float startPos, bool enemy,float delay)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[1] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[1] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FIRE_BALL] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.FIRE_BALL] == 2;
         anim = gameObject.GetComponent<Animator>();
         size = Mathf.Max(1, Mathf.Min(5, (int)val / 4));
         // Blast radius: val 16 gives (4+4)/15 ≈ 0.53, times 1.3 with the first upgrade.
@@ -88,7 +88,7 @@ public class FireBall : Effect {
                 {
                     // Contact when inside the body; very low or high-floating persons are skipped,
                     // and the limits grow with size.
-                    if (victims[i].BackPosition > transform.localPosition.x && victims[i].State != 4 && victims[i].ability.noseHeight > 16 - size && victims[i].ability.floating < 20 + size * 2)
+                    if (victims[i].BackPosition > transform.localPosition.x && victims[i].State != Person.DEATH && victims[i].ability.noseHeight > 16 - size && victims[i].ability.floating < 20 + size * 2)
                     {
                         gameObject.GetComponent<Renderer>().enabled = false;
                         atackvictim = true;
@@ -118,7 +118,7 @@ public class FireBall : Effect {
                         float distanceFactor = (expSize - distance) / expSize;
                         float towerBonus = (behindTower ? 0.3f : 1);
                         float secondWave = star2 ? 1.3f : 1;
-                        victims[i].Atacked(2, 0.02f * value * Wizard.Magic * distanceFactor * towerBonus * secondWave);
+                        victims[i].Atacked(Person.FIRE, 0.02f * value * Wizard.Magic * distanceFactor * towerBonus * secondWave);
                     }
                 }
                 Determinate();

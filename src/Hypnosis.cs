@@ -21,10 +21,10 @@ public class Hypnosis : Effect {
     /// <param name="val">Jak silny.</param>
     /// <param name="value">Jak duży.</param>
 	public static IEnumerator StartHypno(float val, float value){
-		// Upgrade slot 8 holds 0, 1 or 2; level 1 lengthens the hold and level 2 adds the death
+		// The hypnosis upgrade slot holds 0, 1 or 2; level 1 lengthens the hold and level 2 adds the death
 		// roll when it ends.
-		star1 = _Save.saveData.CurrentEvolution.upgrades[8] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[8] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] == 2;
 		float waited = 0;
 		// Waits about 0.3 s of unpaused time before the beam appears; paused ticks do not count.
 		while (waited <= 0.3) {
@@ -126,7 +126,7 @@ public class Hypnosis : Effect {
 			// restores this.
 			p.Enemy = false;
 			inst.GetComponent<Hypnosis>().alive = true;
-			if(p.Type == 15) _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(19,1);
+			if(p.Type == Person.SANDWORM) _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_MUAD_DIB,1);
 		}
 	}
 	

@@ -411,11 +411,11 @@ public class LevelSelectCube : ButtonBar
 
         // Star count is cumulative: each higher medal sprite also shows the lower ones.
         int medal = _Save.saveData.CurrentStages.GetStageStar(stage);
-        GameObject.Find("LittleTutorial").GetComponent<Renderer>().enabled = medal >= 1 && b;
-        GameObject.Find("LittleChallenge").GetComponent<Renderer>().enabled = medal >= 5 && b;
-        GameObject.Find("LittleGold").GetComponent<Renderer>().enabled = medal >= 4 && b;
-        GameObject.Find("LittleSilver").GetComponent<Renderer>().enabled = medal >= 3 && b;
-        GameObject.Find("LittleBronze").GetComponent<Renderer>().enabled = medal >= 2 && b;
+        GameObject.Find("LittleTutorial").GetComponent<Renderer>().enabled = medal >= StageInformation.TUTORIAL_DONE && b;
+        GameObject.Find("LittleChallenge").GetComponent<Renderer>().enabled = medal >= StageInformation.CHALLENGE_DONE && b;
+        GameObject.Find("LittleGold").GetComponent<Renderer>().enabled = medal >= StageInformation.GOLD && b;
+        GameObject.Find("LittleSilver").GetComponent<Renderer>().enabled = medal >= StageInformation.SILVER && b;
+        GameObject.Find("LittleBronze").GetComponent<Renderer>().enabled = medal >= StageInformation.BRONZE && b;
         GameObject.Find("InFullGame").GetComponent<Renderer>().enabled = !b;
     }
 

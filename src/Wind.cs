@@ -11,8 +11,8 @@ public class Wind : Effect
     static bool star1, star2;
 	public static void NewWind(float smallValue)
 	{
-        star1 = _Save.saveData.CurrentEvolution.upgrades[3] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[3] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WIND] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WIND] == 2;
 
 		GameObject windObject = GamePlace.NewPrefabInstance(GameObject.Find("Wind"));
 		windObject.transform.parent = effects.transform;
