@@ -305,8 +305,8 @@ public class AchivementTable : MenuColumn {
 	{
 		// Achievement values are updated first so the icons below show the current unlock state.
 		SetGamePlayAchivements ();
-		foreach (Transform a in transform) {
-			GameObject go = a.gameObject;
+		foreach (Transform button in transform) {
+			GameObject go = button.gameObject;
 			int achiveNumber = -1;
 			// The name is read from ToString, which returns "name (GameObject)", so the number
 			// prefix is still at the start.
@@ -319,10 +319,10 @@ public class AchivementTable : MenuColumn {
 				&& _Save.saveData.CurrentStages.AllStar>1;
 			string battleCount = (noBattleYet)?
 				"?":_Save.saveData.CurrentGameHistory.battleCount.ToString();
-			string voidEnd = (noBattleYet)? "?" : ((_Save.saveData.CurrentGameHistory.battleCountAtEnd>0)?
+			string battleCountAtEndText = (noBattleYet)? "?" : ((_Save.saveData.CurrentGameHistory.battleCountAtEnd>0)?
 				_Save.saveData.CurrentGameHistory.battleCountAtEnd.ToString():"?");
 			GameObject.Find ("BattleCount").GetComponent<TextMesh>().text =
-				battleCount + " (" + voidEnd + ")";
+				battleCount + " (" + battleCountAtEndText + ")";
 
 			if (!name.Contains ("board")) {
 				// The achievement number is the text before the underscore at index 1 or 2: "3_x"
@@ -335,8 +335,8 @@ public class AchivementTable : MenuColumn {
 			if (achiveNumber >= 0) {
 				bool notAchived = (!_Save.saveData.CurrentGameHistory.GetAchivement (achiveNumber).unlocked);
 
-				foreach (Transform b in go.transform) {
-					GameObject bgo = b.gameObject;
+				foreach (Transform part in go.transform) {
+					GameObject bgo = part.gameObject;
 					
 					// A "Disable" child covers the icon while the achievement is still locked.
 					if (bgo.ToString ().Contains ("Disable")) {
@@ -375,15 +375,15 @@ public class AchivementTable : MenuColumn {
 						int.Parse(buttonName.Remove (1)) : int.Parse (buttonName.Remove (2));
 		}
 		Debug.Log(achiveNumber);
-		Achivement a = _Save.saveData.CurrentGameHistory.GetAchivement (achiveNumber);
+		Achivement achivement = _Save.saveData.CurrentGameHistory.GetAchivement (achiveNumber);
 
 		// Hear Me Roar is shown divided by 100, and current progress is capped at 999 for
 		// display.
-		MenuDialog.ShowAchivementDialog (this, buttonName, a.name,
-				a.picture,
-				Mathf.Min(999,(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? a.currentPoint/100 : a.currentPoint),
-				(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? a.minimumPoint/100 : a.minimumPoint, 
-		                                 a.shortText1, a.shortText2, a.text1, a.text2, a.text3);
+		MenuDialog.ShowAchivementDialog (this, buttonName, achivement.name,
+				achivement.picture,
+				Mathf.Min(999,(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? achivement.currentPoint/100 : achivement.currentPoint),
+				(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? achivement.minimumPoint/100 : achivement.minimumPoint, 
+		                                 achivement.shortText1, achivement.shortText2, achivement.text1, achivement.text2, achivement.text3);
 	}
 
 	/// <summary>
@@ -567,8 +567,8 @@ public class AchivementTable : MenuColumn {
 				if (check.currentPoint >= check.minimumPoint) {
 					switch (p) {
 					case Platform.GooglePlay:
-						string ggid = GetGooglePlayAchivementID (i);
-						UploadAchivement (Platform.GooglePlay, ggid);
+						string googlePlayId = GetGooglePlayAchivementID (i);
+						UploadAchivement (Platform.GooglePlay, googlePlayId);
 						break;
 					case Platform.Steam:
 						string steamId = GetSteamAchivemenID (i);
@@ -627,8 +627,8 @@ public class AchivementTable : MenuColumn {
 			if (bossrebirth >= 12) {
 				switch (p) {
 					case Platform.GooglePlay:
-						string GPlayIDTotal = (veteran) ? "GPGS_LEADERBOARD_VETERAN_NEED_FOR_BATTLE" : "GPGS_LEADERBOARD_NORMAL_NEED_FOR_BATTLE";
-						UploadLeaderboard (Platform.GooglePlay, GPlayIDTotal, bossrebirth, false);
+						string GPlayIDBoss = (veteran) ? "GPGS_LEADERBOARD_VETERAN_NEED_FOR_BATTLE" : "GPGS_LEADERBOARD_NORMAL_NEED_FOR_BATTLE";
+						UploadLeaderboard (Platform.GooglePlay, GPlayIDBoss, bossrebirth, false);
 						break;
 					case Platform.Steam:
 						string steamIdBoss = (veteran) ? "Count of battles needed to kill the beast in veteran mode" : "Count of battles needed to kill the beast";

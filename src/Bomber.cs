@@ -11,8 +11,8 @@ public class Bomber : Person {
         if (enemy)
         {
             p = FindFriendInRange(false, false);
-            bool w = IsWisardInRange(false);
-            actualHP = (w || p != null) ? 0 : actualHP;
+            bool wizardInRange = IsWisardInRange(false);
+            actualHP = (wizardInRange || p != null) ? 0 : actualHP;
         }
         else
         {

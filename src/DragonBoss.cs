@@ -239,8 +239,8 @@ public class DragonBoss : Person {
 			// s), but never beyond 2.8.
 			float moveTo = (2.8f + (1 - actualHP / ability.maxHP) * 3) - (float)Age.TotalSeconds/90;
 			moveTo = Mathf.Min (2.8f, moveTo);
-			float move = moveTo - Position;
-			toMove = Math.Abs (move) > 0.2f && !wizInRange;
+			float distance = moveTo - Position;
+			toMove = Math.Abs (distance) > 0.2f && !wizInRange;
 			// Moving forward means decreasing Position.
 			moveForvard = moveTo < Position;
 		}
@@ -347,8 +347,8 @@ public class DragonBoss : Person {
 			// by zero.
 			float pos=GamePlace.LengthToPixel (Position) - 50f + (150 / (count - 1) * i);
 			// Clamps each spawn point into 100..355 pixels.
-			float f=Mathf.Min(355,Mathf.Max (100, pos));
-			Person.StartNewPerson (type, f);
+			float spawnPos=Mathf.Min(355,Mathf.Max (100, pos));
+			Person.StartNewPerson (type, spawnPos);
 			yield return new WaitForSeconds (windTime / count);
 		}
 	}

@@ -116,9 +116,9 @@ public class FireBall : Effect {
                     {
                         bool behindTower = GamePlace.LengthToPixel(victims[i].Position) > (VikingGuardian.FirstPosition - 2);
                         float distanceFactor = (expSize - distance) / expSize;
-                        float towerBonus = (behindTower ? 0.3f : 1);
+                        float towerFactor = (behindTower ? 0.3f : 1);
                         float secondWave = star2 ? 1.3f : 1;
-                        victims[i].Atacked(Person.FIRE, 0.02f * value * Wizard.Magic * distanceFactor * towerBonus * secondWave);
+                        victims[i].Atacked(Person.FIRE, 0.02f * value * Wizard.Magic * distanceFactor * towerFactor * secondWave);
                     }
                 }
                 Determinate();

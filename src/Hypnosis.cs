@@ -108,10 +108,10 @@ public class Hypnosis : Effect {
 		// their own side.
 		if(p.ability.hypnotisable){
 			// The icon is placed just below the target's lifeBar child, which must exist.
-			Vector3 bloodTransform =  p.transform.Find("lifeBar").transform.localPosition;
+			Vector3 lifeBarPosition =  p.transform.Find("lifeBar").transform.localPosition;
 			GameObject inst = GamePlace.NewPrefabInstance(GameObject.Find("Hypnotise"));
 			inst.transform.parent = p.transform;
-			Vector3 pos = new Vector3(bloodTransform.x - 0.1f, bloodTransform.y - 0.2f, bloodTransform.z - 0.02f);
+			Vector3 pos = new Vector3(lifeBarPosition.x - 0.1f, lifeBarPosition.y - 0.2f, lifeBarPosition.z - 0.02f);
 			inst.transform.localPosition = pos;
 			inst.transform.localScale = new Vector3(1, 1, 1);
 			inst.GetComponent<CorpEffect>().enabled = true;
@@ -137,8 +137,8 @@ public class Hypnosis : Effect {
 			if(star2){
 				// With level 2 the chance to kill the target on release is dieProbability out of
 				// 100, so val 30 gives 30%.
-				bool d = Random.Range(0, 100) < dieProbability;
-				if(d) person.actualHP = 0;
+				bool dies = Random.Range(0, 100) < dieProbability;
+				if(dies) person.actualHP = 0;
 			}
 			anim.SetTrigger("end");
 			// The flag keeps the end trigger and the death roll from running more than once.

@@ -147,70 +147,70 @@ public class LevelSelectCube : ButtonBar
             GameObject.Find("Medal").GetComponent<Animator>().SetBool("in", false);
         }
 
-        // Fades over a 40-degree band: at rot%90 = 30 oldState is 0, at 70 it is 1; newState
+        // Fades over a 40-degree band: at rot%90 = 30 nextFaceAlpha is 0, at 70 it is 1; currentFaceAlpha
         // mirrors it, 1 at 20 and 0 at 60. Values outside 0..1 are passed as alpha unclamped.
-        float oldState = ((rot % 90) - 30) / 40f;
-        float newState = (90 - (rot % 90) - 30) / 40f;
+        float nextFaceAlpha = ((rot % 90) - 30) / 40f;
+        float currentFaceAlpha = (90 - (rot % 90) - 30) / 40f;
         float maxAlpha = 1.0f;
 
-        // The four "coming soon" sprites cycle with the face, e.g. cubeState 6 gives a = 1, so cs2
+        // The four "coming soon" sprites cycle with the face, e.g. cubeState 6 gives comingSoonIndex = 1, so cs2
         // fades out and cs3 fades in.
-        int a = (cubeState - 1) % 4;
-        SpriteRenderer ppsr = a == 0 ? cs1 : (a == 1 ? cs2 : (a == 2 ? cs3 : cs4));
-        SpriteRenderer psr = a == 0 ? cs2 : (a == 1 ? cs3 : (a == 2 ? cs4 : cs1));
+        int comingSoonIndex = (cubeState - 1) % 4;
+        SpriteRenderer currentComingSoon = comingSoonIndex == 0 ? cs1 : (comingSoonIndex == 1 ? cs2 : (comingSoonIndex == 2 ? cs3 : cs4));
+        SpriteRenderer nextComingSoon = comingSoonIndex == 0 ? cs2 : (comingSoonIndex == 1 ? cs3 : (comingSoonIndex == 2 ? cs4 : cs1));
         // Coming-soon shows only past the finished levels and never in the demo build.
-        bool f = cubeState > SaveData.finishedLevels && !_Save.saveData.isDemo;
-        bool g = cubeState + 1 > SaveData.finishedLevels && !_Save.saveData.isDemo;
-        ppsr.color = new Color(maxAlpha, maxAlpha, maxAlpha, f ? newState : 0);
-        psr.color = new Color(maxAlpha, maxAlpha, maxAlpha, g ? oldState : 0);
+        bool showCurrentComingSoon = cubeState > SaveData.finishedLevels && !_Save.saveData.isDemo;
+        bool showNextComingSoon = cubeState + 1 > SaveData.finishedLevels && !_Save.saveData.isDemo;
+        currentComingSoon.color = new Color(maxAlpha, maxAlpha, maxAlpha, showCurrentComingSoon ? currentFaceAlpha : 0);
+        nextComingSoon.color = new Color(maxAlpha, maxAlpha, maxAlpha, showNextComingSoon ? nextFaceAlpha : 0);
         switch (cubeState)
         {
             case 1:
-                l1.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l2L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l2.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l1.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l2L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l2.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
             case 2:
-                l2.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l2L.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l3L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l3.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l2.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l2L.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l3L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l3.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
             case 3:
-                l3L.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l3.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l4L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l4.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l3L.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l3.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l4L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l4.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
             case 4:
-                l4L.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l4.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l5L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l5.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l4L.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l4.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l5L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l5.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
             case 5:
-                l5L.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l5.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l6L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l6.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l5L.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l5.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l6L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l6.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
             case 6:
-                l6L.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l6.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l7L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l7.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l6L.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l6.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l7L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l7.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
             case 7:
-                l7L.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l7.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l8L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l8.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l7L.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l7.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l8L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l8.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
             case 8:
-                l8L.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l8.color = new Color(maxAlpha, maxAlpha, maxAlpha, newState);
-                l9L.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
-                l9.color = new Color(maxAlpha, maxAlpha, maxAlpha, oldState);
+                l8L.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l8.color = new Color(maxAlpha, maxAlpha, maxAlpha, currentFaceAlpha);
+                l9L.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
+                l9.color = new Color(maxAlpha, maxAlpha, maxAlpha, nextFaceAlpha);
                 break;
         }
         // Enabling or disabling renderers only when the band changes avoids redoing it every
@@ -400,23 +400,23 @@ public class LevelSelectCube : ButtonBar
     {
         // Adding 45 rounds to the nearest face, e.g. rot 130 gives (175)/90 = stage 1.
         int stage = (int)(rotated + rotatedTemp + 45) / 90;
-        // b is false only for a demo save looking at a stage at or past demoLevels; then only the
+        // playableInBuild is false only for a demo save looking at a stage at or past demoLevels; then only the
         // full-game marker shows.
-        bool b = stage < SaveData.demoLevels || !_Save.saveData.isDemo;
+        bool playableInBuild = stage < SaveData.demoLevels || !_Save.saveData.isDemo;
         bool notUnclocked = stage > _Save.saveData.CurrentStages.UnlockedStage;
-        GameObject.Find("BlockedStar").GetComponent<Renderer>().enabled = notUnclocked && b;
-        GameObject.Find("BlockedText").GetComponent<Renderer>().enabled = notUnclocked && b;
+        GameObject.Find("BlockedStar").GetComponent<Renderer>().enabled = notUnclocked && playableInBuild;
+        GameObject.Find("BlockedText").GetComponent<Renderer>().enabled = notUnclocked && playableInBuild;
         GameObject.Find("BlockedText").GetComponent<TextMesh>().text = _Save.saveData.CurrentStages.GetStageUnlockStar(stage).ToString();
-        GameObject.Find("StarsPlace").GetComponent<Renderer>().enabled = !notUnclocked && b;
+        GameObject.Find("StarsPlace").GetComponent<Renderer>().enabled = !notUnclocked && playableInBuild;
 
         // Star count is cumulative: each higher medal sprite also shows the lower ones.
         int medal = _Save.saveData.CurrentStages.GetStageStar(stage);
-        GameObject.Find("LittleTutorial").GetComponent<Renderer>().enabled = medal >= StageInformation.TUTORIAL_DONE && b;
-        GameObject.Find("LittleChallenge").GetComponent<Renderer>().enabled = medal >= StageInformation.CHALLENGE_DONE && b;
-        GameObject.Find("LittleGold").GetComponent<Renderer>().enabled = medal >= StageInformation.GOLD && b;
-        GameObject.Find("LittleSilver").GetComponent<Renderer>().enabled = medal >= StageInformation.SILVER && b;
-        GameObject.Find("LittleBronze").GetComponent<Renderer>().enabled = medal >= StageInformation.BRONZE && b;
-        GameObject.Find("InFullGame").GetComponent<Renderer>().enabled = !b;
+        GameObject.Find("LittleTutorial").GetComponent<Renderer>().enabled = medal >= StageInformation.TUTORIAL_DONE && playableInBuild;
+        GameObject.Find("LittleChallenge").GetComponent<Renderer>().enabled = medal >= StageInformation.CHALLENGE_DONE && playableInBuild;
+        GameObject.Find("LittleGold").GetComponent<Renderer>().enabled = medal >= StageInformation.GOLD && playableInBuild;
+        GameObject.Find("LittleSilver").GetComponent<Renderer>().enabled = medal >= StageInformation.SILVER && playableInBuild;
+        GameObject.Find("LittleBronze").GetComponent<Renderer>().enabled = medal >= StageInformation.BRONZE && playableInBuild;
+        GameObject.Find("InFullGame").GetComponent<Renderer>().enabled = !playableInBuild;
     }
 
     /// <summary>
@@ -469,21 +469,21 @@ public class LevelSelectCube : ButtonBar
             if (realDelta > 50f)
                 realDelta = 50f;
             // Degrees turned = speed x ms x 2.2; at speed 0.55 and 20 ms that is 24.2 degrees.
-            Vector3 cons = new Vector3(0, speed * (realDelta) * 2.2f, 0);
-            transform.Rotate(cons);
+            Vector3 rotationStep = new Vector3(0, speed * (realDelta) * 2.2f, 0);
+            transform.Rotate(rotationStep);
             rotated += speed * (realDelta) * 2.2f;
-            float kFact = Mathf.Abs(speed);
-            float kSign = speed >= 0 ? 1 : -1;
-            if (kFact > 1)
-                kFact = 1;
+            float speedAbs = Mathf.Abs(speed);
+            float speedSign = speed >= 0 ? 1 : -1;
+            if (speedAbs > 1)
+                speedAbs = 1;
             else
             {
                 // Friction grows with speed and shrinks per ms; speeds above 1 are clamped to 1
                 // without decay.
-                kFact *= Mathf.Pow(1f - Mathf.Sqrt(kFact) / 100f, (realDelta));
-                kFact *= Mathf.Pow(0.9f, (realDelta) / 12f);
+                speedAbs *= Mathf.Pow(1f - Mathf.Sqrt(speedAbs) / 100f, (realDelta));
+                speedAbs *= Mathf.Pow(0.9f, (realDelta) / 12f);
             }
-            speed = kFact * kSign;
+            speed = speedAbs * speedSign;
 
             // Sine with period 90 degrees is zero at each face centre and pushes the cube toward
             // the nearest one.
@@ -493,15 +493,15 @@ public class LevelSelectCube : ButtonBar
             if (rotated < -20)
             {
                 speed = 0;
-                cons = new Vector3(0, -(rotated + 20), 0);
-                transform.Rotate(cons);
+                rotationStep = new Vector3(0, -(rotated + 20), 0);
+                transform.Rotate(rotationStep);
                 rotated += -(rotated + 20);
             }
             if (rotated > 740)
             {
                 speed = 0;
-                cons = new Vector3(0, 740 - rotated, 0);
-                transform.Rotate(cons);
+                rotationStep = new Vector3(0, 740 - rotated, 0);
+                transform.Rotate(rotationStep);
                 rotated += 740 - rotated;
             }
             ShowSprites();
@@ -530,19 +530,19 @@ public class LevelSelectCube : ButtonBar
         // Horizontal drag in screen heights, times 200, is degrees; sign is flipped so dragging
         // left turns forward.
         float rotVal = (curPoint - firstPoint) * 200f;
-        float rotItog = rotVal + rotated;
+        float rotTotal = rotVal + rotated;
         //Border
-        if (rotItog < 0)
+        if (rotTotal < 0)
         {
-            if (rotItog > -100)
-                rotVal += Mathf.Pow(-rotItog / 250f, 1.2f) * 250f;
+            if (rotTotal > -100)
+                rotVal += Mathf.Pow(-rotTotal / 250f, 1.2f) * 250f;
             else
                 rotVal = -rotated - 18;
         }
-        if (rotItog > 720)
+        if (rotTotal > 720)
         {
-            if (rotItog < 720 + 110)
-                rotVal -= Mathf.Pow((rotItog - 720) / 250f, 1.2f) * 250f;
+            if (rotTotal < 720 + 110)
+                rotVal -= Mathf.Pow((rotTotal - 720) / 250f, 1.2f) * 250f;
             else
                 rotVal = 736.7f - rotated;
         }

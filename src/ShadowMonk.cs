@@ -23,24 +23,24 @@ public class ShadowMonk : Person {
     /// </summary>
     void CalculatePos()
     {
-        int num = -1;
+        int slot = -1;
         bool goodPos =false;
         while(!goodPos)
         {
-            num++;
+            slot++;
             goodPos = true;
-            ShadowMonk[] sms = GamePlace.enemies.GetComponentsInChildren<ShadowMonk>();
-            foreach(ShadowMonk sm in sms)
+            ShadowMonk[] monks = GamePlace.enemies.GetComponentsInChildren<ShadowMonk>();
+            foreach(ShadowMonk monk in monks)
             {
-                if(sm == this)
+                if(monk == this)
                     continue;
-                if(sm.monkPosition == num)
+                if(monk.monkPosition == slot)
                 {
                     goodPos = false;
                 }
             }
         }
-        monkPosition = num;
+        monkPosition = slot;
         stopPoint = 3 - Mathf.Sqrt(monkPosition) * 1.3f + (monkPosition == 0 ? 0 : 0.7f);
         stopPoint = Mathf.Max(stopPoint, 0.5f);
     }
@@ -127,7 +127,7 @@ public class ShadowMonk : Person {
 
         // The walking direction follows the side of the stop point the monk is on.
         Direction = walk? (distanceToStop > 0) : true;
-        int livingPray = walk ? LIVE : ATACK;
-        animator.SetInteger("life", livingPray);
+        int animState = walk ? LIVE : ATACK;
+        animator.SetInteger("life", animState);
     }
 }

@@ -42,8 +42,8 @@ public class Wind : Effect
 		// that WindSound reads.
 		float valLast = Mathf.Min(3,(float) (totalTime.TotalSeconds - age.TotalSeconds))/3f;
 
-        float valVal = Mathf.Min(1, Value / 10f);
-		volume = valAge* valLast * valVal;
+        float strengthFactor = Mathf.Min(1, Value / 10f);
+		volume = valAge* valLast * strengthFactor;
 
 		// Spawns roughly Value/1.5 small gust sprites per second.
 		if ((age.TotalMilliseconds * Value / 1500) > windNum)
