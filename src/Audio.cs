@@ -22,10 +22,9 @@ class Audio
     static IEnumerator FadeCoroutine(AudioSource audio, float allSeconds, bool up, bool end)
     {
         if (up && end) { audio.time = 0; }
-        float maxVolume;
         // Fade-in climbs to the saved music volume. Fade-out starts from whatever volume is
         // playing now.
-        maxVolume = (up)?_Save.saveData.Music: audio.volume;
+        float maxVolume = (up)?_Save.saveData.Music: audio.volume;
         float vol;
         vol = (up) ? 0f : maxVolume;
 

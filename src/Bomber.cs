@@ -7,7 +7,7 @@ public class Bomber : Person {
     /// </summary>
     public override void ChangeState()
     {
-        Person p = null;
+        Person p;
         if (enemy)
         {
             p = FindFriendInRange(false, false);

@@ -87,8 +87,7 @@ public class Hypnosis : Effect {
 				// The hold lasts 1.1 times val with level 1 or above and 0.8 times otherwise, for
 				// example val 10 gives 11 s or 8 s.
 				float time = val * (star1?1.1f:0.8f);
-				int dieProbability = (int)val;
-				Hypno(selected, time, dieProbability);
+				Hypno(selected, time, (int)val);
 			}
 			else if(length > 160){
 				end = true;

@@ -291,11 +291,10 @@ public class SaveData : ISerializable
     {
         try
         {
-            SaveData saveData = new SaveData();
             using Stream openFileStream = File.Open(PlatformDependent.PathForDocumentsFile(filename), FileMode.Open);
             BinaryFormatter deserializer = new BinaryFormatter();
             deserializer.Binder = new VersionDeserializationBinder();
-            saveData = (SaveData)deserializer.Deserialize(openFileStream);
+            SaveData saveData = (SaveData)deserializer.Deserialize(openFileStream);
 
             openFileStream.Close();
             Music = saveData.music;
@@ -320,7 +319,7 @@ public class SaveData : ISerializable
             evolution3 = saveData.evolution3;
             history3 = saveData.history3;
         }
-        catch (FileNotFoundException e1)
+        catch (FileNotFoundException)
         {
             Debug.Log("New Save File");
         }
@@ -333,11 +332,10 @@ public class SaveData : ISerializable
     {
         try
         {
-            SaveData saveData = this;
             using Stream openFileStream = File.Open(PlatformDependent.PathForDocumentsFile(filename), FileMode.Create);
             BinaryFormatter serializer = new BinaryFormatter();
             serializer.Binder = new VersionDeserializationBinder();
-            serializer.Serialize(openFileStream, saveData);
+            serializer.Serialize(openFileStream, this);
             openFileStream.Close();
         }
         catch (Exception e)
@@ -353,10 +351,8 @@ public sealed class VersionDeserializationBinder : SerializationBinder
     {
         if (!string.IsNullOrEmpty(assemblyName) && !string.IsNullOrEmpty(typeName))
         {
-            Type typeToDeserialize = null;
             assemblyName = System.Reflection.Assembly.GetExecutingAssembly().FullName;
-            typeToDeserialize = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
-            return typeToDeserialize;
+            return Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
         }
         return null;
     }
