@@ -18,25 +18,24 @@ public class LevelSelectCube : ButtonBar
     float firstPoint, curPoint, lastDragPoint;
     DateTime lastDragTime;
     float tempSpeed, speed;
-    int cubeState, lastCubeState, medalNum;
+    int cubeState, lastCubeState, medalFrames;
     /// <summary>
-    /// Hides Component.transform and points at the cube mesh, so every rotation call here turns
-    /// that object, not this one.
+    /// The cube mesh's transform, which every rotation here turns.
     /// </summary>
-    Transform transform;
+    Transform cubeTransform;
 
     // Use this for initialization
     void Start()
     {
-        transform = GameObject.Find("RotatingRightCube").transform;
+        cubeTransform = GameObject.Find("RotatingRightCube").transform;
         lastUpdate = DateTime.Now;
         // Start angle is the saved stage times 90, e.g. stage 3 gives 270 degrees.
         rotated = _Save.saveData.CurrentStages.selectedStage * 90;
-        transform.Rotate(new Vector3(0, rotated, 0));
+        cubeTransform.Rotate(new Vector3(0, rotated, 0));
         rotatedTemp = 0;
         speed = 0;
         lastCubeState = 1;
-        medalNum = 0;
+        medalFrames = 0;
         l1 = GameObject.Find("level1").GetComponent<SpriteRenderer>();
         l2 = GameObject.Find("level2").GetComponent<SpriteRenderer>();
         l2L = GameObject.Find("level2_locked").GetComponent<SpriteRenderer>();
@@ -135,15 +134,15 @@ public class LevelSelectCube : ButtonBar
         // ChangeMedal
         if ((rot + 45) % 90 > 15 && (rot + 45) % 90 < 75)
         {
-            medalNum++;
+            medalFrames++;
             // The animator is only set when the counter first reaches 4, so it fires after four
             // updates in that window, not every frame.
-            if (medalNum >= 4 && medalNum == 4)
+            if (medalFrames >= 4 && medalFrames == 4)
                 GameObject.Find("Medal").GetComponent<Animator>().SetBool("in", true);
         }
         else
         {
-            medalNum = 0;
+            medalFrames = 0;
             GameObject.Find("Medal").GetComponent<Animator>().SetBool("in", false);
         }
 
@@ -470,7 +469,7 @@ public class LevelSelectCube : ButtonBar
                 realDelta = 50f;
             // Degrees turned = speed x ms x 2.2; at speed 0.55 and 20 ms that is 24.2 degrees.
             Vector3 rotationStep = new Vector3(0, speed * (realDelta) * 2.2f, 0);
-            transform.Rotate(rotationStep);
+            cubeTransform.Rotate(rotationStep);
             rotated += speed * (realDelta) * 2.2f;
             float speedAbs = Mathf.Abs(speed);
             float speedSign = speed >= 0 ? 1 : -1;
@@ -494,14 +493,14 @@ public class LevelSelectCube : ButtonBar
             {
                 speed = 0;
                 rotationStep = new Vector3(0, -(rotated + 20), 0);
-                transform.Rotate(rotationStep);
+                cubeTransform.Rotate(rotationStep);
                 rotated += -(rotated + 20);
             }
             if (rotated > 740)
             {
                 speed = 0;
                 rotationStep = new Vector3(0, 740 - rotated, 0);
-                transform.Rotate(rotationStep);
+                cubeTransform.Rotate(rotationStep);
                 rotated += 740 - rotated;
             }
             ShowSprites();
@@ -546,7 +545,7 @@ public class LevelSelectCube : ButtonBar
             else
                 rotVal = 736.7f - rotated;
         }
-        transform.localEulerAngles = new Vector3(0, rotVal + rotated, 0);
+        cubeTransform.localEulerAngles = new Vector3(0, rotVal + rotated, 0);
         rotatedTemp = rotVal;
         // Fling speed is sampled at most every 25 ms so tiny time steps do not blow up the ratio.
         if ((DateTime.Now - lastDragTime).TotalMilliseconds > 25)

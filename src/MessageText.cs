@@ -23,9 +23,9 @@ public class MessageText : ButtonBar
 	/// <summary>
 	/// Appends one line, then drops the oldest lines so that at most maxLine remain.
 	/// </summary>
-	public static void Write(string text1)
+	public static void Write(string line)
 	{
-		text = text + text1 + "\n";
+		text = text + line + "\n";
 		removeFirstLine (maxLine);
 	}
 
