@@ -137,7 +137,7 @@ public class LevelSelectCube : ButtonBar
             medalFrames++;
             // The animator is only set when the counter first reaches 4, so it fires after four
             // updates in that window, not every frame.
-            if (medalFrames >= 4 && medalFrames == 4)
+            if (medalFrames == 4)
                 GameObject.Find("Medal").GetComponent<Animator>().SetBool("in", true);
         }
         else
