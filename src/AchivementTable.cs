@@ -305,8 +305,8 @@ public class AchivementTable : MenuColumn {
 	{
 		// Achievement values are updated first so the icons below show the current unlock state.
 		SetGamePlayAchivements ();
-		foreach (Transform a in transform) {
-			GameObject go = a.gameObject;
+		foreach (Transform button in transform) {
+			GameObject go = button.gameObject;
 			int achiveNumber = -1;
 			// The name is read from ToString, which returns "name (GameObject)", so the number
 			// prefix is still at the start.
@@ -319,10 +319,10 @@ public class AchivementTable : MenuColumn {
 				&& _Save.saveData.CurrentStages.AllStar>1;
 			string battleCount = (noBattleYet)?
 				"?":_Save.saveData.CurrentGameHistory.battleCount.ToString();
-			string voidEnd = (noBattleYet)? "?" : ((_Save.saveData.CurrentGameHistory.battleCountAtEnd>0)?
+			string battleCountAtEndText = (noBattleYet)? "?" : ((_Save.saveData.CurrentGameHistory.battleCountAtEnd>0)?
 				_Save.saveData.CurrentGameHistory.battleCountAtEnd.ToString():"?");
 			GameObject.Find ("BattleCount").GetComponent<TextMesh>().text =
-				battleCount + " (" + voidEnd + ")";
+				battleCount + " (" + battleCountAtEndText + ")";
 
 			if (!name.Contains ("board")) {
 				// The achievement number is the text before the underscore at index 1 or 2: "3_x"
@@ -335,8 +335,8 @@ public class AchivementTable : MenuColumn {
 			if (achiveNumber >= 0) {
 				bool notAchived = (!_Save.saveData.CurrentGameHistory.GetAchivement (achiveNumber).unlocked);
 
-				foreach (Transform b in go.transform) {
-					GameObject bgo = b.gameObject;
+				foreach (Transform part in go.transform) {
+					GameObject bgo = part.gameObject;
 					
 					// A "Disable" child covers the icon while the achievement is still locked.
 					if (bgo.ToString ().Contains ("Disable")) {
@@ -375,15 +375,15 @@ public class AchivementTable : MenuColumn {
 						int.Parse(buttonName.Remove (1)) : int.Parse (buttonName.Remove (2));
 		}
 		Debug.Log(achiveNumber);
-		Achivement a = _Save.saveData.CurrentGameHistory.GetAchivement (achiveNumber);
+		Achivement achivement = _Save.saveData.CurrentGameHistory.GetAchivement (achiveNumber);
 
-		// Achievement 9 is shown divided by 100, and current progress is capped at 999 for
+		// Hear Me Roar is shown divided by 100, and current progress is capped at 999 for
 		// display.
-		MenuDialog.ShowAchivementDialog (this, buttonName, a.name,
-				a.picture,
-				Mathf.Min(999,(achiveNumber == 9)? a.currentPoint/100 : a.currentPoint),
-				(achiveNumber == 9)? a.minimumPoint/100 : a.minimumPoint, 
-		                                 a.shortText1, a.shortText2, a.text1, a.text2, a.text3);
+		MenuDialog.ShowAchivementDialog (this, buttonName, achivement.name,
+				achivement.picture,
+				Mathf.Min(999,(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? achivement.currentPoint/100 : achivement.currentPoint),
+				(achiveNumber == GameHistory.ACHI_HEAR_ME_ROAR)? achivement.minimumPoint/100 : achivement.minimumPoint, 
+		                                 achivement.shortText1, achivement.shortText2, achivement.text1, achivement.text2, achivement.text3);
 	}
 
 	/// <summary>
@@ -501,33 +501,32 @@ public class AchivementTable : MenuColumn {
 
 	void SetGamePlayAchivements()
 	{
-		// otherDatas[2] is the veteran mode flag.
-		bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [2];
+		// The veteran mode flag.
+		bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [GameHistory.DATA_DIFFICULTY_VETERAN];
 		int battleCount = _Save.saveData.CurrentGameHistory.battleCountAtEnd;
 		float totalScore = _Save.saveData.CurrentStages.GetTotalScore ();
 
-		// Score thresholds are 3000, 7000 and 10000. Passing false is used the same way for every
-		// call in this method.
-		_Save.saveData.CurrentGameHistory.SetAchivementValue (20, (totalScore>=3000)?1:0, false);
-		_Save.saveData.CurrentGameHistory.SetAchivementValue (21, (totalScore>=7000)?1:0, false);
-		_Save.saveData.CurrentGameHistory.SetAchivementValue (22, (totalScore>=10000)?1:0, false);
+		// Score thresholds are 3000, 7000 and 10000. false: no on-screen notice.
+		_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_3000, (totalScore>=3000)?1:0, false);
+		_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_7000, (totalScore>=7000)?1:0, false);
+		_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_10000, (totalScore>=10000)?1:0, false);
 		// A battleCountAtEnd of zero means the ending has not been reached, so these achievements
 		// are left unchanged.
 		if (battleCount > 0) {
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (23, 1, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED, 1, false);
 			// Only exactly 12 battles earns this achievement.
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (24, (battleCount == 12) ? 1 : 0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED_FAST, (battleCount == 12) ? 1 : 0, false);
 		}
 
 
 		//In veteran mode
 		if (veteran) {
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (25, (totalScore>=3000)?1:0, false);
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (26, (totalScore>=7000)?1:0, false);
-			_Save.saveData.CurrentGameHistory.SetAchivementValue (27, (totalScore>=10000)?1:0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_3000_VETERAN, (totalScore>=3000)?1:0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_7000_VETERAN, (totalScore>=7000)?1:0, false);
+			_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_SCORE_10000_VETERAN, (totalScore>=10000)?1:0, false);
 			if (battleCount > 0) {
-				_Save.saveData.CurrentGameHistory.SetAchivementValue (28, 1, false);
-				_Save.saveData.CurrentGameHistory.SetAchivementValue (29, (battleCount == 12) ? 1 : 0, false);
+				_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED_VETERAN, 1, false);
+				_Save.saveData.CurrentGameHistory.SetAchivementValue (GameHistory.ACHI_DRAGON_KILLED_FAST_VETERAN, (battleCount == 12) ? 1 : 0, false);
 			}
 		}
 	}
@@ -568,8 +567,8 @@ public class AchivementTable : MenuColumn {
 				if (check.currentPoint >= check.minimumPoint) {
 					switch (p) {
 					case Platform.GooglePlay:
-						string ggid = GetGooglePlayAchivementID (i);
-						UploadAchivement (Platform.GooglePlay, ggid);
+						string googlePlayId = GetGooglePlayAchivementID (i);
+						UploadAchivement (Platform.GooglePlay, googlePlayId);
 						break;
 					case Platform.Steam:
 						string steamId = GetSteamAchivemenID (i);
@@ -586,7 +585,7 @@ public class AchivementTable : MenuColumn {
 	void UploadLeaderBoards(Platform p)
 	{
 		if (!cacelled) {
-			bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [2];
+			bool veteran = _Save.saveData.CurrentGameHistory.otherDatas [GameHistory.DATA_DIFFICULTY_VETERAN];
 			//Stage highscores: 9
 			for (int i = 0; i < 9; i++) {
 				// Scores are sent as integers, scaled by 100 and then by 10, with the fraction
@@ -628,8 +627,8 @@ public class AchivementTable : MenuColumn {
 			if (bossrebirth >= 12) {
 				switch (p) {
 					case Platform.GooglePlay:
-						string GPlayIDTotal = (veteran) ? "GPGS_LEADERBOARD_VETERAN_NEED_FOR_BATTLE" : "GPGS_LEADERBOARD_NORMAL_NEED_FOR_BATTLE";
-						UploadLeaderboard (Platform.GooglePlay, GPlayIDTotal, bossrebirth, false);
+						string GPlayIDBoss = (veteran) ? "GPGS_LEADERBOARD_VETERAN_NEED_FOR_BATTLE" : "GPGS_LEADERBOARD_NORMAL_NEED_FOR_BATTLE";
+						UploadLeaderboard (Platform.GooglePlay, GPlayIDBoss, bossrebirth, false);
 						break;
 					case Platform.Steam:
 						string steamIdBoss = (veteran) ? "Count of battles needed to kill the beast in veteran mode" : "Count of battles needed to kill the beast";

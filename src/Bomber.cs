@@ -7,12 +7,12 @@ public class Bomber : Person {
     /// </summary>
     public override void ChangeState()
     {
-        Person p = null;
+        Person p;
         if (enemy)
         {
             p = FindFriendInRange(false, false);
-            bool w = IsWisardInRange(false);
-            actualHP = (w || p != null) ? 0 : actualHP;
+            bool wizardInRange = IsWisardInRange(false);
+            actualHP = (wizardInRange || p != null) ? 0 : actualHP;
         }
         else
         {

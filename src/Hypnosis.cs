@@ -21,10 +21,10 @@ public class Hypnosis : Effect {
     /// <param name="val">Jak silny.</param>
     /// <param name="value">Jak duży.</param>
 	public static IEnumerator StartHypno(float val, float value){
-		// Upgrade slot 8 holds 0, 1 or 2; level 1 lengthens the hold and level 2 adds the death
+		// The hypnosis upgrade slot holds 0, 1 or 2; level 1 lengthens the hold and level 2 adds the death
 		// roll when it ends.
-		star1 = _Save.saveData.CurrentEvolution.upgrades[8] >= 1;
-		star2 = _Save.saveData.CurrentEvolution.upgrades[8] == 2;
+		star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] >= 1;
+		star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.HYPNOSIS] == 2;
 		float waited = 0;
 		// Waits about 0.3 s of unpaused time before the beam appears; paused ticks do not count.
 		while (waited <= 0.3) {
@@ -87,8 +87,7 @@ public class Hypnosis : Effect {
 				// The hold lasts 1.1 times val with level 1 or above and 0.8 times otherwise, for
 				// example val 10 gives 11 s or 8 s.
 				float time = val * (star1?1.1f:0.8f);
-				int dieProbability = (int)val;
-				Hypno(selected, time, dieProbability);
+				Hypno(selected, time, (int)val);
 			}
 			else if(length > 160){
 				end = true;
@@ -108,10 +107,10 @@ public class Hypnosis : Effect {
 		// their own side.
 		if(p.ability.hypnotisable){
 			// The icon is placed just below the target's lifeBar child, which must exist.
-			Vector3 bloodTransform =  p.transform.Find("lifeBar").transform.localPosition;
+			Vector3 lifeBarPosition =  p.transform.Find("lifeBar").transform.localPosition;
 			GameObject inst = GamePlace.NewPrefabInstance(GameObject.Find("Hypnotise"));
 			inst.transform.parent = p.transform;
-			Vector3 pos = new Vector3(bloodTransform.x - 0.1f, bloodTransform.y - 0.2f, bloodTransform.z - 0.02f);
+			Vector3 pos = new Vector3(lifeBarPosition.x - 0.1f, lifeBarPosition.y - 0.2f, lifeBarPosition.z - 0.02f);
 			inst.transform.localPosition = pos;
 			inst.transform.localScale = new Vector3(1, 1, 1);
 			inst.GetComponent<CorpEffect>().enabled = true;
@@ -126,7 +125,7 @@ public class Hypnosis : Effect {
 			// restores this.
 			p.Enemy = false;
 			inst.GetComponent<Hypnosis>().alive = true;
-			if(p.Type == 15) _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(19,1);
+			if(p.Type == Person.SANDWORM) _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_MUAD_DIB,1);
 		}
 	}
 	
@@ -137,8 +136,8 @@ public class Hypnosis : Effect {
 			if(star2){
 				// With level 2 the chance to kill the target on release is dieProbability out of
 				// 100, so val 30 gives 30%.
-				bool d = Random.Range(0, 100) < dieProbability;
-				if(d) person.actualHP = 0;
+				bool dies = Random.Range(0, 100) < dieProbability;
+				if(dies) person.actualHP = 0;
 			}
 			anim.SetTrigger("end");
 			// The flag keeps the end trigger and the death roll from running more than once.

@@ -11,8 +11,8 @@ public class Wind : Effect
     static bool star1, star2;
 	public static void NewWind(float smallValue)
 	{
-        star1 = _Save.saveData.CurrentEvolution.upgrades[3] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[3] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WIND] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WIND] == 2;
 
 		GameObject windObject = GamePlace.NewPrefabInstance(GameObject.Find("Wind"));
 		windObject.transform.parent = effects.transform;
@@ -42,8 +42,8 @@ public class Wind : Effect
 		// that WindSound reads.
 		float valLast = Mathf.Min(3,(float) (totalTime.TotalSeconds - age.TotalSeconds))/3f;
 
-        float valVal = Mathf.Min(1, Value / 10f);
-		volume = valAge* valLast * valVal;
+        float strengthFactor = Mathf.Min(1, Value / 10f);
+		volume = valAge* valLast * strengthFactor;
 
 		// Spawns roughly Value/1.5 small gust sprites per second.
 		if ((age.TotalMilliseconds * Value / 1500) > windNum)
