@@ -246,7 +246,7 @@ public class Chamber : ButtonBar
 		yield return new WaitForSeconds(0.5f);
 		TransferScreen.StartScene();
 
-		if(_Save.saveData.CurrentGameHistory.otherDatas[1]) {
+		if(_Save.saveData.CurrentGameHistory.otherDatas[GameHistory.DATA_DIFFICULTY_SETTED]) {
 			TableIn();
 		}
 	}
@@ -659,7 +659,7 @@ class Cheets : ButtonBar
 			}
 			else if(buttonName == ExtraStarButton.name) {
 				for(int i = 0; i < 10; i++) {
-					if(_Save.saveData.CurrentStages.GetStageStar(i) != 5) {
+					if(_Save.saveData.CurrentStages.GetStageStar(i) != StageInformation.CHALLENGE_DONE) {
 						_Save.saveData.CurrentStages.AddOneStar(i);
 						break;
 					}

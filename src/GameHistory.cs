@@ -21,10 +21,9 @@ public class GameHistory:ISerializable {
 
 	public bool[] enemies = new bool[36];
 	/// <summary>
-	/// TIPS is declared further down, but a const is fixed when the program is compiled, so this
-	/// array always has 30 slots, one per ACHI_ index 0 to 29.
+	/// One slot per ACHI_ index 0 to 29.
 	/// </summary>
-	public int[] achivements = new int[TIPS];
+	public int[] achivements = new int[30];
 	
 	/// <summary>
 	/// Indexed by the DATA_ constants and by tip numbers; getUnlockedTutorialList only scans the
@@ -187,64 +186,64 @@ public class GameHistory:ISerializable {
 		Achivement ach;
 
 		switch (num) {
-		case 0:
+		case ACHI_BEAT_GIMLI:
 			ach = new Achivement(43, Achivements [num], "Beat Gimli", "Kill more orcs and goblins", "than gimli in the", "battle of Helm's Deep", "killed goblins", "in one battle:");
 			break;
-		case 1:
-			ach = new Achivement(ACHI_MR_FREEZE, Achivements [num], "Some Call Me Tim", "Summon up fire", "without flint", "or tinder", "fire spells", "in one fight:");
+		case ACHI_TIM:
+			ach = new Achivement(15, Achivements [num], "Some Call Me Tim", "Summon up fire", "without flint", "or tinder", "fire spells", "in one fight:");
 			break;
-		case 2:
-			ach = new Achivement(ACHI_MR_FREEZE, Achivements [num], "Good Companion", "Achieve a life long", "friendship with", "a not human", "Enemies killed by", "Fenrir in 1 fight:");
+		case ACHI_GOOD_COMPANION:
+			ach = new Achivement(15, Achivements [num], "Good Companion", "Achieve a life long", "friendship with", "a not human", "Enemies killed by", "Fenrir in 1 fight:");
 			break;
-		case 3:
+		case ACHI_COIN_COLLECTOR:
 			ach = new Achivement(99, Achivements [num], "Coin Collector", "collect as many coins", "in one fight, which equals", "one green mushroom", "coins collected", " in one fight:");
 			break;
-		case 4:
+		case ACHI_VULCAN:
 			ach = new Achivement(450, Achivements [num], "Vulcan", "Live Long", "And", "Prosper", "longest life", "in seconds:");
 			break;
-		case 5:
+		case ACHI_RIPLEY:
 			ach = new Achivement(5, Achivements [num], "Like Ripley", "Burn all", "eggs without", "mercy", "Eggs", "Destroyed:");
 			break;
-		case 6:
+		case ACHI_THE_DOC:
 			ach = new Achivement(50, Achivements [num], "The Doc", "the only power source capable","of generating 1.21 gigawatts of","electricity is a bolt of lightning", "gem value in one", "lightning spell:");
 			break;
-		case 7:
+		case ACHI_OPPENHEIMER:
 			ach = new Achivement(75, Achivements [num], "Oppenheimer", "Unleash the", "greatest energy", "in the game", "gem value in", "one spell:");
 			break;
-		case 19:
-			ach = new Achivement(ACHI_HUMAN_OR_WOLF, Achivements [num], "Muad'Dib", "tame 10 sandworms", "and prove that you're", "the Chosen One", "Hypnotised", "sandWorms:");
+		case ACHI_MUAD_DIB:
+			ach = new Achivement(10, Achivements [num], "Muad'Dib", "tame 10 sandworms", "and prove that you're", "the Chosen One", "Hypnotised", "sandWorms:");
 			break;
-		case 17:
-			ach = new Achivement(ACHI_HUMAN_OR_WOLF, Achivements [num], "master of puppets", "I'm pulling your strings,", "Twisting your mind and ", "smashing your dreams", "Enemies killed by", "hypnotised ones:");
+		case ACHI_PUPPPET_MASTER:
+			ach = new Achivement(10, Achivements [num], "master of puppets", "I'm pulling your strings,", "Twisting your mind and ", "smashing your dreams", "Enemies killed by", "hypnotised ones:");
 			break;
-		case 15:
+		case ACHI_MR_FREEZE:
 			ach = new Achivement(100, Achivements [num], "Mr. Freeze", "Make The World", "A Much Cooler Place", "And freeze 100 enemies", "Freezed", "enemies:");
 			break;
-		case 8:
+		case ACHI_GOOD_BORGIA:
 			ach = new Achivement(150, Achivements [num], "A Borgia", "Kill your", "enemies with", "Poison", "enemies killed", "by poison:");
 			break;
-		case 12:
+		case ACHI_TAKE_WHAT_YA_CAN:
 			ach = new Achivement(999, Achivements [num], "Take what ye can!", "Give nothin' back!", String.Empty, String.Empty, "stealed gold", "from pirates:");
 			break;
-		case 13:
-			ach = new Achivement(ACHI_HUMAN_OR_WOLF, Achivements [num], "The bad guy", "Join the dark side! We teach","you everything about warfare,","except for shooting, sorry.", "shots missed with", "blunderbuss:");
+		case ACHI_THE_BAD_GUY:
+			ach = new Achivement(10, Achivements [num], "The bad guy", "Join the dark side! We teach","you everything about warfare,","except for shooting, sorry.", "shots missed with", "blunderbuss:");
 			break;
-		case 14:
+		case ACHI_ITS_ALIVE:
 			ach = new Achivement(150, Achivements [num], "It's Alive!!!", "Hahahhaha ahahihihi hihi", "HuHuHu Hahaha!!!!", String.Empty, "Enemies", "Resurrected:");
 			break;
-		case 10:
+		case ACHI_HUMAN_OR_WOLF:
 			ach = new Achivement(100, Achivements [num], "Human or Wolf", "Be the connection", "between the human world", "and nature", "direwolf", "summoned:");
 			break;
-		case 18:
-			ach = new Achivement(TIPS, Achivements [num], "Circe", "Use Circe's","magic potion to transform","Your enemies into animals", "transformed", "enemies");
+		case ACHI_CIRCE:
+			ach = new Achivement(30, Achivements [num], "Circe", "Use Circe's","magic potion to transform","Your enemies into animals", "transformed", "enemies");
 			break;
-		case 11:
+		case ACHI_HIPPOCRATES:
 			ach = new Achivement(100, Achivements [num], "Hippocrates", "Be the greatest", "doctor in", "The history", "allies", "healed:");
 			break;
-		case 9:
+		case ACHI_HEAR_ME_ROAR:
 			ach = new Achivement(9900, Achivements [num], "Hear Me Roar", "Make your family","The richest power","of the continent","all the golds", "collected /100:");
 			break;
-		case 16:
+		case ACHI_EXPECTO_PATRONUM:
 			ach = new Achivement(50, Achivements [num], "Expecto Patronum", "Only the greatest", "wizards can kill dementors.", "Time to prove Yourself!", "defeated", "dementors:");
 			break;
 

@@ -145,7 +145,7 @@ public class Wizard : MonoBehaviour
 				if(lifePoint<=0) 
 				{
                     // Outside training, death ends the game. In training the wizard stays at zero
-                    // HP, a type 4 spell is cast, and every enemy is set to zero HP instead.
+                    // HP, a LIFEDRAIN spell is cast, and every enemy is set to zero HP instead.
                     if(GamePlace.Mode!=GameMode.TRAINING)
 					{
 						lifePoint=0;
@@ -156,7 +156,7 @@ public class Wizard : MonoBehaviour
                     }
 					else 
 					{
-						Spell.NewSpell(4,0, 0, 0 );
+						Spell.NewSpell(LIFEDRAIN,0, 0, 0 );
                         foreach (Person p in GamePlace.enemies.GetComponentsInChildren<Person>())
                             p.actualHP = 0;
 					}
@@ -259,11 +259,11 @@ public class Wizard : MonoBehaviour
 		// Pretending the last hit was a minute ago keeps the strike-back glow in Update fully
 		// transparent at the start.
 		lastAtackedTime = DateTime.Now-new TimeSpan(0,1,0);
-		SerennityStar1=_Save.saveData.CurrentEvolution.upgrades[15]>=1;
-		SerennityStar2=_Save.saveData.CurrentEvolution.upgrades[15]>=2;
-		SerennityStar3=_Save.saveData.CurrentEvolution.upgrades[15]>=3;
-		SerennityStar4=_Save.saveData.CurrentEvolution.upgrades[15]>=4;
-		SerennityStar5=_Save.saveData.CurrentEvolution.upgrades[15]>=5;
+		SerennityStar1=_Save.saveData.CurrentEvolution.upgrades[Evolution.SERENITY]>=1;
+		SerennityStar2=_Save.saveData.CurrentEvolution.upgrades[Evolution.SERENITY]>=2;
+		SerennityStar3=_Save.saveData.CurrentEvolution.upgrades[Evolution.SERENITY]>=3;
+		SerennityStar4=_Save.saveData.CurrentEvolution.upgrades[Evolution.SERENITY]>=4;
+		SerennityStar5=_Save.saveData.CurrentEvolution.upgrades[Evolution.SERENITY]>=5;
 		Restart();
 	}
 	
@@ -275,9 +275,9 @@ public class Wizard : MonoBehaviour
 		serenityRealValue=0;
 		serenityShownValue=0;
 		invulnerable = false;
-		// The shield capacity is twice maxHP, or three times with upgrade 10 at level 2 or higher.
+		// The shield capacity is twice maxHP, or three times with the shield upgrade at level 2 or higher.
 		// Example: maxHP 100 gives 200 or 300.
-		shieldMaxPoint=ability.maxHP * (_Save.saveData.CurrentEvolution.upgrades[10] >= 2 ? 3 : 2);
+		shieldMaxPoint=ability.maxHP * (_Save.saveData.CurrentEvolution.upgrades[Evolution.SHIELD] >= 2 ? 3 : 2);
 		// A shield still up or still in its 0.75 s fade is emptied, and the "quick" flag keeps it
 		// animating while paused (see Update).
 		if(isShieldOn())
@@ -318,8 +318,8 @@ public class Wizard : MonoBehaviour
 	public static void ShieldUp(float value)
 	{
 		// Shield gain scales with magic. Example: value 50 and magic 20 give 30 points at 0.03, or
-		// 40 at 0.04 with upgrade 10 at level 2 or higher.
-		value *= ability.magic * (_Save.saveData.CurrentEvolution.upgrades[10] >= 2 ? 0.04f : 0.03f);
+		// 40 at 0.04 with the shield upgrade at level 2 or higher.
+		value *= ability.magic * (_Save.saveData.CurrentEvolution.upgrades[Evolution.SHIELD] >= 2 ? 0.04f : 0.03f);
 		shieldPoint = Mathf.Min(value+shieldPoint, shieldMaxPoint);
 		shieldUpStart = DateTime.Now;
 		shieldDownStart = DateTime.Now;
@@ -396,10 +396,10 @@ public class Wizard : MonoBehaviour
 				shieldPoint-=value;
 				shieldPoint=Mathf.Max(shieldPoint, 0);
 				FreshShield();
-				// With upgrade 10, a quarter of the damage absorbed by the shield is reflected to
+				// With the shield upgrade, a quarter of the damage absorbed by the shield is reflected to
 				// a living attacker. The absorbed damage does not reach HP, so the return value is
 				// 0.
-				if(_Save.saveData.CurrentEvolution.upgrades[10] >= 1 && p != null && p.State != 4) {
+				if(_Save.saveData.CurrentEvolution.upgrades[Evolution.SHIELD] >= 1 && p != null && p.State != Person.DEATH) {
 					p.Atacked(type, value / 4, p);
 				}
 			}
@@ -423,15 +423,15 @@ public class Wizard : MonoBehaviour
 	
 	static void AtackWithoutShield(int type, float value)
 	{
-		Sounds.PlaySound(19);
+		Sounds.PlaySound(Sounds.HMMM);
 		// In the tutorial, a hit that would drop HP below 5 leaves exactly 5, so the player cannot
 		// die there.
 		if(GamePlace.Mode == GameMode.TUTORIAL && ActualHP < value + 5)
 			ActualHP = 5;
 		else switch (type)
 		{
-			case 1: // LIGHTNING
-				// Lightning is reduced by sqrt(armor)%. Example: armor 400 gives sqrt 20, so 80%
+			case Person.NORMALATACK:
+				// A normal attack is reduced by sqrt(armor)%. Example: armor 400 gives sqrt 20, so 80%
 				// of the damage lands. Armor of 10000 or more makes total zero or negative, which
 				// heals.
 				float total = (1 -(Mathf.Sqrt(ability.armor)/100));
@@ -439,10 +439,10 @@ public class Wizard : MonoBehaviour
 					UnityEngine.Debug.Log("ERROR");
 				ActualHP-=(value * total);
 				break;
-			case 4: // FIRE
+			case Person.POISON:
 					ActualHP-=value;
 					break;
-			default: // ANCIENT
+			default:
 				ActualHP-=value;
 				break;
 		}
@@ -461,15 +461,15 @@ public class Wizard : MonoBehaviour
                 float add = (num / GamePlace.timeMultiplier()) * ratio;
                 _Save.saveData.CurrentEvolution.Gold += add;
                 
-                if (type == 20 ||  // normal gold
-                    type == 18 || // common drag
-                    type == 17 || // sand drag
-                    type == 19 // silver drag
+                if (type == Person.CAPTAIN_BILL ||  // the pirates
+                    type == Person.JIM ||
+                    type == Person.JACK ||
+                    type == Person.JOHN
                     )
-                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(12, (int)add);
+                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_TAKE_WHAT_YA_CAN, (int)add);
                     
-                if (type != 22)	// lava drag
-                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(9, (int)add);
+                if (type != Person.FAUN)	// not the faun's theft
+                    _Save.saveData.CurrentGameHistory.IncreaseAchivementValue(GameHistory.ACHI_HEAR_ME_ROAR, (int)add);
             }
         }
 	}
@@ -509,27 +509,27 @@ public class Wizard : MonoBehaviour
 		Spell.NewSpell(type, baseValue, value, realValue);
 		switch(type)
 		{
-		case 2:staticObject.StartCoroutine(SwordMove2(1, 2));break;
-		case 7:staticObject.StartCoroutine(StaveMove2(1.5f,0));break;
+		case EARTHSPIKE:staticObject.StartCoroutine(SwordMove2(1, 2));break;
+		case LIGHTNINGSTRIKE:staticObject.StartCoroutine(StaveMove2(1.5f,0));break;
 
-		case 1:staticObject.StartCoroutine(StaveMove2(0.5f,0));break;
+		case FIREBALL:staticObject.StartCoroutine(StaveMove2(0.5f,0));break;
 
-		case 4:StaveMove1();break;
-		case 3:StaveMove1();break;
-		case 0:
+		case LIFEDRAIN:StaveMove1();break;
+		case WINDWAVE:StaveMove1();break;
+		case WATERCANON:
 			// Example: value 12 gives sqrt(sqrt(36)) times 1.8, about 2.82 s, plus 0.75 s of stave
 			// animation.
 			float time=Mathf.Sqrt(Mathf.Sqrt(value*3))*1.8f;
 			staticObject.StartCoroutine(StaveMove2(time+0.75f,0));
 			break;
-		case 6:staticObject.StartCoroutine(SwordMove2(3, 1));break;
-		case 5:UseWeapon();break;
-		case 10:StaveMove1();break;
-		case 13:StaveMove1();break;
-		case 14:staticObject.StartCoroutine(StaveMove2(0.7f, 1));break;
-		case 8:staticObject.StartCoroutine(StaveMove2(1.5f, 0));break;
-		case 9:StaveMove1();break;
-		case 11:staticObject.StartCoroutine(SwordMove2(2, 2));break;
+		case WATERSHIELD:staticObject.StartCoroutine(SwordMove2(3, 1));break;
+		case SWORDCUT:UseWeapon();break;
+		case SHIELD:StaveMove1();break;
+		case MUD:StaveMove1();break;
+		case FREEZE:staticObject.StartCoroutine(StaveMove2(0.7f, 1));break;
+		case HYPNOSIS:staticObject.StartCoroutine(StaveMove2(1.5f, 0));break;
+		case POISONING:StaveMove1();break;
+		case GUARDIANSPIRIT:staticObject.StartCoroutine(SwordMove2(2, 2));break;
 		case 15:break;
 		}
 	}
@@ -642,7 +642,7 @@ public class Wizard : MonoBehaviour
 				{
 					float distanceRatio=(3-p.Position)/3f;
 					float enemyDamage = damage*distanceRatio;
-					if( enemyDamage >0 && p.Type!=-5 && p.Type!=-3 ) // -5 and -3 are about shield enemies
+					if( enemyDamage >0 && p.Type!=Person.FIREBALL_ENEMY && p.Type!=Person.ICE_MAGIC ) // projectiles are not burnt
 						p.Atacked(0, enemyDamage );
 				}
 				if(SerennityStar5 && lifePoint>0)
@@ -675,7 +675,7 @@ public class Wizard : MonoBehaviour
 			StaminaBar_m.transform.localScale= new Vector3(1-Stamina,1,1);
 		}
 		lastUpdate=DateTime.Now;
-		if(_Save.saveData.CurrentEvolution.upgrades[10] >= 1 ) 
+		if(_Save.saveData.CurrentEvolution.upgrades[Evolution.SHIELD] >= 1 ) 
 		{
 			// The strike-back glow fades out over 0.5 s after a recorded hit.
 			float ratio= 1-Mathf.Min(1,2*(float)((DateTime.Now-lastAtackedTime).TotalSeconds));
