@@ -106,7 +106,7 @@ public class Arrow : Effect
 
             // Degrees from radians (180/pi). At the apex vY is 0, so the division gives infinity
             // and Atan returns 90.
-            float arctan = 57.29578f * Mathf.Atan((vX0 / vY));        //uhel
+            float arctan = Mathf.Rad2Deg * Mathf.Atan((vX0 / vY));        //uhel
 
             // Maps the angle into 0..180 so the rising and falling halves rotate continuously; the
             // -45 offsets the sprite's drawn angle.
@@ -138,9 +138,9 @@ public class Arrow : Effect
             foreach (Person enemy in enemies)
             {
                 // Hit only when inside the body horizontally and between the target's floating
-                // offset and nose height; State 4 targets are skipped.
+                // offset and nose height; dead targets are skipped.
                 if (enemy.Distance(X / r) == 0 && GamePlace.PixelToLength(enemy.ability.noseHeight) > Y / r
-                    && GamePlace.PixelToLength(enemy.ability.floating) < Y / r && enemy.State != 4)
+                    && GamePlace.PixelToLength(enemy.ability.floating) < Y / r && enemy.State != Person.DEATH)
                 {
                     target = enemy;
                     inTarget = true;
@@ -151,7 +151,7 @@ public class Arrow : Effect
                     GetComponent<Animator>().SetTrigger("in");
                     GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("arrowin", typeof(Sprite)).asset as Sprite;
 
-                    enemy.Atacked(1, value, this.archer);
+                    enemy.Atacked(Person.NORMALATACK, value, this.archer);
                     break;
                     //target hit
                 }
@@ -166,14 +166,14 @@ public class Arrow : Effect
                 GetComponent<Animator>().SetTrigger("in");
                 transform.parent = wizard.transform;
                 GetComponent<SpriteRenderer>().sprite = Resources.LoadAsync("arrowin", typeof(Sprite)).asset as Sprite;
-                Wizard.Atacked(1, value, this.archer);
+                Wizard.Atacked(Person.NORMALATACK, value, this.archer);
             }
         }
         else
         {
             if(target != null)
             {
-                if(target.State == 4)
+                if(target.State == Person.DEATH)
                 {
                     Determinate();
                 }

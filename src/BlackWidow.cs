@@ -52,8 +52,8 @@ public class BlackWidow : Person {
     }
 
     public void Oviposit() {
-        // Spawns type -2 0.4 units ahead of the spider.
-        Person.StartNewPerson(-2, GamePlace.LengthToPixel(Position + 0.4f));
+        // Spawns an ice spider egg 0.4 units ahead of the spider.
+        Person.StartNewPerson(ICE_SPIDER_EGG, GamePlace.LengthToPixel(Position + 0.4f));
     }
 
     public override float Atacked(int type, float value, Person atacker)

@@ -21,8 +21,8 @@ public class EarthSpikes : Effect
     public void NewEarthSpikesSpell(float val, float value)
     {
         pos_Z = 0;
-        star1 = _Save.saveData.CurrentEvolution.upgrades[2]>=1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[2] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.EARTH_SPIKES]>=1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.EARTH_SPIKES] == 2;
         GameObject newObj = GamePlace.NewPrefabInstance(this.gameObject);
         newObj.transform.position = transform.position;
         newObj.transform.parent = effects.transform;
@@ -47,7 +47,7 @@ public class EarthSpikes : Effect
         this.gameObject.GetComponent<Animator>().SetInteger("Power", size);
         this.gameObject.GetComponent<Animator>().SetTrigger("Start");
 
-        PlaySound(24);
+        PlaySound(Sounds.EARTH_SPIKES);
         // Only every other 0.2-wide slot gets a dust cloud.
         if((int)(position/0.2)%2==1)
         {
@@ -101,7 +101,7 @@ public class EarthSpikes : Effect
                 {
                     // Damage per second scaled by frame time, stronger near the centre
                     // (0.4-distance), doubled or tripled by the upgrade.
-                    enemyList[i].Atacked(1, maxhp * (val + value / 20f) * 0.075f * Wizard.Strength * (0.4f-distance) * (star2?3:2) * (float)lastFreshTimeSpan.TotalSeconds);
+                    enemyList[i].Atacked(Person.NORMALATACK, maxhp * (val + value / 20f) * 0.075f * Wizard.Strength * (0.4f-distance) * (star2?3:2) * (float)lastFreshTimeSpan.TotalSeconds);
                     if (enemyList[i].ability.moveable)
                     {
                         // Pushback grows with power and shrinks with weight.

@@ -20,8 +20,8 @@ public class WaterCannon : Effect
     static bool star1, star2;
     public static IEnumerator StartWaterCannon(float val, float value)
     {
-        star1 = _Save.saveData.CurrentEvolution.upgrades[0] >= 1;
-        star2 = _Save.saveData.CurrentEvolution.upgrades[0] == 2;
+        star1 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_CANNON] >= 1;
+        star2 = _Save.saveData.CurrentEvolution.upgrades[Evolution.WATER_CANNON] == 2;
         yield return new WaitForSeconds(0.3f);
         GameObject waterCannonObj = GamePlace.NewPrefabInstance(GameObject.Find("WaterCannon"));
         waterCannonObj.transform.parent = GamePlace.effects.transform;

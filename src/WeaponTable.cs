@@ -253,17 +253,17 @@ public static bool CanYouBuyStave( int i){
         }
 
 
-        // Level 0 uses dialog type 1, level 4 (maxed) uses 0, and any other level uses 2.
+        // Level 0 uses the GET_IT dialog, level 4 (maxed) uses NO_BUTTON, and any other level uses UPGRADE.
         switch (level)
         {
             case 0:
-                dialogType = 1;
+                dialogType = MenuDialog.GET_IT;
                 break;
             case 4:
-                dialogType = 0;
+                dialogType = MenuDialog.NO_BUTTON;
                 break;
             default:
-                dialogType = 2;
+                dialogType = MenuDialog.UPGRADE;
                 break;
         }
         MenuDialog.ShowEquipmentDialog(this, buttonName, dialogType, resorceName, wa.name, wa.text1, wa.text2, wa.text3, wa.price, wa.maxHP,  wa.strength, wa.magic, wa.armor,false);

@@ -129,6 +129,7 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 57.29578f;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Atan(float f) { return (float)Math.Atan(f); }
