@@ -223,13 +223,13 @@ public class Chamber : ButtonBar
 
 	public static void UpdateMaterials()
 	{
-		int res = (int)_Save.saveData.CurrentEvolution.Gold;
+		int gold = (int)_Save.saveData.CurrentEvolution.Gold;
 		string goldStr;
-		if(res < 1000) {
-			goldStr = res.ToString();
+		if(gold < 1000) {
+			goldStr = gold.ToString();
 		}
 		else {
-			goldStr = res.ToString("0 000");
+			goldStr = gold.ToString("0 000");
 		}
 		GameObject.Find("GoldText").GetComponent<TextMesh>().text = goldStr;
 		GameObject.Find("LevelPointsTextFree").GetComponent<TextMesh>().text = Evolution.FreeStars.ToString();
@@ -265,12 +265,12 @@ public class Chamber : ButtonBar
 
 	void Update()
 	{
-		float f = (float)(DateTime.Now - lastFresh).TotalSeconds * 0.2f;
+		float step = (float)(DateTime.Now - lastFresh).TotalSeconds * 0.2f;
 		lastFresh = DateTime.Now;
 		switch(wizardWalkState) {
 			case RIGHTWALK:
 				Wizard.transform.localScale = new Vector3(1, 1, 1);
-				Wizard.transform.localPosition = new Vector3(Wizard.transform.localPosition.x + f, 0, -1.5f);
+				Wizard.transform.localPosition = new Vector3(Wizard.transform.localPosition.x + step, 0, -1.5f);
 				if(Wizard.transform.localPosition.x > 1.12f && Wizard.transform.localPosition.x <= 1.128f && _Save.saveData.CurrentEvolution.upgrades[(int)wizardsUpgrades.FastAttack] > 0
 				|| Wizard.transform.localPosition.x > 1.35f && Wizard.transform.localPosition.x <= 1.358f && _Save.saveData.CurrentEvolution.upgrades[(int)wizardsUpgrades.FastAttack] == 0) {
 					if(UnityEngine.Random.Range(1, 3) == 1) {
@@ -298,7 +298,7 @@ public class Chamber : ButtonBar
 				break;
 			case LEFTWALK:
 				Wizard.transform.localScale = new Vector3(-1, 1, 1);
-				Wizard.transform.localPosition = new Vector3(Wizard.transform.localPosition.x - f, 0, -1.5f);
+				Wizard.transform.localPosition = new Vector3(Wizard.transform.localPosition.x - step, 0, -1.5f);
 				if(Wizard.transform.localPosition.x > 1.42) {
 					if(Wizard.transform.localPosition.x <= 1.428f && UnityEngine.Random.Range(1, 3) == 1) {
 						wizardWalkState = LEFTSTAND;
@@ -563,19 +563,19 @@ class Cheets : ButtonBar
 
 		public bool EndOf(List<CheetButton> buttons)
 		{
-			bool bol = true;
+			bool matches = true;
 			if(buttons.Count >= cheetCode.Length) {
 				for(int i = 1; i <= cheetCode.Length; i++) {
 					if(cheetCode[cheetCode.Length - i] != buttons[buttons.Count - i]) {
-						bol = false;
+						matches = false;
 						break;
 					}
 				}
 			}
 			else {
-				bol = false;
+				matches = false;
 			}
-			if(bol) {
+			if(matches) {
 				return true;
 			}
 			else {
@@ -585,19 +585,19 @@ class Cheets : ButtonBar
 
 		public bool BeginsWith(List<CheetButton> cheetBegin)
 		{
-			bool bol = true;
+			bool matches = true;
 			if(cheetBegin.Count <= cheetCode.Length) {
 				for(int i = 0; i < cheetBegin.Count; i++) {
 					if(cheetCode[i] != cheetBegin[i]) {
-						bol = false;
+						matches = false;
 						break;
 					}
 				}
 			}
 			else {
-				bol = false;
+				matches = false;
 			}
-			if(bol) {
+			if(matches) {
 				return true;
 			}
 			else {

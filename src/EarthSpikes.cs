@@ -90,7 +90,7 @@ public class EarthSpikes : Effect
         }
         const float constVal = 300f / 2f;
         // Damage scale drops as strength rises, balancing the Wizard.Strength factor below.
-        float maxhp = constVal / (Wizard.Strength + 150f);
+        float damageScale = constVal / (Wizard.Strength + 150f);
         if (age.TotalSeconds < 0.5)
         {
             //damage every enemy in reach
@@ -101,7 +101,7 @@ public class EarthSpikes : Effect
                 {
                     // Damage per second scaled by frame time, stronger near the centre
                     // (0.4-distance), doubled or tripled by the upgrade.
-                    enemyList[i].Atacked(Person.NORMALATACK, maxhp * (val + value / 20f) * 0.075f * Wizard.Strength * (0.4f-distance) * (star2?3:2) * (float)lastFreshTimeSpan.TotalSeconds);
+                    enemyList[i].Atacked(Person.NORMALATACK, damageScale * (val + value / 20f) * 0.075f * Wizard.Strength * (0.4f-distance) * (star2?3:2) * (float)lastFreshTimeSpan.TotalSeconds);
                     if (enemyList[i].ability.moveable)
                     {
                         // Pushback grows with power and shrinks with weight.

@@ -57,8 +57,8 @@ public class PixelCounter : MonoBehaviour
             {
                 // Digits fill from the right. With 3 renderers and value 47 they show 0,4,7;
                 // higher digits drop out.
-                int value = this.value/Pow(10, i) % 10;
-                digits[digits.Length - i - 1].sprite = numbers[value];
+                int digit = this.value/Pow(10, i) % 10;
+                digits[digits.Length - i - 1].sprite = numbers[digit];
             }
         else
             value = lastValue;

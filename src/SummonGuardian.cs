@@ -20,11 +20,11 @@ public class SummonGuardian : MonoBehaviour {
 			star2 = _Save.saveData.CurrentEvolution.upgrades[Wizard.GUARDIANSPIRIT] == 2;
 			// Up to 2 living guardians are allowed, or 4 with level 1 or above.
 			int max = star1? 4 : 2;
-			int num = 0;
+			int count = 0;
 			foreach(Person f in GamePlace.friends.GetComponentsInChildren<Person>()){
-				if(f.Type == Person.GOLEM_PERSON && f.State != Person.DEATH) num++;
+				if(f.Type == Person.GOLEM_PERSON && f.State != Person.DEATH) count++;
 			}
-			return num < max;
+			return count < max;
 		}
 	}
 	
@@ -36,14 +36,14 @@ public class SummonGuardian : MonoBehaviour {
 	public static void Summon(float val, float value){
 		// Stage 3 of the tutorial uses fixed guardian stats, 50 HP and 10 strength.
 		bool half = _Save.saveData.CurrentStages.currentStage == 3 && GamePlace.Mode == GameMode.TUTORIAL;
-		PersonAbility a = PersonAbility.GetPersonAbility(Person.GOLEM_PERSON);
+		PersonAbility ability = PersonAbility.GetPersonAbility(Person.GOLEM_PERSON);
 		float rate = star2?1.33f:1.0f;
 		// val is capped at 35, so HP is (35 + value·0.005)·Magic·0.3 at most, plus 33% with level
 		// 2.
 		float val2 = Mathf.Min(35, val);
-		a.maxHP = half? 50 : (val2 + value*0.005f)*Wizard.Magic*0.3f*rate;
-		a.instanceHP = a.maxHP;
-		a.strength = half? 10 : (val2 + value*0.005f)*Wizard.Strength*0.015f*rate;
-		Person.StartNewPerson(Person.GOLEM_PERSON, false, GamePlace.LengthToPixel(GamePlace.MarkerPosition)-5, a);
+		ability.maxHP = half? 50 : (val2 + value*0.005f)*Wizard.Magic*0.3f*rate;
+		ability.instanceHP = ability.maxHP;
+		ability.strength = half? 10 : (val2 + value*0.005f)*Wizard.Strength*0.015f*rate;
+		Person.StartNewPerson(Person.GOLEM_PERSON, false, GamePlace.LengthToPixel(GamePlace.MarkerPosition)-5, ability);
 	}
 }

@@ -61,26 +61,26 @@ public class WaterCannon : Effect
         {
             // Push power decays linearly to 0 over the lifetime. Without two stars it is scaled
             // down to 75%.
-            float actual1 = Mathf.Max(0,val * (1 - passedTime)) * (star2 ? 1 : 0.75f);
+            float pushPower = Mathf.Max(0,val * (1 - passedTime)) * (star2 ? 1 : 0.75f);
             // Target length is capped at 1.25, or 1.65 with one star or more.
-            float ideal1 = Mathf.Min(Mathf.Sqrt(value) / 7f, star1 ? 1.65f : 1.25f);
-            float actual2 = Mathf.Max(Mathf.Min(Mathf.Sqrt(Mathf.Sqrt(value)) * (1 - passedTime) * (star1 ? 0.85f : 0.6f), ideal1), 0);
+            float maxLength = Mathf.Min(Mathf.Sqrt(value) / 7f, star1 ? 1.65f : 1.25f);
+            float targetLength = Mathf.Max(Mathf.Min(Mathf.Sqrt(Mathf.Sqrt(value)) * (1 - passedTime) * (star1 ? 0.85f : 0.6f), maxLength), 0);
 
             float fTime = (float)(age - lastFresh).TotalSeconds;
             lastFresh = age;
 
-            float acceleration1 = Mathf.Abs(actual2 - actualLength);
+            float acceleration1 = Mathf.Abs(targetLength - actualLength);
             // Length moves toward its target at a rate proportional to the gap, an exponential
             // ease with rate 5 per second.
-            actualLength += ((actual2 > actualLength ? 1 : -1) * (fTime * acceleration1 * 5));
+            actualLength += ((targetLength > actualLength ? 1 : -1) * (fTime * acceleration1 * 5));
 
             
-            float actual4 = 0.57f + actualLength * 0.88f;
-            float acceleration2 = Mathf.Abs(actual4 - actualAtackPoint);
-            actualAtackPoint += ((actual4 > actualAtackPoint ? 2 : -2) * (fTime * acceleration2 * 5));
+            float targetAtackPoint = 0.57f + actualLength * 0.88f;
+            float acceleration2 = Mathf.Abs(targetAtackPoint - actualAtackPoint);
+            actualAtackPoint += ((targetAtackPoint > actualAtackPoint ? 2 : -2) * (fTime * acceleration2 * 5));
             // The hit point is clamped back to the nearest enemy, so the splash sits on that
             // enemy.
-            actualAtackPoint = AtackEnemy(actualAtackPoint, fTime, actual1);
+            actualAtackPoint = AtackEnemy(actualAtackPoint, fTime, pushPower);
             waterRay.transform.localScale = new Vector3(actualLength, Mathf.Max(actualLength, 0.83f), 1);
 
             float waterScale = 0.5f + actualLength / 2f;
@@ -89,7 +89,7 @@ public class WaterCannon : Effect
             water2.transform.localScale = new Vector3(ratio2, ratio2, 1);
 
             // The guard avoids dividing by zero while the jet is still at length 0.
-            float actualSize = (actual4 - actualAtackPoint) / (actualLength == 0 ? 0.00001f : actualLength);
+            float actualSize = (targetAtackPoint - actualAtackPoint) / (actualLength == 0 ? 0.00001f : actualLength);
             float newY = 0.005f + (actualSize > 0 ? actualSize * 0.5f : 0);
             newY = Mathf.Min(0.225f, newY);
             // The splash is never placed behind the muzzle sprite.

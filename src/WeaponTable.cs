@@ -198,13 +198,13 @@ public static bool CanYouBuyStave( int i){
     {
         // Picks the highest clothe index owned, defaulting to 0, and checks only that one stave
         // and weapon.
-        int i = 0;
+        int highest = 0;
         for (int j = 1; j < 10; j++)
         {
 
-            i = _Save.saveData.CurrentEvolution.clothes[j] != 0 ? j: i;
+            highest = _Save.saveData.CurrentEvolution.clothes[j] != 0 ? j: highest;
         }
-        return CanYouBuyStave(i) || CanYouBuyWeapon(i);
+        return CanYouBuyStave(highest) || CanYouBuyWeapon(highest);
     }
 
     protected override void ShowDialog(String buttonName, GameObject button)

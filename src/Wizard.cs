@@ -63,19 +63,19 @@ public class Wizard : MonoBehaviour
 			// the raw ability values.
 			if(GamePlace.Mode==GameMode.TRAINING||  GamePlace.Mode==GameMode.TUTORIAL)
 				return 1;
-				float value=(float)GamePlace.GetTime().TotalSeconds;
+				float seconds=(float)GamePlace.GetTime().TotalSeconds;
 				// The stage's stamina time is scaled against a reference of 500 seconds. With
 				// stageStaminaTime 1000, ratio is 2, so stamina reaches 0.9 at 200 s, 0.7 at 400
 				// s, 0.3 at 1000 s and 0 at 2000 s.
 				float ratio=StageInformation.stageStaminaTime[_Save.saveData.CurrentStages.currentStage]/500;
-				if(value<100*ratio)
-					return BELNODORObject.LinearFuction(value, 0, 100f*ratio, 1, 0.9f);
-				else if(value<200*ratio)						
-					return BELNODORObject.LinearFuction(value, 100*ratio, 200*ratio, 0.9f, 0.7f);
-				else if(value<500*ratio)						
-					return BELNODORObject.LinearFuction(value, 200*ratio, 500*ratio, 0.7f, 0.3f);
+				if(seconds<100*ratio)
+					return BELNODORObject.LinearFuction(seconds, 0, 100f*ratio, 1, 0.9f);
+				else if(seconds<200*ratio)						
+					return BELNODORObject.LinearFuction(seconds, 100*ratio, 200*ratio, 0.9f, 0.7f);
+				else if(seconds<500*ratio)						
+					return BELNODORObject.LinearFuction(seconds, 200*ratio, 500*ratio, 0.7f, 0.3f);
 				else
-					return BELNODORObject.LinearFuction(value, 500*ratio, 1000*ratio, 0.3f, 0f);
+					return BELNODORObject.LinearFuction(seconds, 500*ratio, 1000*ratio, 0.3f, 0f);
 		} 
 	}
 	

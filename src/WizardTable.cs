@@ -99,13 +99,13 @@ public class WizardTable : MenuColumn
 
         
 
-        String tempString = "WizardTable_";
+        String spritePrefix = "WizardTable_";
 
 		// All sprites share one numbering scheme: staves use 0000–0009, clothes 0010–0019 and
 		// weapons 0020–0029. For example, clothe 3 loads WizardTable_0013.
-		StaveClothe.sprite = (UnityEngine.Sprite)Resources.LoadAsync(tempString + (clotheActive + 10).ToString("D4"), typeof(Sprite)).asset;
-        StaveSprite.sprite = (UnityEngine.Sprite)Resources.LoadAsync(tempString + staveActive.ToString("D4"), typeof(Sprite)).asset;
-		StaveWeapon.sprite = (UnityEngine.Sprite)Resources.LoadAsync(tempString + (weaponActive + 20).ToString("D4"), typeof(Sprite)).asset;
+		StaveClothe.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + (clotheActive + 10).ToString("D4"), typeof(Sprite)).asset;
+        StaveSprite.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + staveActive.ToString("D4"), typeof(Sprite)).asset;
+		StaveWeapon.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + (weaponActive + 20).ToString("D4"), typeof(Sprite)).asset;
 
     }
 }
