@@ -102,9 +102,9 @@ public class WeaponTable : MenuColumn
         for (int i = 1; i < 10; i++)
         {
             GameObject st = GameObject.Find(i + "_StaveButton");
-            GameObject stLocked = (GameObject)st.transform.Find("Locked").gameObject;
+            GameObject stLocked = st.transform.Find("Locked").gameObject;
             GameObject we = GameObject.Find(i + "_WeaponButton");
-            GameObject weLocked = (GameObject)we.transform.Find("Locked").gameObject;
+            GameObject weLocked = we.transform.Find("Locked").gameObject;
 
             bool locked = _Save.saveData.CurrentEvolution.clothes[i] <= 0;
 
@@ -136,9 +136,7 @@ public class WeaponTable : MenuColumn
                 _Save.Save();
                 MenuDialog.DialogOut();
 
-                GameObject pushedBtn = GameObject.Find(Item);
-                Button btn = pushedBtn.GetComponent<Button>();
-                btn.PlayEffect();
+                GameObject.Find(Item).GetComponent<Button>().PlayEffect();
 
                 Chamber.UpdateMaterials();
                 StartUp();
@@ -159,9 +157,7 @@ public class WeaponTable : MenuColumn
                 _Save.Save();
                 MenuDialog.DialogOut();
 
-                GameObject pushedBtn = GameObject.Find(Item);
-                Button btn = pushedBtn.GetComponent<Button>();
-                btn.PlayEffect();
+                GameObject.Find(Item).GetComponent<Button>().PlayEffect();
 
                 Chamber.UpdateMaterials();
                 StartUp();
@@ -179,9 +175,7 @@ public static bool CanYouBuyStave( int i){
         int itemPrice = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.staves[i], Equipment.Stave, Property.Price);
         // A level of 4 counts as maxed and cannot be bought. The clothe at the same index must be
         // owned.
-        bool canBuy = _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.staves[i] != 4 && !locked;
-
-        return canBuy;
+        return _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.staves[i] != 4 && !locked;
     }
 
     public static bool CanYouBuyWeapon(int i)
@@ -189,9 +183,7 @@ public static bool CanYouBuyStave( int i){
          bool locked = _Save.saveData.CurrentEvolution.clothes[i] == 0;
 
         int itemPrice = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.weapons[i], Equipment.Weapon, Property.Price);
-        bool canBuy = _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.weapons[i] != 4 && !locked;
-
-        return canBuy;
+        return _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.weapons[i] != 4 && !locked;
     }
 
     public static bool canYouBuyAnyStaveOrWeapon()
@@ -235,8 +227,8 @@ public static bool CanYouBuyStave( int i){
 
 
 
-        int dialogType = 0;
-        String resorceName = string.Empty;
+        int dialogType;
+        String resorceName;
         WizardAbility wa;
         int level;
         if (type == STAVE)
