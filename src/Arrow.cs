@@ -34,13 +34,13 @@ public class Arrow : Effect
     /// A height of zero or below means "pick one": Set() chooses a random apex clamped above the
     /// start and not below the end.
     /// </summary>
-    public static void NewArrow(Vector2 begin, Vector2 end, float v, float height, Person archer) //height must be <0.. old 2.4f
+    public static void NewArrow(Vector2 begin, Vector2 end, float damage, float height, Person archer) //height must be <0.. old 2.4f
     {
         GameObject newArrow = GamePlace.NewPrefabInstance(GameObject.Find("Arrow"));
         newArrow.transform.parent = effects.transform;
         newArrow.transform.localScale = new Vector3(1, 1, 1);
         newArrow.transform.localPosition = new Vector3(begin.x, begin.y, 0);
-        newArrow.GetComponent<Arrow>().value = v;
+        newArrow.GetComponent<Arrow>().value = damage;
         newArrow.GetComponent<Arrow>().beginPosition = begin;
         newArrow.GetComponent<Arrow>().endPosition = end;
         newArrow.GetComponent<Arrow>().archer = archer;
@@ -48,9 +48,9 @@ public class Arrow : Effect
         newArrow.GetComponent<Arrow>().Set();
     }
 
-    public static void NewArrow(Vector2 begin, Vector2 end, float v, Person archer)
+    public static void NewArrow(Vector2 begin, Vector2 end, float damage, Person archer)
     {
-        NewArrow(begin, end, v, -1,archer);
+        NewArrow(begin, end, damage, -1,archer);
     }
 
     /// <summary>

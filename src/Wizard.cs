@@ -448,7 +448,7 @@ public class Wizard : MonoBehaviour
 		}
 	}
 	
-	public static void AddGold(int num, int type)
+	public static void AddGold(int gold, int type)
 	{
 		if(lifePoint>0)
 		{
@@ -458,7 +458,7 @@ public class Wizard : MonoBehaviour
 				float ratio = (GamePlace.Mode == GameMode.CHALLENGE && _Save.saveData.CurrentStages.currentStage == 0 )? 0.15f : 1;
                 // Gold is divided by the time multiplier. The achievement counters are given the
                 // truncated integer part.
-                float add = (num / GamePlace.timeMultiplier()) * ratio;
+                float add = (gold / GamePlace.timeMultiplier()) * ratio;
                 _Save.saveData.CurrentEvolution.Gold += add;
                 
                 if (type == Person.CAPTAIN_BILL ||  // the pirates
@@ -542,16 +542,16 @@ public class Wizard : MonoBehaviour
 		GameObject.Find("SpellSound").GetComponent<AudioSource>().Play();
 			
 	}
-	public static IEnumerator StaveMove2(float time, int num)
+	public static IEnumerator StaveMove2(float time, int repeats)
     {
         staveAnim.SetTrigger("move2begin");
         
         // The wait is skipped after the last trigger so that the single wait below ends the
-        // sequence. num 0 gives begin, wait, end.
-        for(int i = 0; i < num; i++)
+        // sequence. repeats 0 gives begin, wait, end.
+        for(int i = 0; i < repeats; i++)
 		{
              staveAnim.SetTrigger("move2");
-			if(i != num -1)
+			if(i != repeats -1)
                 yield return new WaitForSeconds(time);
 		}
         yield return new WaitForSeconds(time);
@@ -564,7 +564,7 @@ public class Wizard : MonoBehaviour
 
 	}
 	
-	public static IEnumerator SwordMove2(int num, int color)
+	public static IEnumerator SwordMove2(int repeats, int color)
     {
 		
         weaponAnim.SetBool("move2",true);
@@ -572,19 +572,19 @@ public class Wizard : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		GameObject.Find("WeaponEffect1").GetComponent<Animator>().SetBool("start",true);
 		GameObject.Find("WeaponEffect1").GetComponent<Animator>().SetInteger("effectNum",color);
-		yield return new WaitForSeconds(0.35f*num);
+		yield return new WaitForSeconds(0.35f*repeats);
 		GameObject.Find("WeaponEffect1").GetComponent<Animator>().SetBool("start",false);
 		weaponAnim.SetBool("move2",false);
 		
 	}
-    public IEnumerator StaveShot(float time, int num)
+    public IEnumerator StaveShot(float time, int repeats)
     {
         staveAnim.SetTrigger("move2begin");
         yield return new WaitForSeconds(0.5f);
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < repeats; i++)
         {
             staveAnim.SetTrigger("move2");
-            if (i != num - 1)
+            if (i != repeats - 1)
                 yield return new WaitForSeconds(time);
         }
         yield return new WaitForSeconds(time);
