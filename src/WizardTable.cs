@@ -77,8 +77,8 @@ public class WizardTable : MenuColumn
             NextLev.text = "Next Level: -";
         }
 
-        // The combined stats come from the level and all equipped items. The -1 argument is passed
-        // as it stands.
+        // The combined stats come from the level and all equipped items. The stage is -1 in the
+        // menu.
         WizardAbility wa = Points.GetAbility(level, -1, clotheActive, clothelevel, weaponActive, weaponlevel, staveActive, stavelevel);
 
         HP.text = ((int)wa.maxHP).ToString();
