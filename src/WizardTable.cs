@@ -20,9 +20,9 @@ public class WizardTable : MenuColumn
     TextMesh ClotheLev;
     TextMesh StaveLev;
     TextMesh WeaponLev;
-    SpriteRenderer StaveClothe;
+    SpriteRenderer ClotheSprite;
     SpriteRenderer StaveSprite;
-    SpriteRenderer StaveWeapon;
+    SpriteRenderer WeaponSprite;
 
     public override void StartUp()
     {
@@ -41,9 +41,9 @@ public class WizardTable : MenuColumn
         StaveLev = GameObject.Find("WizardTableStaveLevel").GetComponent<TextMesh>();
         WeaponLev = GameObject.Find("WizardTableWeaponLevel").GetComponent<TextMesh>();
 
-        StaveClothe = GameObject.Find("WizardTableClotheImage").GetComponent<SpriteRenderer>();
+        ClotheSprite = GameObject.Find("WizardTableClotheImage").GetComponent<SpriteRenderer>();
         StaveSprite = GameObject.Find("WizardTableStaveImege").GetComponent<SpriteRenderer>();
-        StaveWeapon = GameObject.Find("WizardTableWeaponImage").GetComponent<SpriteRenderer>();
+        WeaponSprite = GameObject.Find("WizardTableWeaponImage").GetComponent<SpriteRenderer>();
 	}
 
 
@@ -103,9 +103,9 @@ public class WizardTable : MenuColumn
 
 		// All sprites share one numbering scheme: staves use 0000–0009, clothes 0010–0019 and
 		// weapons 0020–0029. For example, clothe 3 loads WizardTable_0013.
-		StaveClothe.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + (clotheActive + 10).ToString("D4"), typeof(Sprite)).asset;
+		ClotheSprite.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + (clotheActive + 10).ToString("D4"), typeof(Sprite)).asset;
         StaveSprite.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + staveActive.ToString("D4"), typeof(Sprite)).asset;
-		StaveWeapon.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + (weaponActive + 20).ToString("D4"), typeof(Sprite)).asset;
+		WeaponSprite.sprite = (UnityEngine.Sprite)Resources.LoadAsync(spritePrefix + (weaponActive + 20).ToString("D4"), typeof(Sprite)).asset;
 
     }
 }
