@@ -102,9 +102,9 @@ public class WeaponTable : MenuColumn
         for (int i = 1; i < 10; i++)
         {
             GameObject st = GameObject.Find(i + "_StaveButton");
-            GameObject stLocked = (GameObject)st.transform.Find("Locked").gameObject;
+            GameObject stLocked = st.transform.Find("Locked").gameObject;
             GameObject we = GameObject.Find(i + "_WeaponButton");
-            GameObject weLocked = (GameObject)we.transform.Find("Locked").gameObject;
+            GameObject weLocked = we.transform.Find("Locked").gameObject;
 
             bool locked = _Save.saveData.CurrentEvolution.clothes[i] <= 0;
 
@@ -136,9 +136,7 @@ public class WeaponTable : MenuColumn
                 _Save.Save();
                 MenuDialog.DialogOut();
 
-                GameObject pushedBtn = GameObject.Find(Item);
-                Button btn = pushedBtn.GetComponent<Button>();
-                btn.PlayEffect();
+                GameObject.Find(Item).GetComponent<Button>().PlayEffect();
 
                 Chamber.UpdateMaterials();
                 StartUp();
@@ -159,9 +157,7 @@ public class WeaponTable : MenuColumn
                 _Save.Save();
                 MenuDialog.DialogOut();
 
-                GameObject pushedBtn = GameObject.Find(Item);
-                Button btn = pushedBtn.GetComponent<Button>();
-                btn.PlayEffect();
+                GameObject.Find(Item).GetComponent<Button>().PlayEffect();
 
                 Chamber.UpdateMaterials();
                 StartUp();
@@ -179,9 +175,7 @@ public static bool CanYouBuyStave( int i){
         int itemPrice = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.staves[i], Equipment.Stave, Property.Price);
         // A level of 4 counts as maxed and cannot be bought. The clothe at the same index must be
         // owned.
-        bool canBuy = _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.staves[i] != 4 && !locked;
-
-        return canBuy;
+        return _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.staves[i] != 4 && !locked;
     }
 
     public static bool CanYouBuyWeapon(int i)
@@ -189,22 +183,20 @@ public static bool CanYouBuyStave( int i){
          bool locked = _Save.saveData.CurrentEvolution.clothes[i] == 0;
 
         int itemPrice = Points.GetEquipmentPoint(i, _Save.saveData.CurrentEvolution.weapons[i], Equipment.Weapon, Property.Price);
-        bool canBuy = _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.weapons[i] != 4 && !locked;
-
-        return canBuy;
+        return _Save.saveData.CurrentEvolution.Gold >= itemPrice && _Save.saveData.CurrentEvolution.weapons[i] != 4 && !locked;
     }
 
     public static bool canYouBuyAnyStaveOrWeapon()
     {
         // Picks the highest clothe index owned, defaulting to 0, and checks only that one stave
         // and weapon.
-        int i = 0;
+        int highest = 0;
         for (int j = 1; j < 10; j++)
         {
 
-            i = _Save.saveData.CurrentEvolution.clothes[j] != 0 ? j: i;
+            highest = _Save.saveData.CurrentEvolution.clothes[j] != 0 ? j: highest;
         }
-        return CanYouBuyStave(i) || CanYouBuyWeapon(i);
+        return CanYouBuyStave(highest) || CanYouBuyWeapon(highest);
     }
 
     protected override void ShowDialog(String buttonName, GameObject button)
@@ -235,8 +227,8 @@ public static bool CanYouBuyStave( int i){
 
 
 
-        int dialogType = 0;
-        String resorceName = string.Empty;
+        int dialogType;
+        String resorceName;
         WizardAbility wa;
         int level;
         if (type == STAVE)
@@ -253,17 +245,17 @@ public static bool CanYouBuyStave( int i){
         }
 
 
-        // Level 0 uses dialog type 1, level 4 (maxed) uses 0, and any other level uses 2.
+        // Level 0 uses the GET_IT dialog, level 4 (maxed) uses NO_BUTTON, and any other level uses UPGRADE.
         switch (level)
         {
             case 0:
-                dialogType = 1;
+                dialogType = MenuDialog.GET_IT;
                 break;
             case 4:
-                dialogType = 0;
+                dialogType = MenuDialog.NO_BUTTON;
                 break;
             default:
-                dialogType = 2;
+                dialogType = MenuDialog.UPGRADE;
                 break;
         }
         MenuDialog.ShowEquipmentDialog(this, buttonName, dialogType, resorceName, wa.name, wa.text1, wa.text2, wa.text3, wa.price, wa.maxHP,  wa.strength, wa.magic, wa.armor,false);
