@@ -36,7 +36,7 @@ public abstract class Spell : MonoBehaviour {
 	public static void NewSpell(int type, int sum, float val, float value){
 		// Serenity runs before every spell type when its star is active.
 		if(Wizard.SerennityStar1) Wizard.StartSerenity(val, value);
-		// The Oppenheimer achievement records the spell count for this move for every spell.
+		// The Oppenheimer achievement records the gem value of every spell.
 		_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_OPPENHEIMER, sum);
 		switch(type){
 		case Wizard.FIREBALL:
@@ -63,7 +63,7 @@ public abstract class Spell : MonoBehaviour {
 			break;
 		case Wizard.LIGHTNINGSTRIKE:
 			GameObject.Find("Lightning").GetComponent<Lightning>().NewLightningSpell(val, value);
-			// Lightning also records the count under The Doc achievement.
+			// A lightning strike's gem value also counts for The Doc achievement.
 			_Save.saveData.CurrentGameHistory.SetAchivementValue(GameHistory.ACHI_THE_DOC,sum);
 			break;
 		case Wizard.FREEZE:
